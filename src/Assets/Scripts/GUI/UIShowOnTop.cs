@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class UIShowOnTop : MonoBehaviour
+{
+    public float additionalOffset = 0f;
+    protected bool isApplied = false;
+
+    void OnEnable()
+    {
+        Reposition();
+    }
+
+    public void Reposition()
+    {
+        if(isApplied)
+        {
+            Vector3 po = transform.position;
+            po.y -= additionalOffset;
+
+            transform.position = po;
+        }
+        Vector3 p = transform.position;
+        Transform t = transform.root;
+        
+        var particleRenderers = t.GetComponentsInChildren<Renderer>();
+        for(int i = 0; i < particleRenderers.Length; ++i)
+        {
+            if (particleRenderers[i] is ParticleSystemRenderer)
+                continue;
+            p.y = Mathf.Max(particleRenderers[i].bounds.max.y, p.y);
+        }
+        p.y += additionalOffset;
+        transform.position = p;
+        isApplied = true;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ConditionConfirmEvent : ICondition
+{
+	public bool eventTutorial = false;
+	
+	public override bool Test()
+	{
+		return eventTutorial;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIButtonExit : MonoBehaviour 
+{
+	void OnClick()
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIButtonStart : MonoBehaviour 
+{	
+	void OnClick()
+	{
+		Application.LoadLevel("Tutorial");
+	}
+}

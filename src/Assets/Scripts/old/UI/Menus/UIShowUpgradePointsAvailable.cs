@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIShowUpgradePointsAvailable : MonoBehaviour 
+{
+	public UILabel pointsLabel;
+	
+	void Update()
+	{
+		pointsLabel.text = UpgradesManager.instance.leftPoints.ToString();
+	}
+}

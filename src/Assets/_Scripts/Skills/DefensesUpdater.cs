@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DefensesUpdater : MonoBehaviour {
+    public float amount = 1;
+
+    public void UpdateDefenses(DamageDefense[] defenses) {
+        foreach (DamageDefense damageDefense in defenses) {
+            damageDefense.defensePercentage += amount;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public class ActionPlayAnimationWeapon : IAction {
+	public Weapon weapon;
+
+	public override void Act(UnityEngine.GameObject ag) {
+		weapon.PlayAnimationWeapon();
+	}
+}
