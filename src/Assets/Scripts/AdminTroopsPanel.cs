@@ -75,7 +75,7 @@ public class AdminTroopsPanel : MonoBehaviour {
         foreach (TroopInConstruct troopInConstruct in troopsInConstruct) {
             Troop troop = null;
             GameObject prefabSlotButton = emptyButton;
-            if( troopInConstruct.typeTroop != TypeTroop.TypeSiege) { // NO SOY SIEGE
+            if( troopInConstruct.typeTroop != TypeTroop.None) { // NO SOY SIEGE
 				//Busco la tropa a construir
                 GameObject prefab = troopManager.PrefabTroop( troopInConstruct.typeTroop );
                 if( prefab == null ) {
@@ -90,7 +90,7 @@ public class AdminTroopsPanel : MonoBehaviour {
             button.transform.localScale = prefabSlotButton.transform.localScale;
             button.transform.localRotation = prefabSlotButton.transform.localRotation;
             ButtonSlotTroop buttonSlotTroop = button.GetComponent<ButtonSlotTroop>();
-            if( troopInConstruct.typeTroop != TypeTroop.TypeSiege) {
+            if( troopInConstruct.typeTroop != TypeTroop.None) {
                 buttonSlotTroop.troopInConstruct = troopInConstruct;
                 filledSlots++;
             }

@@ -47,7 +47,7 @@ public class TroopManager : MonoBehaviour {
                 string pathPrefab = PlayerPrefs.GetString( typesTroops[i].ToString() );
                 Debug.Log( "Loading " + pathPrefab );
                 GameObject troop = Resources.Load( pathPrefab ) as GameObject;
-                troopPrefabs.Add( troop.GetComponent<Troop>() );
+                troopPrefabs.Insert( 0, troop.GetComponent<Troop>() );
             }
         }
     }

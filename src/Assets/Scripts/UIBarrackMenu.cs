@@ -73,7 +73,7 @@ public class UIBarrackMenu : MonoBehaviour {
         for( int i = 0; i < barrack.troopsAvailable.Length; i++ ) {
             Troop troop = null;
             TypeTroop typeTroop = barrack.troopsAvailable[i];
-            if( typeTroop != TypeTroop.TypeSiege ) { // NO SOY SIEGE                                
+            if( typeTroop != TypeTroop.None ) { // NO SOY SIEGE                                
 				GameObject prefab = troopManager.PrefabTroop( typeTroop );
                 if( prefab == null ) {
                     continue;

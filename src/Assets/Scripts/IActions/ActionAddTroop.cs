@@ -47,7 +47,7 @@ public class ActionAddTroop : IAction
 
         for (i = 0; i < arrayTroop.Length; i++)
         {
-            if (arrayTroop[i] == TypeTroop.archers)
+            if (arrayTroop[i] == TypeTroop.None)
             {
 				float troopCost = troopManager.GetTroopDataSummary(typeTroop).cost;
 

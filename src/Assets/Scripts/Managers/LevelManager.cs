@@ -76,6 +76,7 @@ public class LevelManager : MonoBehaviour
 		totalTime = levelGameTime;
 		InitializeCamera();
 		introMovementCamera = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<MovementCamera>();
+		introMovementCamera.listeners += OnFinishIntro;
 		victoryCondition.OnInitializeCondition();
 		lossCondition.OnInitializeCondition();
 	}
@@ -237,6 +238,7 @@ public class LevelManager : MonoBehaviour
 
 	public void BeginLevel()
 	{
+		if(beginLevel) return;
 		beginLevel = true;
 
 		if(startListeners != null)

@@ -39,7 +39,7 @@ public class ConditionAddTroop : ICondition
 
 		for(int i = 0; i < barrackMenu.barrack.troopsInConstruct.Count; i++)
 		{
-			if(barrackMenu.barrack.troopsInConstruct[i].typeTroop == TypeTroop.NONE)
+			if(barrackMenu.barrack.troopsInConstruct[i].typeTroop == TypeTroop.None)
 			{
 				return true;
 			}

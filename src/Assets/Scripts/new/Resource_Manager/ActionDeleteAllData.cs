@@ -6,5 +6,6 @@ public class ActionDeleteAllData : IAction
 	{
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
+		GameManager.instance.ResetGame();
 	}
 }

@@ -16,7 +16,7 @@ public class Barrack : MonoBehaviour
     public Vector3 rallyPointPosition;
     protected bool mIsBusy;
     public string sprite;
-    public ShortcutButton shortcutButton;
+    public BarrackShortcutButton shortcutButton;
     public VisibilityNotifier meshVisibilityNotifier;
     public List<TroopInConstruct> troopsInConstruct = new List<TroopInConstruct>();
     public Troop[] troopsAlive = new Troop[0];
@@ -107,7 +107,7 @@ public class Barrack : MonoBehaviour
         }
         if (shortcutButton != null && meshVisibilityNotifier != null)
         {
-            shortcutButton.representedObject = gameObject;
+            shortcutButton.barrack = this;
             meshVisibilityNotifier.listeners -= ActivateShortcutButton;
             meshVisibilityNotifier.listeners += ActivateShortcutButton;
             shortcutButton.gameObject.SetActive(false);
@@ -249,7 +249,7 @@ public class Barrack : MonoBehaviour
                     positionDeath = aux.transform.position;
                 }
                 ResourceManager.GetResourceManager().MoneyLossByDeathTroop(aux);
-                uiMoneyBannerManager.Show(positionDeath, -aux.entityCost.deathCost, Color.red);
+                uiMoneyBannerManager.Show(positionDeath, -aux.entityCost.deathCost, Color.red, false);
                 WaitToConstructTime(aux.constructionTime, aux.typeTroop, i, positionDeath);
                 break;
             }

@@ -24,7 +24,7 @@ public class MoneyBarrack : MonoBehaviour
             if (amountMoney != 0)
             {
                 Vector3 movedOutPositionMoney = transform.position + new Vector3(1f, 0f, 0f);
-                uiMoneyBannerManager.Show(movedOutPositionMoney, amountMoney, Color.yellow);
+                uiMoneyBannerManager.Show(movedOutPositionMoney, amountMoney, Color.yellow, false);
             }
             if (amountEnergy != 0)
             {

@@ -1,0 +1,523 @@
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+// The host's part of the scenes: Unity would load them from scene files; here each one is built
+// in code out of the game's own classes with their inspector values. No game logic lives here.
+// Objects are built inactive, so that every field is set before Awake, then woken in order.
+public static class Scenes
+{
+	public static GameObject barrackGround, barrackPit, troopWarrior, emptyGroundSlot;
+	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone;
+	static List<GameObject> roots = new List<GameObject>();
+
+	// Registers every scene the code loads by name (build index = order) and the prefabs.
+	public static void RegisterAll()
+	{
+		Prefabs();
+		Host.RegisterScene("MainMenu", MainMenu);
+		Host.RegisterScene("Tutorial", delegate { Level(0); });
+		Host.RegisterScene("LoadingScreen", LoadingScreen);
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml(LevelsData().text);
+		foreach (XmlNode n in doc.GetElementsByTagName("Level"))
+		{
+			int id = int.Parse(n.Attributes["id"].Value);
+			Host.RegisterScene(n.Attributes["internalName"].Value, delegate { Level(id); });
+		}
+	}
+
+	public static TextAsset LevelsData()
+	{
+		return Resources.Load("Levels") as TextAsset;
+	}
+
+	// The active object of that name in the loaded scene, or null.
+	public static GameObject Find(string name)
+	{
+		foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)) as Transform[])
+			if (t.name == name) return t.gameObject;
+		return null;
+	}
+
+	public static void MainMenu()
+	{
+		Common();
+		GameManager gm = Root("GameManager", "GameManager").AddComponent<GameManager>();
+		gm.initialLevelsDataInfo = LevelsData();
+		gm.shouldLoadDataOnAwake = true;
+		SceneCamera(Root("Map Camera"));
+
+		GameObject panel = Gui();
+		Obj("Start", panel, 0, 100).AddComponent<BoxCollider>().gameObject.AddComponent<UIButtonStart>();
+		Obj("Exit", panel, 0, -100).AddComponent<BoxCollider>().gameObject.AddComponent<UIButtonExit>();
+		UIOneClickButton erase = Button(panel, "EraseData", 400, -300);
+		CombinedActions eraseActions = erase.gameObject.AddComponent<CombinedActions>();
+		eraseActions.actions = new IAction[] { erase.gameObject.AddComponent<ActionDeleteAllData>(), erase.gameObject.AddComponent<ActionResetLevelFlags>() };
+		erase.actionOk = eraseActions;
+
+		GameObject info = Obj("LevelPanel", panel, 300, 0);
+		info.SetActive(false);
+		UILabel levelName = Label(info, "Name", 0, 150), description = Label(info, "Description", 0, 100);
+		levelName.gameObject.AddComponent<UILocalize>();
+		description.gameObject.AddComponent<UILocalize>();
+		UILabel bestTime = Label(info, "BestTime", 0, 50);
+		UISprite[] stars = new UISprite[3];
+		for (int i = 0; i < 3; i++) stars[i] = Obj("Star" + i, info, -50 + 50 * i, 0).AddComponent<UISprite>();
+		UIOneClickButton play = Button(info, "Play", 0, -100);
+		play.actionOk = play.gameObject.AddComponent<ActionLoadScene>();
+
+		GameObject map = Root("Map");
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject go = Obj("Flag" + i, map, 10 * i, 0);
+			go.AddComponent<BoxCollider>();
+			ActionShowDataLevel show = go.AddComponent<ActionShowDataLevel>();
+			show.panelDataLevel = info; show.nameLevel = levelName; show.description = description;
+			show.bestTimeLabel = bestTime; show.stars = stars;
+			go.AddComponent<UIOneClickButton>().actionOk = show;
+			LevelFlag flag = go.AddComponent<LevelFlag>();
+			flag.levelIndex = i; flag.flagParentObject = go;
+			flag.currentLevelFlagPrefab = flagNext; flag.badTeamFlagPrefab = flagDone;
+		}
+
+		UIEndOfGame end = Obj("EndOfGame", panel, 0, 0).AddComponent<UIEndOfGame>();
+		end.lastLevelId = 2;
+		end.messageLabel = Label(end.gameObject, "Message", 0, 100);
+		end.totalStarsCountLabel = Label(end.gameObject, "Total", 50, 0);
+		end.objectToEnable = Obj("Content", end.gameObject, 0, 0);
+		end.objectToEnable.SetActive(false);
+		end.objectToActivateIfFullEnding = Obj("FullEnding", end.objectToEnable, 0, -50);
+		end.objectToActivateIfFullEnding.SetActive(false);
+		end.starsCounter = Label(end.objectToEnable, "Counter", 0, 0).gameObject.AddComponent<UIPointsCounter>();
+		end.starsCounter.callOnEnding = "OnStarsCounted";
+		end.starsCounter.eventReceiver = end.gameObject;
+		UIOneClickButton ok = Button(end.objectToEnable, "OK", 0, -150);
+		ActionCallMethod call = ok.gameObject.AddComponent<ActionCallMethod>();
+		call.eventReceiver = end.gameObject; call.message = "OnUserClickedOnOK";
+		ActionActivateGameObject close = ok.gameObject.AddComponent<ActionActivateGameObject>();
+		close.gameobj = end.gameObject; close.shouldActivate = false;
+		CombinedActions okActions = ok.gameObject.AddComponent<CombinedActions>();
+		okActions.actions = new IAction[] { call, close };
+		ok.actionOk = okActions;
+		Wake();
+	}
+
+	public static void LoadingScreen()
+	{
+		Root("LoadingScreen").AddComponent<LoadingScreen>();
+		Wake();
+	}
+
+	public static void Level(int id)
+	{
+		Common();
+		GameObject lmGo = Root("LevelManager", "LevelManager");
+		LevelManager lm = lmGo.AddComponent<LevelManager>();
+		ResourceManager res = lmGo.AddComponent<ResourceManager>();
+		res.amountGoldForTime = 2;
+		lm.idlevel = id;
+		lm.initialLevelsDataInfo = LevelsData();
+		lm.troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior };
+		lm.rangeCamera = new Vector2[] { new Vector2(20, 20), new Vector2(20, 20) };
+		lm.lossCondition = lmGo.AddComponent<ConditionLevelTimeOut>();
+		ConditionHealthObject victory = lmGo.AddComponent<ConditionHealthObject>();
+		lm.victoryCondition = victory;
+
+		Root("SceneTouchManager", "SceneTouchManager").AddComponent<SceneTouchManager>();
+		TroopManager tm = Root("TroopManager", "TroopManager").AddComponent<TroopManager>();
+		tm.troopPrefabs = new List<Troop> { troopWarrior.GetComponent<Troop>() };
+		tm.troopsPool = new List<Troop>();
+		tm.troopsAlive = new List<Troop>();
+		tm.typesTroops = new TypeTroop[0];
+		Root("MoneyBanners", "GUIMoneyBannerManager").AddComponent<UIMoneyBannerManager>().prefabMoneyBanner = moneyBanner;
+
+		GameObject graph = Root("Graph");
+		graph.AddComponent<Graph>();
+		AIGraphNode previous = null;
+		for (int i = 0; i < 3; i++)
+		{
+			AIGraphNode node = Obj("Node" + i, graph, 10 * i, 0).AddComponent<AIGraphNode>();
+			if (previous != null) previous.neighbours = new AIGraphNode[] { node };
+			previous = node;
+		}
+
+		GameObject world = Root("World");
+		GameObject ground = Obj("Ground", world, 0, 0);
+		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
+		groundBox.size = new Vector3(200, 1, 200); groundBox.center = new Vector3(0, -0.5f, 0);
+		ground.AddComponent<ClickReceiver>();
+		GameObject slot = Obj("EmptySlot", world, 0, 5, true);
+		slot.AddComponent<BoxCollider>();
+		slot.AddComponent<ClickReceiver>();
+		EmptyGroundSlot groundSlot = slot.AddComponent<EmptyGroundSlot>();
+		groundSlot.barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit };
+		GameObject tower = Obj("Tower", world, 4, 0, true);
+		tower.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		tower.AddComponent<ClickReceiver>();
+		victory.damageable = tower.AddComponent<Damageable>();
+		tower.AddComponent<Enemy>().damageable = victory.damageable;
+
+		GameObject panel = Gui();
+		GameObject camera2d = panel.transform.parent.gameObject;
+		UIBlackBars bars = Obj("BlackBars", panel, 0, 0).AddComponent<UIBlackBars>();
+		bars.tweenTopBar = Bar(bars.gameObject, "Top", 434, 334);
+		bars.tweenBottomBar = Bar(bars.gameObject, "Bottom", -434, -334);
+
+		GameObject hud = Obj("InGameGUI", panel, 0, 0);
+		hud.AddComponent<GUIBlockMenu>();
+		UIResourcesListener resources = hud.AddComponent<UIResourcesListener>();
+		resources.labelGold = Label(hud, "Gold", -450, 350);
+		resources.labelEnergy = Label(hud, "Energy", -350, 350);
+		resources.energySlider = Obj("EnergyBar", hud, -350, 320).AddComponent<UISlider>();
+		UITimeLevelListener clock = hud.AddComponent<UITimeLevelListener>();
+		clock.timeLabel = Label(hud, "Clock", 0, 350);
+		clock.colorForLastSeconds = Color.red;
+		clock.starsSliders = new UISlider[3];
+		for (int i = 0; i < 3; i++) clock.starsSliders[i] = Obj("StarBar" + i, hud, 60 * i, 320).AddComponent<UISlider>();
+		UIOneClickButton skip = Button(hud, "SkipIntro", 450, -350);
+		skip.actionOk = skip.gameObject.AddComponent<ActionSkipIntro>();
+		UIOneClickButton speed = Button(hud, "Speed", 450, 350);
+		speed.actionOk = speed.gameObject.AddComponent<ActionAcelerateTimeScale>();
+		((ActionAcelerateTimeScale)speed.actionOk).button = speed;
+
+		UIBarrackSlotMenu slotMenu = Obj("BarrackSlotMenu", hud, 0, -250).AddComponent<UIBarrackSlotMenu>();
+		slotMenu.gameObject.SetActive(false);
+		groundSlot.constructMenu = slotMenu;
+		slotMenu.barrackButtonPrefab = barrackButton;
+		slotMenu.barrackButtonsParent = Obj("Buttons", slotMenu.gameObject, 0, 0);
+		slotMenu.tooltip = Obj("Tooltip", slotMenu.gameObject, 0, 120);
+		slotMenu.tooltip.SetActive(false);
+		slotMenu.tooltipLabel = Label(slotMenu.tooltip, "Cost", 0, -40);
+		UIBarrackTooltip barrackTooltip = slotMenu.tooltip.AddComponent<UIBarrackTooltip>();
+		barrackTooltip.labelName = Label(slotMenu.tooltip, "Name", 0, 40);
+		barrackTooltip.labelDescription = Label(slotMenu.tooltip, "Description", 0, 20);
+		barrackTooltip.labelPopulation = Label(slotMenu.tooltip, "Population", 0, 0);
+		barrackTooltip.labelGold = Label(slotMenu.tooltip, "GoldPerSecond", -40, -20);
+		barrackTooltip.labelMana = Label(slotMenu.tooltip, "ManaPerSecond", 40, -20);
+		barrackTooltip.labelPrice = Label(slotMenu.tooltip, "Price", 0, -60);
+
+		GameObject menuGo = Obj("BarrackMenu", hud, 0, 0, false, "BarrackMenu");
+		UIBarrackMenu barrackMenu = menuGo.AddComponent<UIBarrackMenu>();
+		barrackMenu.springMenu = Spring(menuGo, "Panel", new Vector3(-700, 0, 0), new Vector3(-400, 0, 0));
+		barrackMenu.barrackPanel = Obj("Troops", barrackMenu.springMenu.gameObject, 0, 0);
+		barrackMenu.troopButtonPrefab = troopButton;
+		barrackMenu.slotsTooltip = Obj("SlotsTooltip", barrackMenu.springMenu.gameObject, 0, -200);
+		barrackMenu.slotsTooltip.SetActive(false);
+		barrackMenu.troopTooltip = Obj("TroopTooltip", barrackMenu.springMenu.gameObject, 150, 0).AddComponent<UITooltipAddTroop>();
+		barrackMenu.troopTooltip.gameObject.SetActive(false);
+		barrackMenu.troopTooltip.labelName = Label(barrackMenu.troopTooltip.gameObject, "Name", 0, 40);
+		barrackMenu.troopTooltip.labelPower = Label(barrackMenu.troopTooltip.gameObject, "Power", 0, 20);
+		barrackMenu.troopTooltip.labelDefense = Label(barrackMenu.troopTooltip.gameObject, "Defense", 0, 0);
+		barrackMenu.troopTooltip.labelHealth = Label(barrackMenu.troopTooltip.gameObject, "Health", 0, -20);
+		barrackMenu.troopTooltip.labelPrice = Label(barrackMenu.troopTooltip.gameObject, "Price", 0, -40);
+		UIDoubleButton sell = Button<UIDoubleButton>(barrackMenu.springMenu.gameObject, "SellBarrack", 0, -150);
+		ActionGameSellBarrack sellAction = sell.gameObject.AddComponent<ActionGameSellBarrack>();
+		sellAction.parentBarrackMenu = barrackMenu; sellAction.emptyBarrackPrefab = emptyGroundSlot;
+		sell.actionOk = sellAction;
+
+		GameObject adminGo = Obj("AdminTroops", hud, 0, -300, false, "UIAdminTroops");
+		AdminTroopsPanel admin = adminGo.AddComponent<AdminTroopsPanel>();
+		admin.springMenu = Spring(adminGo, "SlotsPanel", new Vector3(0, -200, 0), Vector3.zero);
+		admin.panel = Obj("Slots", admin.springMenu.gameObject, 0, 0);
+		admin.guiBarrackSpringMenu = barrackMenu.springMenu;
+		admin.emptyButton = emptySlotButton;
+		admin.troopButton = troopSlotButton;
+		admin.troopsPanel = Obj("TroopsPanel", adminGo, 0, 0);
+		admin.selectAllButton = Obj("SelectAll", adminGo, 400, 0);
+		admin.tooltipObject = Obj("FullTooltip", adminGo, 0, 80);
+		admin.tooltipLabel = Label(admin.tooltipObject, "Label", 0, 0);
+
+		GameObject pauseAnchor = Obj("PauseAnchor", panel, -450, -350);
+		pauseAnchor.AddComponent<GUIBlockMenu>();
+		GameObject pauseMenu = Obj("PauseMenu", panel, 0, 0);
+		pauseMenu.SetActive(false);
+		pauseMenu.AddComponent<GUIBlockMenu>();
+		pauseMenu.AddComponent<Animation>();
+		UIOneClickButton pause = Button(pauseAnchor, "Pause", 0, 0);
+		ActionShowPauseMenu show = pause.gameObject.AddComponent<ActionShowPauseMenu>();
+		show.pauseMenu = pauseMenu; show.cameraGUI = camera2d.GetComponent<Camera>();
+		pause.actionOk = Combined(pause.gameObject, pause.gameObject.AddComponent<ActionPauseGame>(), show);
+		UIOneClickButton resume = Button(pauseMenu, "Resume", 0, 100);
+		ActionHidePauseMenu hide = resume.gameObject.AddComponent<ActionHidePauseMenu>();
+		hide.pauseMenu = pauseMenu; hide.inGameGUIParent = hud; hide.guiPauseButtonAnchor = pauseAnchor;
+		ActionPauseGame unpause = resume.gameObject.AddComponent<ActionPauseGame>();
+		unpause.shouldResumeInstead = true;
+		resume.actionOk = Combined(resume.gameObject, hide, unpause);
+		RestartAndQuit(pauseMenu);
+
+		UIFinalScore score = Obj("FinalScore", panel, 0, 0).AddComponent<UIFinalScore>();
+		score.timeLabel = Label(score.gameObject, "Time", 0, 150);
+		score.notQuickEnoughLabel = Label(score.gameObject, "NotQuickEnough", 0, 50);
+		score.notQuickEnoughLabel.gameObject.SetActive(false);
+		score.starsParent = Obj("Stars", score.gameObject, 0, 50).transform;
+		score.starPrefab = star;
+		score.victoryParentMenu = Obj("Victory", score.gameObject, 0, 0);
+		score.lossParentMenu = Obj("Defeat", score.gameObject, 0, 0);
+		RestartAndQuit(score.victoryParentMenu);
+		RestartAndQuit(score.lossParentMenu);
+		score.victoryParentMenu.SetActive(false);
+		score.lossParentMenu.SetActive(false);
+
+		GameObject rig = Root("UI Root (3D)", "UIRoot");
+		rig.AddComponent<UIRoot>();
+		iTweenPath path = rig.AddComponent<iTweenPath>();
+		path.pathName = "path1";
+		path.nodes = new List<Vector3> { new Vector3(-20, 0, -20), new Vector3(-10, 0, -5), Vector3.zero };
+		rig.transform.position = path.nodes[0];
+		MovementCamera intro = rig.AddComponent<MovementCamera>();
+		intro.skipIntroButton = skip.gameObject;
+		UIDragabbleCameraCustom drag = rig.AddComponent<UIDragabbleCameraCustom>();
+		drag.cameraScene = SceneCamera(rig);
+		drag.parentCameraScene = rig;
+		lm.draggableCamera = drag;
+		Wake();
+	}
+
+	// The audio manager and the language tables every scene has.
+	static void Common()
+	{
+		GameObject audio = Root("AudioManager", "AudioManager");
+		audio.AddComponent<AudioListener>();
+		AudioSource music = Obj("Music", audio, 0, 0).AddComponent<AudioSource>();
+		music.clip = AudioClip.Create("Music", 44100 * 60, 1, 44100, false, false);
+		music.loop = true;
+		audio.AddComponent<AudioManager>()._musicSource = music;
+		Root("Localization").AddComponent<Localization>().startingLanguage = Languages.English.ToString();
+	}
+
+	// The 3D camera tagged MainCamera with its UICamera, looking down on the map.
+	static UICamera SceneCamera(GameObject parent)
+	{
+		GameObject go = Obj("Main Camera", parent, 0, 0, false, "MainCamera");
+		go.transform.localPosition = new Vector3(0, 15, -12);
+		go.transform.localRotation = Quaternion.Euler(50, 0, 0);
+		go.AddComponent<Camera>();
+		return go.AddComponent<UICamera>();
+	}
+
+	// The 2D UI: a root, the camera tagged Camera2d (orthographic, one unit a pixel) and its panel.
+	static GameObject Gui()
+	{
+		GameObject root = Root("UI Root (2D)");
+		root.AddComponent<UIRoot>();
+		root.transform.position = new Vector3(0, -1000, 0);
+		GameObject go = Obj("Camera2d", root, 0, 0, false, "Camera2d");
+		Camera cam = go.AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 384;
+		cam.depth = 1;
+		go.AddComponent<UICamera>();
+		GameObject panel = Obj("Panel", go, 0, 0);
+		panel.transform.localPosition = new Vector3(0, 0, 10);
+		return panel;
+	}
+
+	static void RestartAndQuit(GameObject menu)
+	{
+		UIOneClickButton restart = Button(menu, "Restart", 0, 0);
+		restart.actionOk = restart.gameObject.AddComponent<ActionRestartLevel>();
+		UIOneClickButton quit = Button(menu, "Quit", 0, -100);
+		quit.actionOk = quit.gameObject.AddComponent<ActionQuitLevel>();
+	}
+
+	static void Prefabs()
+	{
+		troopWarrior = Host.CreatePrefab("Warrior");
+		troopWarrior.tag = "Troop";
+		Troop troop = troopWarrior.AddComponent<Troop>();
+		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
+		GameObject body = Obj("Body", troopWarrior, 0, 0);
+		GameObject range = Obj("Range", troopWarrior, 0, 0);
+		GameObject ai = Obj("AI", troopWarrior, 0, 0);
+		troop.entityCost = Cost(troopWarrior, 50, 25);
+		troop.entityCost.deathCost = 10;
+		troopWarrior.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
+		troop.movementAgent = troopWarrior.AddComponent<KinematicAgent>();
+		troop.movementAgent.steeringAlgorithm = troopWarrior.AddComponent<SteeringSeekPath>();
+		troop.attacker = troopWarrior.AddComponent<Attacker>();
+		troop.weapon = troop.attacker.weapon = troopWarrior.AddComponent<Weapon>();
+		troop.weapon.rate = 1;
+		troop.weapon.audioWeapon = new AudioClip[0];
+		Damage damage = troopWarrior.AddComponent<Damage>();
+		damage.amount = 50; damage.armyType = ArmyType.BadBoys;
+		troop.weapon.damages = new Damage[] { damage };
+		body.AddComponent<SphereCollider>().radius = 0.5f;
+		troop.damageable = body.AddComponent<Damageable>();
+		troop.damageable.entityArmy = ArmyType.BadBoys;
+		SphereCollider sight = range.AddComponent<SphereCollider>();
+		sight.radius = 4; sight.isTrigger = true;
+		troop.attackRangeDetector = range.AddComponent<AttackRangeDetector>();
+		troop.attackRangeDetector.attacker = troop.attacker;
+		ActionTriggerer attack = ai.AddComponent<ActionTriggerer>();
+		ConditionAttackerHasTarget hasTarget = ai.AddComponent<ConditionAttackerHasTarget>();
+		hasTarget.attacker = troop.attacker; hasTarget.checkForNullTarget = false;
+		attack.condition = hasTarget;
+		attack.action = ai.AddComponent<ActionAttack>();
+		((ActionAttack)attack.action).attacker = troop.attacker;
+
+		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100);
+		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150);
+		barrackPit.AddComponent<MoneyBarrack>();
+
+		emptyGroundSlot = Host.CreatePrefab("EmptySlot");
+		emptyGroundSlot.AddComponent<BoxCollider>();
+		emptyGroundSlot.AddComponent<ClickReceiver>();
+		emptyGroundSlot.AddComponent<EmptyGroundSlot>();
+
+		moneyBanner = Host.CreatePrefab("MoneyBanner");
+		UIMoneyBanner banner = moneyBanner.AddComponent<UIMoneyBanner>();
+		banner.seconds = 1;
+		banner.springPosition = moneyBanner.AddComponent<SpringPosition>();
+		banner.labelMoney = moneyBanner.AddComponent<UILabel>();
+
+		barrackButton = Host.CreatePrefab("BarrackButton");
+		UIDoubleButton build = Button<UIDoubleButton>(barrackButton, null, 0, 0);
+		build.conditions = barrackButton.AddComponent<ConditionConstructBarrack>();
+		build.actionOk = barrackButton.AddComponent<ActionGameConstructBarrack>();
+		BarrackSlot barrackSlot = barrackButton.AddComponent<BarrackSlot>();
+		barrackSlot.sprite = barrackButton.GetComponent<UISprite>(); barrackSlot.doubleButton = build;
+
+		troopButton = Host.CreatePrefab("TroopButton");
+		UIDoubleButton buy = Button<UIDoubleButton>(troopButton, null, 0, 0);
+		buy.conditions = troopButton.AddComponent<ConditionAddTroop>();
+		buy.actionOk = troopButton.AddComponent<ActionAddTroop>();
+		troopButton.AddComponent<TroopSlot>().sprite = troopButton.GetComponent<UISprite>();
+
+		emptySlotButton = Host.CreatePrefab("EmptySlotButton");
+		emptySlotButton.AddComponent<BoxCollider>();
+		emptySlotButton.AddComponent<UISprite>().spriteName = "noneTroopButton";
+		emptySlotButton.AddComponent<TroopSlot>().sprite = emptySlotButton.GetComponent<UISprite>();
+
+		troopSlotButton = Host.CreatePrefab("TroopSlotButton");
+		GameObject sellMenu = Obj("SellMenu", troopSlotButton, 0, 60);
+		GameObject sellButton = Obj("Sell", sellMenu, 0, 0);
+		troopSlotButton.AddComponent<BoxCollider>();
+		UISprite slotSprite = troopSlotButton.AddComponent<UISprite>();
+		troopSlotButton.AddComponent<TroopSlot>().sprite = slotSprite;
+		ButtonSlotTroop slotTroop = troopSlotButton.AddComponent<ButtonSlotTroop>();
+		slotTroop.sprite = slotSprite;
+		ActionSellSlot sellSlot = troopSlotButton.AddComponent<ActionSellSlot>();
+		sellSlot.slotGameObject = troopSlotButton;
+		SpringPosition sellSpring = sellMenu.AddComponent<SpringPosition>();
+		sellSpring.enabled = false;
+		slotTroop.springMenu = sellMenu.AddComponent<SpringMenu>();
+		slotTroop.springMenu.springPosition = sellSpring;
+		sellButton.AddComponent<BoxCollider>();
+		sellButton.AddComponent<UIDoubleButton>().actionOk = sellSlot;
+
+		star = Host.CreatePrefab("Star");
+		star.AddComponent<UISprite>().spriteName = "star";
+		star.AddComponent<TweenScale>().from = Vector3.zero;
+
+		flagNext = Host.CreatePrefab("FlagNext");
+		flagNext.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+		flagDone = Host.CreatePrefab("FlagConquered");
+		flagDone.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+	}
+
+	static GameObject MakeBarrack(string name, TypeBarrack type, float cost)
+	{
+		GameObject go = Host.CreatePrefab(name);
+		go.tag = Barrack.BARRACK_TAG;
+		Barrack barrack = go.AddComponent<Barrack>();
+		barrack.typeBarrack = type;
+		barrack.sprite = "iconBarrack";
+		barrack.m_maxPopulation = 3;
+		barrack.troopsAvailable = new TypeTroop[] { TypeTroop.Warrior };
+		Cost(go, cost, cost / 2);
+		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
+		go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		go.AddComponent<ClickReceiver>();
+		Host.RegisterPrefab(name, go);
+		return go;
+	}
+
+	static EntityCost Cost(GameObject go, float cost, float sellPrice)
+	{
+		EntityCost entityCost = go.AddComponent<EntityCost>();
+		entityCost.cost = cost;
+		entityCost.sellPrice = sellPrice;
+		return entityCost;
+	}
+
+	// A top-level object, kept inactive until the scene is complete (Wake).
+	static GameObject Root(string name, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (tag != null) go.tag = tag;
+		roots.Add(go);
+		return go;
+	}
+
+	// Wakes the scene's objects in the order they were built.
+	static void Wake()
+	{
+		foreach (GameObject go in roots) go.SetActive(true);
+		roots.Clear();
+	}
+
+	// A child at (x, y) in the parent's plane, or at (x, 0, y) on the map when flat.
+	static GameObject Obj(string name, GameObject parent, float x, float y, bool flat = false, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = flat ? new Vector3(x, 0, y) : new Vector3(x, y, 0);
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	static UILabel Label(GameObject parent, string name, float x, float y)
+	{
+		return Obj(name, parent, x, y).AddComponent<UILabel>();
+	}
+
+	static UIOneClickButton Button(GameObject parent, string name, float x, float y)
+	{
+		return Button<UIOneClickButton>(parent, name, x, y);
+	}
+
+	// A button: a collider that takes the touch, its sprite and the button script (on the
+	// parent itself when no name is given).
+	static T Button<T>(GameObject parent, string name, float x, float y) where T : UIOneClickButton
+	{
+		GameObject go = name == null ? parent : Obj(name, parent, x, y);
+		go.AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
+		UISprite sprite = go.AddComponent<UISprite>();
+		T button = go.AddComponent<T>();
+		button.imageSprite = sprite;
+		return button;
+	}
+
+	static CombinedActions Combined(GameObject go, params IAction[] actions)
+	{
+		CombinedActions combined = go.AddComponent<CombinedActions>();
+		combined.actions = actions;
+		return combined;
+	}
+
+	// A black bar that slides in from `hidden` to `shown` (height) when played.
+	static TweenPosition Bar(GameObject parent, string name, float hidden, float shown)
+	{
+		TweenPosition tween = Obj(name, parent, 0, hidden).AddComponent<TweenPosition>();
+		tween.from = new Vector3(0, hidden, 0);
+		tween.to = new Vector3(0, shown, 0);
+		tween.duration = 0.5f;
+		tween.enabled = false;
+		return tween;
+	}
+
+	// A menu that springs from `hidden` to `shown` (local positions); inactive until shown.
+	static SpringMenu Spring(GameObject parent, string name, Vector3 hidden, Vector3 shown)
+	{
+		GameObject go = Obj(name, parent, hidden.x, hidden.y);
+		go.SetActive(false);
+		SpringPosition spring = go.AddComponent<SpringPosition>();
+		spring.target = shown;
+		spring.enabled = false;
+		SpringMenu menu = go.AddComponent<SpringMenu>();
+		menu.springPosition = spring;
+		return menu;
+	}
+}

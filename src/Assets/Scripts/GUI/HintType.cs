@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum HintType {
+	Advice,
+	GameMechanics,
+	Warning,
+	Enemy,
+	Barrack,
+	Troop
+}

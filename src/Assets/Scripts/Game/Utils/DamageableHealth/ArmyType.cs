@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ArmyType {
+	None,
+	Wizard,
+	BadBoys
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum DamageType {
+	Normal,
+	Demolition,
+	Elemental,
+	Magic,
+	Everything
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum EnemyType {
+	Any,
+	Tower,
+	Turret,
+	Wizard,
+	Trap,
+	Door
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum TypeDelay {
+	Seconds,
+	Frames,
+	EndOfFrame,
+	FixedUpdate
+}

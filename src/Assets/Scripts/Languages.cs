@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The names equal the language tables (Resources/English.txt, Resources/Spanish.txt).
+public enum Languages {
+	English,
+	Spanish
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface AttackerDelegate {
+	Damageable SelectTarget();
+	void OnEntityDead(Damageable target);
+}

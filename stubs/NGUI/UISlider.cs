@@ -1,0 +1,12 @@
+// Stands in for NGUI 2's UISlider: the bar's value, 0..1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+	float mValue = 1f;
+	public float sliderValue
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}

@@ -1,0 +1,170 @@
+// Stands in for the Unity engine's legacy Animation: clips with a length, named states with speed and time, Play,
+// CrossFade, Stop, isPlaying (a non-looping state ends after its length in scaled time). Nothing is animated.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public sealed class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public float frameRate = 30f;
+		public WrapMode wrapMode;
+	}
+
+	public sealed class AnimationState
+	{
+		internal Animation owner;
+		internal bool playing;
+		double mTime;
+		double mStamp;	// Time.time when mTime was last folded
+		float mSpeed = 1f;
+
+		public AnimationClip clip;
+		public string name;
+		public WrapMode wrapMode;
+		public float weight = 1f;
+
+		public float length { get { return clip != null ? clip.length : 0f; } }
+		public float speed
+		{
+			get { return mSpeed; }
+			set { Fold(); mSpeed = value; }
+		}
+		public float time
+		{
+			get { Fold(); return (float)mTime; }
+			set { mTime = value; mStamp = Time.mTime; }
+		}
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 0f; }
+			set { time = value * length; }
+		}
+		public bool enabled
+		{
+			get { return IsPlaying; }
+			set { Fold(); playing = value; }
+		}
+		void Fold()
+		{
+			if (playing) mTime += (Time.mTime - mStamp) * mSpeed;
+			mStamp = Time.mTime;
+		}
+		internal bool IsPlaying
+		{
+			get
+			{
+				if (!playing) return false;
+				WrapMode w = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode;
+				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) return true;
+				Fold();
+				if (mSpeed >= 0f ? mTime >= length : mTime <= 0f) playing = false;
+				return playing;
+			}
+		}
+		// an already playing state is not rewound
+		internal void Start()
+		{
+			if (IsPlaying) return;
+			mStamp = Time.mTime;
+			if (mSpeed < 0f && mTime <= 0f) mTime = length;
+			else if (mSpeed >= 0f) mTime = 0;
+			playing = true;
+		}
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		[NonSerialized] Dictionary<string, AnimationState> mStates;
+		List<AnimationClip> mClips = new List<AnimationClip>();
+		List<string> mNames = new List<string>();
+
+		Dictionary<string, AnimationState> States
+		{
+			get
+			{
+				if (mStates == null)
+				{
+					mStates = new Dictionary<string, AnimationState>();
+					if (clip != null) AddState(clip, clip.name);
+					for (int i = 0; i < mClips.Count; i++) AddState(mClips[i], mNames[i]);
+				}
+				return mStates;
+			}
+		}
+		void AddState(AnimationClip c, string name)
+		{
+			if (mStates.ContainsKey(name)) return;
+			AnimationState s = new AnimationState();
+			s.owner = this; s.clip = c; s.name = name; s.wrapMode = c.wrapMode;
+			mStates[name] = s;
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			mClips.Add(clip);
+			mNames.Add(newName);
+			if (mStates != null) AddState(clip, newName);
+		}
+		public AnimationClip GetClip(string name)
+		{
+			AnimationState s;
+			return States.TryGetValue(name, out s) ? s.clip : null;
+		}
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				return States.TryGetValue(name, out s) ? s : null;
+			}
+		}
+		public int GetClipCount() { return States.Count; }
+		public IEnumerator GetEnumerator() { return new List<AnimationState>(States.Values).GetEnumerator(); }
+
+		public bool isPlaying
+		{
+			get
+			{
+				foreach (AnimationState s in States.Values)
+					if (s.IsPlaying) return true;
+				return false;
+			}
+		}
+		public bool IsPlaying(string name)
+		{
+			AnimationState s = this[name];
+			return s != null && s.IsPlaying;
+		}
+
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string animation)
+		{
+			AnimationState s = this[animation];
+			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
+			foreach (AnimationState o in States.Values)
+				if (o != s) o.playing = false;
+			s.Start();
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public void Stop()
+		{
+			foreach (AnimationState s in States.Values) { s.playing = false; s.time = 0f; }
+		}
+		public void Stop(string name)
+		{
+			AnimationState s = this[name];
+			if (s != null) { s.playing = false; s.time = 0f; }
+		}
+		public void Sample() { }
+	}
+}

@@ -1,0 +1,250 @@
+// Stands in for the Unity engine's rendering holders, whose state the scripts write and read back; nothing is drawn:
+// Renderer (per-renderer material instance, bounds), MeshRenderer, SkinnedMeshRenderer, ParticleSystemRenderer,
+// LineRenderer, Material, Shader.Find, Texture2D pixels, Mesh, MeshFilter, ParticleSystem, Light, Terrain, TerrainData, GUI.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Shader : Object
+	{
+		static Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!shaders.TryGetValue(name, out s) || s == null)
+			{
+				s = new Shader();
+				s.name = name;
+				shaders[name] = s;
+			}
+			return s;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Color color = Color.white;
+		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			name = source.name;
+			shader = source.shader;
+			color = source.color;
+			textures = new Dictionary<string, Texture>(source.textures);
+		}
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
+		public Texture GetTexture(string propertyName)
+		{
+			Texture t;
+			return textures.TryGetValue(propertyName, out t) ? t : null;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material mShared;
+		[NonSerialized] Material mInstance;
+
+		public Material sharedMaterial { get { return mShared; } set { mShared = value; mInstance = null; } }
+		// the renderer's own copy, made on first use (as Unity's renderer.material)
+		public Material material
+		{
+			get
+			{
+				if (mInstance == null)
+				{
+					// no material assigned: an instance of a default one, so that tints still read back
+					mInstance = mShared != null ? new Material(mShared) : new Material(Shader.Find("Diffuse"));
+					mInstance.name = (mShared != null ? mShared.name : "Default-Diffuse") + " (Instance)";
+					mShared = mInstance;
+				}
+				return mInstance;
+			}
+			set { mShared = value; mInstance = value; }
+		}
+		// the mesh's bounds (MeshFilter) or a unit cube, scaled and placed by the transform
+		public Bounds bounds
+		{
+			get
+			{
+				Transform t = transform;
+				MeshFilter mf = GetComponent<MeshFilter>();
+				Bounds local = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
+				Vector3 c = t.TransformPoint(local.center);
+				Vector3 h = Vector3.Scale(local.extents, t.lossyScale);
+				Quaternion q = t.rotation;
+				Vector3 ax = q * Vector3.right, ay = q * Vector3.up, az = q * Vector3.forward;
+				Vector3 e = new Vector3(
+					Mathf.Abs(ax.x * h.x) + Mathf.Abs(ay.x * h.y) + Mathf.Abs(az.x * h.z),
+					Mathf.Abs(ax.y * h.x) + Mathf.Abs(ay.y * h.y) + Mathf.Abs(az.y * h.z),
+					Mathf.Abs(ax.z * h.x) + Mathf.Abs(ay.z * h.y) + Mathf.Abs(az.z * h.z));
+				return new Bounds(c, e * 2f);
+			}
+		}
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+	public class ParticleSystemRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		public List<Vector3> positions = new List<Vector3>();
+		public void SetVertexCount(int count)
+		{
+			while (positions.Count < count) positions.Add(Vector3.zero);
+			if (positions.Count > count) positions.RemoveRange(count, positions.Count - count);
+		}
+		public void SetPosition(int index, Vector3 position)
+		{
+			if (index >= positions.Count) SetVertexCount(index + 1);
+			positions[index] = position;
+		}
+		public void SetWidth(float start, float end) { }
+		public void SetColors(Color start, Color end) { }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public TextureFormat format;
+
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		{
+			this.width = width;
+			this.height = height;
+			this.format = format;
+			pixels = new Color[width * height];
+			for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color(1f, 1f, 1f, 1f);
+		}
+		// Alpha8 keeps only alpha (the colour reads back as white with that alpha)
+		public void SetPixel(int x, int y, Color color)
+		{
+			if (x < 0 || y < 0 || x >= width || y >= height) return;
+			pixels[y * width + x] = format == TextureFormat.Alpha8 ? new Color(1f, 1f, 1f, Mathf.Clamp01(color.a)) : color;
+		}
+		public Color GetPixel(int x, int y)
+		{
+			x = Mathf.Clamp(x, 0, width - 1);
+			y = Mathf.Clamp(y, 0, height - 1);
+			return pixels[y * width + x];
+		}
+		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public void SetPixels(Color[] colors) { for (int i = 0; i < colors.Length && i < pixels.Length; i++) SetPixel(i % width, i / width, colors[i]); }
+		public void Apply() { }
+	}
+
+	public sealed class Mesh : Object
+	{
+		Vector3[] mVertices = new Vector3[0];
+		int[] mTriangles = new int[0];
+		public Bounds bounds;
+		public Vector2[] uv = new Vector2[0];
+		public Color[] colors = new Color[0];
+
+		public Vector3[] vertices { get { return (Vector3[])mVertices.Clone(); } set { mVertices = (Vector3[])value.Clone(); } }
+		public int[] triangles { get { return (int[])mTriangles.Clone(); } set { mTriangles = (int[])value.Clone(); } }
+		public int vertexCount { get { return mVertices.Length; } }
+		public void RecalculateBounds()
+		{
+			if (mVertices.Length == 0) { bounds = new Bounds(); return; }
+			Bounds b = new Bounds(mVertices[0], Vector3.zero);
+			foreach (Vector3 v in mVertices) b.Encapsulate(v);
+			bounds = b;
+		}
+		public void RecalculateNormals() { }
+		public void Clear() { mVertices = new Vector3[0]; mTriangles = new int[0]; }
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+		public Mesh mesh { get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; } set { sharedMesh = value; } }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float startSize = 1f;
+		public float startSpeed = 5f;
+		public float startLifetime = 5f;
+		public float duration = 5f;
+		public bool loop = true;
+		public bool playOnAwake = true;
+		public float playbackSpeed = 1f;
+		[NonSerialized] bool mPlaying;
+		[NonSerialized] float mTime;
+
+		public bool isPlaying { get { return mPlaying; } }
+		public bool isStopped { get { return !mPlaying; } }
+		public float time { get { return mTime; } set { mTime = value; } }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren)
+		{
+			mPlaying = true;
+			if (withChildren) foreach (ParticleSystem p in Children()) p.mPlaying = true;
+		}
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren)
+		{
+			mPlaying = false;
+			if (withChildren) foreach (ParticleSystem p in Children()) p.mPlaying = false;
+		}
+		public void Clear() { }
+		public void Simulate(float t) { Simulate(t, true, true); }
+		public void Simulate(float t, bool withChildren, bool restart)
+		{
+			mTime = restart ? t : mTime + t;
+			mPlaying = false;
+		}
+		ParticleSystem[] Children() { return GetComponentsInChildren<ParticleSystem>(true); }
+	}
+
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+		public float range = 10f;
+		public Color color = Color.white;
+	}
+
+	public sealed class TerrainData : Object
+	{
+		public int alphamapWidth = 512;
+		public int alphamapHeight = 512;
+		public Vector3 size = new Vector3(500f, 600f, 500f);
+	}
+
+	public class Terrain : Behaviour
+	{
+		public TerrainData terrainData;
+		// the first enabled Terrain of the scene
+		public static Terrain activeTerrain
+		{
+			get
+			{
+				foreach (Terrain t in World.SceneComponents<Terrain>())
+					if (t.enabled) return t;
+				return null;
+			}
+		}
+		public float SampleHeight(Vector3 worldPosition) { return 0f; }
+	}
+
+	public static class GUI
+	{
+		public static void DrawTexture(Rect position, Texture image) { }
+	}
+}

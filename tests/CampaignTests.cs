@@ -1,0 +1,358 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The start, the campaign and the level flow (issue 7): J01-J09 and J42 played through the
+// scenes of example/, started as the player starts them, and the rules they rest on.
+public class CampaignTests
+{
+	// A new world on the scenes of example/, with its own saved data, then the main menu.
+	static string NewGame(string savedLevels = null)
+	{
+		Host.Reset();
+		string prefs = Path.GetTempFileName();
+		Host.playerPrefsPath = prefs;
+		if (savedLevels != null) PlayerPrefs.SetString("LEVELS_DATA", "<Datagame><Levels>" + savedLevels + "</Levels></Datagame>");
+		Scenes.RegisterAll();
+		Load("MainMenu");
+		return prefs;
+	}
+
+	static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Host.Run(0.2f);
+	}
+
+	static string Saved(int id, int score, bool completed, float bestTime = -1)
+	{
+		return "<Level id=\"" + id + "\" score=\"" + score + "\" unlocked=\"True\" completed=\"" + completed + "\" bestTime=\"" + bestTime + "\"/>";
+	}
+
+	static GameObject Find(string name)
+	{
+		return Scenes.Find(name);
+	}
+
+	// The player's touch, a frame after the button appeared (buttons read their state in Update).
+	static void Tap(GameObject go)
+	{
+		Assert.NotNull(go);
+		Host.Run(0.04f);
+		Host.Tap(go);
+		Host.Run(0.04f);
+	}
+
+	static void Tap(string name)
+	{
+		Tap(Find(name));
+	}
+
+	static string Text(string name)
+	{
+		return Find(name).GetComponent<UILabel>().text;
+	}
+
+	static T One<T>() where T : Object
+	{
+		return Object.FindObjectOfType(typeof(T)) as T;
+	}
+
+	// In a level: skip the intro, build a barrack, buy a warrior, let it take the tower.
+	static void WinLevel()
+	{
+		Tap("SkipIntro");
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
+		Tap(One<ActionAddTroop>().gameObject);
+		Tap(One<ActionAddTroop>().gameObject);
+		for (int i = 0; i < 100 && Find("Victory") == null; i++) Host.Run(0.5f);
+	}
+
+	[Fact]
+	public void J01_AWonLevelIsCompletedWithItsStarsAndTimeAndUnlocksTheNextAcrossRuns()
+	{
+		string prefs = NewGame();
+		Assert.Null(Find("Flag1"));
+		Tap("Start");
+		WinLevel();
+		Tap("Quit");
+		LevelInfo info = GameManager.instance.GetInfoForLevel(0);
+		Assert.True(info.completed);
+		Assert.Equal(3, info.score);
+		Assert.InRange(info.bestTime, 0.1f, 60f);
+		Assert.NotNull(Find("Flag1"));
+
+		Host.Reset();
+		Host.playerPrefsPath = prefs;
+		Scenes.RegisterAll();
+		Load("MainMenu");
+		Assert.True(GameManager.instance.GetInfoForLevel(0).completed);
+		Assert.Equal(info.bestTime, GameManager.instance.GetInfoForLevel(0).bestTime);
+		Assert.True(GameManager.instance.IsLevelAvailable(1));
+		Assert.False(GameManager.instance.IsLevelAvailable(2));
+	}
+
+	[Fact]
+	public void J02_FlagsOfOpenLevelsShowTheLevelAndPlayLoadsItThroughTheLoadingScreen()
+	{
+		NewGame(Saved(0, 2, true, 75) + Saved(1, 0, false));
+		Assert.Null(Find("Flag2"));
+		Renderer done = Find("Flag0").GetComponentInChildren<MeshRenderer>();
+		Assert.Equal(new LevelFlag().colorForScores[1], done.material.color);
+		Assert.NotNull(Find("Flag1").GetComponentInChildren<MeshRenderer>());
+
+		Tap("Flag0");
+		Assert.Equal("The Border Village", Text("Name"));
+		Assert.Equal("01:15", Text("BestTime"));
+		Assert.Equal(Color.white, Find("Star1").GetComponent<UISprite>().color);
+		Assert.NotEqual(Color.white, Find("Star2").GetComponent<UISprite>().color);
+		Tap("Flag1");
+		Assert.Equal("The Dark Forest", Text("Name"));
+		Assert.Equal("--:--", Text("BestTime"));
+
+		Host.Run(0.04f);
+		Host.Tap(Find("Play"));
+		Host.Step(0.02f);
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		Assert.Equal("Level02", PlayerPrefs.GetString("level"));
+		Host.Run(0.1f);
+		Assert.Equal("Level02", Application.loadedLevelName);
+		Assert.Equal(1, LevelManager.Instance.idlevel);
+		Assert.Equal(400f, ResourceManager.GetResourceManager().gold);
+	}
+
+	[Fact]
+	public void J03_StartLoadsTheTutorialExitAndTheBackKeyQuit()
+	{
+		NewGame();
+		Tap("Exit");
+		Assert.True(Host.quitRequested);
+		Host.quitRequested = false;
+		Host.PressKey(KeyCode.Escape);
+		Host.Run(0.04f);
+		Assert.True(Host.quitRequested);
+		Tap("Start");
+		Assert.Equal("Tutorial", Application.loadedLevelName);
+		Assert.NotNull(LevelManager.Instance);
+	}
+
+	[Fact]
+	public void J04_EraseAllDataForgetsTheCampaign()
+	{
+		NewGame(Saved(0, 3, true, 50) + Saved(1, 0, false));
+		PlayerPrefs.SetInt("music", 0);
+		Tap("EraseData");
+		Assert.False(PlayerPrefs.HasKey("music"));
+		Assert.Null(Find("Flag1"));
+		Load("MainMenu");
+		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+		Assert.Equal(0, GameManager.instance.GetPointsUnlocked());
+		Assert.False(GameManager.instance.IsLevelAvailable(1));
+	}
+
+	[Fact]
+	public void J05_TheLevelLoadsItsDataFliesTheIntroAndBeginsWhenItEndsOrIsSkipped()
+	{
+		NewGame();
+		Tap("Start");
+		LevelManager level = LevelManager.Instance;
+		MovementCamera intro = Find("UI Root (3D)").GetComponent<MovementCamera>();
+		Assert.Equal(300f, level.levelGameTime);
+		Assert.Equal(new float[] { 240, 180, 120 }, level.victoryTimes);
+		Assert.Equal(300f, ResourceManager.GetResourceManager().gold);
+		Assert.True(intro.isMoving);
+		Assert.NotNull(Find("BlackBars"));
+		Assert.Equal(0, (int)Find("Main Camera").GetComponent<UICamera>().eventReceiverMask);
+		Assert.False(level.beginLevel);
+
+		int starts = 0;
+		level.startListeners += delegate { starts++; };
+		Tap("SkipIntro");
+		Assert.False(intro.isMoving);
+		Assert.True(level.beginLevel);
+		ResourceManager.GetResourceManager().gold -= 10;
+		Assert.Equal(1, starts);
+		Assert.Equal(level.initialPosition, intro.transform.position);
+		Assert.Null(Find("SkipIntro"));
+		Assert.Equal(-1, (int)Find("Main Camera").GetComponent<UICamera>().eventReceiverMask);
+
+		Load("Tutorial");
+		Host.Run(7f);
+		Assert.False(LevelManager.Instance.beginLevel);
+		Host.Run(1.5f);
+		Assert.True(LevelManager.Instance.beginLevel);
+		Assert.Null(Find("BlackBars"));
+	}
+
+	[Fact]
+	public void J06_TheClockRunsAndTheLevelIsLostWhenTimeRunsOut()
+	{
+		NewGame();
+		Tap("Start");
+		Tap("SkipIntro");
+		Host.Run(10f);
+		Assert.InRange(LevelManager.Instance.levelGameTime, 289f, 291f);
+		Assert.Matches("04:(49|50)", Text("Clock"));
+		Host.Run(300f, 0.1f);
+		Assert.NotNull(Find("Defeat"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("0"));
+		Tap("Quit");
+		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+	}
+
+	[Fact]
+	public void J07_TheEndScreenShowsTheTimeAndTheStarsAndStopsTheMusic()
+	{
+		NewGame();
+		Tap("Start");
+		AudioSource music = Find("Music").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		WinLevel();
+		Host.Run(1f);
+		Assert.Equal(3, Find("Stars").transform.childCount);
+		Assert.StartsWith("00:0", Text("Time"));
+		Assert.Null(Find("NotQuickEnough"));
+		Assert.Null(Find("InGameGUI"));
+		Assert.False(music.isPlaying);
+	}
+
+	[Fact]
+	public void J08_PauseResumeRestartWithoutTheIntroAndQuit()
+	{
+		NewGame();
+		Tap("Start");
+		Tap("SkipIntro");
+		Tap("Pause");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(Find("PauseMenu"));
+		Assert.Null(Find("InGameGUI"));
+		float clock = LevelManager.Instance.levelGameTime;
+		Host.Run(2f);
+		Assert.Equal(clock, LevelManager.Instance.levelGameTime);
+		Tap("Resume");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotNull(Find("InGameGUI"));
+		Assert.Null(Find("PauseMenu"));
+
+		Tap("Pause");
+		Tap("Restart");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("Tutorial", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt(GameManager.INTRO_SHOULD_PLAY));
+		Assert.False(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
+		Assert.True(LevelManager.Instance.beginLevel);
+		Assert.Equal(300f, LevelManager.Instance.levelGameTime, 0);
+
+		Tap("Pause");
+		Tap("Quit");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J09_TheSpeedButtonCyclesOneTwoThree()
+	{
+		NewGame();
+		Tap("Start");
+		Tap("Speed");
+		Assert.Equal(2f, Time.timeScale);
+		Tap("Speed");
+		Assert.Equal(3f, Time.timeScale);
+		Tap("Speed");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J42_TheEndingCountsTheStarsAndShowsTheFullOrPartialTextOnce()
+	{
+		NewGame(Saved(0, 3, true) + Saved(1, 3, true) + Saved(2, 3, true));
+		Assert.Equal(UITextOf("ENDING_DESC_FULL"), Text("Message"));
+		Assert.Equal("/9", Text("Total"));
+		Host.Run(2.5f);
+		Assert.Equal("9", Text("Counter"));
+		Assert.NotNull(Find("FullEnding"));
+		Tap("OK");
+		Assert.Null(Find("EndOfGame"));
+		Load("MainMenu");
+		Assert.Null(Find("EndOfGame"));
+
+		NewGame(Saved(0, 3, true) + Saved(1, 1, true) + Saved(2, 1, true));
+		Assert.Null(Find("EndOfGame"));
+		PlayerPrefs.SetInt("lastLevelPlayed", 2);
+		Load("MainMenu");
+		Assert.Equal(UITextOf("ENDING_DESC_PARTIAL"), Text("Message"));
+		Host.Run(2.5f);
+		Assert.Equal("5", Text("Counter"));
+		Assert.Null(Find("FullEnding"));
+		Tap("OK");
+		Load("MainMenu");
+		Assert.Null(Find("EndOfGame"));
+	}
+
+	static string UITextOf(string key)
+	{
+		return Localization.Localize(key);
+	}
+
+	// Rules
+
+	[Theory]
+	[InlineData(241f, 3)]
+	[InlineData(240f, 2)]
+	[InlineData(181f, 2)]
+	[InlineData(121f, 1)]
+	[InlineData(1f, 0)]
+	[InlineData(-0.5f, -1)]
+	public void StarsComeFromTheTimeLeft(float timeLeft, int stars)
+	{
+		NewGame();
+		Load("Level01");
+		LevelManager.Instance.levelGameTime = timeLeft;
+		LevelManager.Instance.GameResult();
+		Assert.Equal(stars, PlayerPrefs.GetInt("0"));
+		Assert.Equal(300f - timeLeft, PlayerPrefs.GetFloat("time"), 3);
+	}
+
+	[Fact]
+	public void AResultCompletesTheLevelUnlocksItsSuccessorsAndKeepsTheBestTimeAndScore()
+	{
+		NewGame(Saved(0, 3, true, 50));
+		GameManager.instance.SaveResultLevel(1, 0, 80f);
+		Load("MainMenu");
+		LevelInfo info = GameManager.instance.GetInfoForLevel(0);
+		Assert.Equal(50f, info.bestTime);
+		Assert.Equal(3, info.score);
+		GameManager.instance.SaveResultLevel(2, 0, 40f);
+		Load("MainMenu");
+		Assert.Equal(40f, GameManager.instance.GetInfoForLevel(0).bestTime);
+
+		NewGame();
+		GameManager.instance.SaveResultLevel(-1, 0, 300f);
+		Load("MainMenu");
+		Assert.False(GameManager.instance.IsLevelAvailable(1));
+		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+		GameManager.instance.SaveResultLevel(0, 0, 100f);
+		Load("MainMenu");
+		Assert.True(GameManager.instance.GetInfoForLevel(0).completed);
+		Assert.True(GameManager.instance.IsLevelAvailable(1));
+		Assert.False(GameManager.instance.IsLevelAvailable(2));
+	}
+
+	[Fact]
+	public void TheIntroPlaysAfterAFlagOrStartButNotAfterARestart()
+	{
+		NewGame(Saved(1, 0, false));
+		PlayerPrefs.SetInt(GameManager.INTRO_SHOULD_PLAY, 0);
+		Tap("Flag0");
+		Tap("Play");
+		Host.Run(0.1f);
+		Assert.Equal(1, PlayerPrefs.GetInt(GameManager.INTRO_SHOULD_PLAY));
+		Assert.True(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
+		Tap("Pause");
+		Tap("Restart");
+		Assert.False(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
+		Assert.True(LevelManager.Instance.beginLevel);
+	}
+}

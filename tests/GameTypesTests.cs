@@ -1,0 +1,71 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The helpers of issue 4 as the jobs use them: arrows and bolts (BallisticVelocity), troops gathering round a
+// target (AngleDir), UI and world objects made from prefabs (GameObjectUtils).
+public class GameTypesTests
+{
+	static Vector3 Fly(Vector3 from, Vector3 velocity, Vector3 to)
+	{
+		// Steps the flight under Physics.gravity and returns the point closest to the target.
+		Vector3 p = from, best = from;
+		for (int i = 0; i < 20000; i++)
+		{
+			float dt = 0.0005f;
+			p += velocity * dt + Physics.gravity * (0.5f * dt * dt);
+			velocity += Physics.gravity * dt;
+			if ((p - to).sqrMagnitude < (best - to).sqrMagnitude) best = p;
+		}
+		return best;
+	}
+
+	[Fact]
+	public void BallisticVelocityHitsTargetOnBothArcsAndRefusesOutOfReach()
+	{
+		Vector3 from = new Vector3(0f, 1f, 0f), to = new Vector3(20f, 3f, 10f);
+		bool valid;
+		Vector3 low = BallisticUtils.BallisticVelocity(from, to, 25f, out valid, false);
+		Assert.True(valid);
+		Vector3 high = BallisticUtils.BallisticVelocity(from, to, 25f, out valid, true);
+		Assert.True(valid);
+		Assert.Equal(25f, low.magnitude, 2);
+		Assert.True(high.y > low.y);
+		Assert.True(Vector3.Distance(Fly(from, low, to), to) < 0.05f);
+		Assert.True(Vector3.Distance(Fly(from, high, to), to) < 0.05f);
+
+		BallisticUtils.BallisticVelocity(from, new Vector3(200f, 0f, 0f), 10f, out valid, false);
+		Assert.False(valid);
+	}
+
+	[Fact]
+	public void AngleDirIsPlusOneRightMinusOneLeftZeroAhead()
+	{
+		Assert.Equal(1, (int)AngleDirection.AngleDir(Vector3.forward, new Vector3(1f, 0f, 1f), Vector3.up));
+		Assert.Equal(-1, (int)AngleDirection.AngleDir(Vector3.forward, new Vector3(-1f, 0f, 1f), Vector3.up));
+		Assert.Equal(0, (int)AngleDirection.AngleDir(Vector3.forward, Vector3.forward * 3f, Vector3.up));
+	}
+
+	[Fact]
+	public void GameObjectUtilsPutsTheCopyUnderItsParent()
+	{
+		Host.Reset();
+		Host.playerPrefsPath = Path.GetTempFileName();
+		GameObject parent = new GameObject("parent");
+		parent.transform.position = new Vector3(10f, 0f, 0f);
+		parent.transform.localScale = Vector3.one * 2f;
+		GameObject prefab = Host.CreatePrefab("sign");
+		prefab.transform.localPosition = new Vector3(1f, 2f, 3f);
+
+		GameObject keptLocal = GameObjectUtils.Instantiate(prefab, true, parent.transform);
+		Assert.Same(parent.transform, keptLocal.transform.parent);
+		Assert.Equal(new Vector3(1f, 2f, 3f), keptLocal.transform.localPosition);
+		Assert.Equal(Vector3.one, keptLocal.transform.localScale);
+
+		GameObject keptWorld = GameObjectUtils.Instantiate(prefab, false, parent.transform);
+		Assert.Same(parent.transform, keptWorld.transform.parent);
+		Assert.True(Vector3.Distance(new Vector3(1f, 2f, 3f), keptWorld.transform.position) < 1e-4f);
+
+		Assert.Null(GameObjectUtils.Instantiate(prefab, true, null).transform.parent);
+	}
+}

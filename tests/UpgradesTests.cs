@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Out-of-game upgrades (issue 6): J33 buying with the stars won, J34 what was bought in play in a level.
+public class UpgradesTests
+{
+	static string NewWorld()
+	{
+		Host.Reset();
+		string prefs = Path.GetTempFileName();
+		Host.playerPrefsPath = prefs;
+		return prefs;
+	}
+
+	// Levels 0, 1... won with these stars, recorded as the end of a level and the main menu do.
+	static void WinLevels(params int[] stars)
+	{
+		GameManager game = GameManager.instance;
+		game.initialLevelsDataInfo = Resources.Load("Levels") as TextAsset;
+		game.LoadData();
+		for (int i = 0; i < stars.Length; i++)
+		{
+			game.SaveResultLevel(stars[i], i, 100f);
+			game.SaveResultGame();
+		}
+	}
+
+	// The upgrades menu's manager: archers, with an elite archer (2 points) and a better heal spell (2 points).
+	static UpgradesManager MakeUpgrades()
+	{
+		GameObject prefab = Host.CreatePrefab("UpgradesManager");
+		TroopInfo archer = new TroopInfo { name = "TROOP_ARCHER", typeTroop = TypeTroop.Archer, maxChildrenInSameRow = 2 };
+		archer.children.Add(new TroopInfo { name = "UPGRADE_ELITE", upgrade = new TroopUpgradeInfo { cost = 2, troopPrefab = "Troops/ArcherElite" } });
+		archer.children.Add(new TroopInfo { name = "UPGRADE_HEAL", upgrade = new TroopUpgradeInfo { cost = 2, skill = "HealSpell" } });
+		prefab.AddComponent<UpgradesManager>().troopsInfo.Add(archer);
+		return (Object.Instantiate(prefab) as GameObject).GetComponent<UpgradesManager>();
+	}
+
+	static TroopUpgradeInfo Upgrade(UpgradesManager upgrades, int i)
+	{
+		return upgrades.troopsInfo[0].children[i].upgrade;
+	}
+
+	static GameObject TroopPrefab(string name, float cost)
+	{
+		GameObject prefab = Host.CreatePrefab(name);
+		Troop troop = prefab.AddComponent<Troop>();
+		troop.typeTroop = TypeTroop.Archer;
+		troop.damageable = prefab.AddComponent<Damageable>();
+		troop.weapon = prefab.AddComponent<Weapon>();
+		troop.weapon.damages = new Damage[0];
+		troop.entityCost = prefab.AddComponent<EntityCost>();
+		troop.entityCost.cost = cost;
+		return prefab;
+	}
+
+	[Fact]
+	public void J33_BuyAnUpgradeWithTheStarsWonAndSaveIt()
+	{
+		string prefs = NewWorld();
+		WinLevels(3);
+		UpgradesManager upgrades = MakeUpgrades();
+		Assert.Equal(3, upgrades.leftPoints);
+
+		GameObject button = Host.CreatePrefab("UpgradeButton");
+		button.AddComponent<ConditionCanPurchaseUpdateOutGame>();
+		button.AddComponent<ActionEnableUpgrade>();
+		button.AddComponent<UIUpgradeButton>();
+		GameObject menuPrefab = Host.CreatePrefab("UpgradeMenu");
+		BuildUpgradeMenu menu = menuPrefab.AddComponent<BuildUpgradeMenu>();
+		menu.troopSlotPrefab = button;
+		menu.upgradeButtonPrefab = button;
+		GameObject shown = Object.Instantiate(menuPrefab) as GameObject;
+
+		UIUpgradeButton elite = System.Array.Find(shown.GetComponentsInChildren<UIUpgradeButton>(), b => b.troopInfo.name == "UPGRADE_ELITE");
+		Assert.True(elite.GetComponent<ConditionCanPurchaseUpdateOutGame>().Test());
+		elite.GetComponent<ActionEnableUpgrade>().Act(elite.gameObject);
+		Assert.Equal(1, upgrades.leftPoints);
+
+		ActionSaveData save = new GameObject("Save").AddComponent<ActionSaveData>();
+		save.updateManager = upgrades;
+		save.Act(save.gameObject);
+
+		Host.Reset();
+		Host.playerPrefsPath = prefs;
+		Assert.Equal(1, MakeUpgrades().leftPoints);
+		Assert.Equal("Troops/ArcherElite", PlayerPrefs.GetString("Archer"));
+	}
+
+	[Fact]
+	public void UpgradeCostingMoreThanThePointsLeftIsRefused()
+	{
+		NewWorld();
+		WinLevels(3);
+		UpgradesManager upgrades = MakeUpgrades();
+		upgrades.EnableUpgrade(Upgrade(upgrades, 0));
+		ConditionCanPurchaseUpdateOutGame condition = new GameObject("Buy").AddComponent<ConditionCanPurchaseUpdateOutGame>();
+		condition.SetUpgradeInfo(Upgrade(upgrades, 1));
+		Assert.False(condition.Test());
+		upgrades.EnableUpgrade(Upgrade(upgrades, 1));
+		Assert.False(Upgrade(upgrades, 1).enabled);
+		Assert.Equal(1, upgrades.leftPoints);
+	}
+
+	[Fact]
+	public void ResetGivesEveryPointBack()
+	{
+		NewWorld();
+		WinLevels(3, 1);
+		UpgradesManager upgrades = MakeUpgrades();
+		upgrades.EnableUpgrade(Upgrade(upgrades, 0));
+		upgrades.EnableUpgrade(Upgrade(upgrades, 1));
+		Assert.Equal(0, upgrades.leftPoints);
+		new GameObject("Reset").AddComponent<ActionResetUpgradePoints>().Act(null);
+		Assert.Equal(4, upgrades.leftPoints);
+	}
+
+	[Fact]
+	public void J34_BoughtTroopAndSkillAreInPlayInALevel()
+	{
+		NewWorld();
+		WinLevels(3, 1);
+		UpgradesManager upgrades = MakeUpgrades();
+		upgrades.EnableUpgrade(Upgrade(upgrades, 0));
+		upgrades.EnableUpgrade(Upgrade(upgrades, 1));
+		upgrades.troopsInfo[0].SetPlayerPrefs();
+
+		Host.Reset();
+		GameObject elite = TroopPrefab("ArcherElite", 80f);
+		Host.RegisterPrefab("Troops/ArcherElite", elite);
+		GameObject managerPrefab = Host.CreatePrefab("TroopManager");
+		TroopManager inspector = managerPrefab.AddComponent<TroopManager>();
+		inspector.typesTroops = new TypeTroop[] { TypeTroop.Archer };
+		inspector.troopPrefabs.Add(TroopPrefab("Archer", 50f).GetComponent<Troop>());
+		inspector.troopsAlive = new List<Troop>();
+		inspector.troopsPool = new List<Troop>();
+		TroopManager manager = (Object.Instantiate(managerPrefab) as GameObject).GetComponent<TroopManager>();
+		Assert.Same(elite, manager.troopPrefabs[0].gameObject);
+		Assert.Equal(80f, manager.GetTroopDataSummary(TypeTroop.Archer).cost);
+
+		GameObject sphere = new GameObject("HealSphere");
+		HealthDamage heal = sphere.AddComponent<HealthDamage>();
+		heal.amount = 20f;
+		HealSpellUpdater skill = sphere.AddComponent<HealSpellUpdater>();
+		skill.internalName = "HealSpell";
+		skill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
+		Host.Step(0.02f);
+		Assert.Equal(30f, heal.amount);
+	}
+}
