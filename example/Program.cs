@@ -56,6 +56,7 @@ public static class Program
 		LevelInfo info = game.GetInfoForLevel(0);
 		Say("Back in the main menu: level 1 completed: " + info.completed + ", stars saved " + info.score + ", best time " + info.bestTime.ToString("0.0")
 			+ " s, level 2 open: " + game.IsLevelAvailable(1) + ", " + game.GetPointsUnlocked() + "/" + game.GetMaxPoints() + " stars");
+		foreach (string e in Host.errors) Say("ERR " + e);
 	}
 
 	static void Tap(GameObject go)

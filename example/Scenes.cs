@@ -5,10 +5,11 @@ using UnityEngine;
 // The host's part of the scenes: Unity would load them from scene files; here each one is built
 // in code out of the game's own classes with their inspector values. No game logic lives here.
 // Objects are built inactive, so that every field is set before Awake, then woken in order.
-public static class Scenes
+public static partial class Scenes
 {
-	public static GameObject barrackGround, barrackPit, troopWarrior, emptyGroundSlot;
-	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone;
+	public const int GuiLayer = 8;
+	public static GameObject barrackGround, barrackPit, troopWarrior, troopVeteran, emptyGroundSlot;
+	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone, upgradeRoot, upgradeButton;
 	static List<GameObject> roots = new List<GameObject>();
 
 	// Registers every scene the code loads by name (build index = order) and the prefabs.
@@ -46,15 +47,18 @@ public static class Scenes
 		GameManager gm = Root("GameManager", "GameManager").AddComponent<GameManager>();
 		gm.initialLevelsDataInfo = LevelsData();
 		gm.shouldLoadDataOnAwake = true;
+		UpgradesManager upgrades = Root("UpgradesManager").AddComponent<UpgradesManager>();
+		TroopInfo warrior = new TroopInfo { name = "TROOP_WARRIOR", description = "TROOP_WARRIOR_DESC", typeTroop = TypeTroop.Warrior, maxChildrenInSameRow = 2 };
+		warrior.children.Add(new TroopInfo { name = "UPGRADE_VETERAN", description = "UPGRADE_VETERAN_DESC", upgrade = new TroopUpgradeInfo { cost = 2, troopPrefab = "Troops/WarriorVeteran" } });
+		warrior.children.Add(new TroopInfo { name = "UPGRADE_LOOT", description = "UPGRADE_LOOT_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "LootResources" } });
+		upgrades.troopsInfo.Add(warrior);
 		SceneCamera(Root("Map Camera"));
 
 		GameObject panel = Gui();
-		Obj("Start", panel, 0, 100).AddComponent<BoxCollider>().gameObject.AddComponent<UIButtonStart>();
-		Obj("Exit", panel, 0, -100).AddComponent<BoxCollider>().gameObject.AddComponent<UIButtonExit>();
+		Clickable(panel, "Start", 0, 100).AddComponent<UIButtonStart>();
+		Clickable(panel, "Exit", 0, -100).AddComponent<UIButtonExit>();
 		UIOneClickButton erase = Button(panel, "EraseData", 400, -300);
-		CombinedActions eraseActions = erase.gameObject.AddComponent<CombinedActions>();
-		eraseActions.actions = new IAction[] { erase.gameObject.AddComponent<ActionDeleteAllData>(), erase.gameObject.AddComponent<ActionResetLevelFlags>() };
-		erase.actionOk = eraseActions;
+		erase.actionOk = Combined(erase.gameObject, erase.gameObject.AddComponent<ActionDeleteAllData>(), erase.gameObject.AddComponent<ActionResetLevelFlags>());
 
 		GameObject info = Obj("LevelPanel", panel, 300, 0);
 		info.SetActive(false);
@@ -81,6 +85,31 @@ public static class Scenes
 			flag.currentLevelFlagPrefab = flagNext; flag.badTeamFlagPrefab = flagDone;
 		}
 
+		GameObject upgradeMenu = Obj("UpgradeMenu", panel, 0, 0);
+		upgradeMenu.SetActive(false);
+		UIOneClickButton openUpgrades = Button(panel, "Upgrades", -400, -300);
+		openUpgrades.actionOk = Activate(openUpgrades.gameObject, upgradeMenu, true);
+		BuildUpgradeMenu tree = Obj("Tree", upgradeMenu, -200, -200).AddComponent<BuildUpgradeMenu>();
+		tree.troopSlotPrefab = upgradeRoot; tree.upgradeButtonPrefab = upgradeButton;
+		UILabel points = Label(upgradeMenu, "Points", 0, 300);
+		points.gameObject.AddComponent<UIShowUpgradePointsAvailable>().pointsLabel = points;
+		ShowUpgradeDetail detail = Obj("Detail", upgradeMenu, 300, 0).AddComponent<ShowUpgradeDetail>();
+		detail.nameLabel = Label(detail.gameObject, "UpgradeName", 0, 50);
+		detail.nameLabel.gameObject.AddComponent<UILocalize>();
+		detail.descriptionLabel = Label(detail.gameObject, "UpgradeDescription", 0, 0);
+		detail.descriptionLabel.gameObject.AddComponent<UILocalize>();
+		detail.costLabel = Label(detail.gameObject, "UpgradeCost", 0, -50);
+		detail.costSprite = Obj("CostIcon", detail.gameObject, -40, -50).AddComponent<UISprite>();
+		UIOneClickButton resetUpgrades = Button(upgradeMenu, "ResetUpgrades", -100, -300);
+		resetUpgrades.actionOk = resetUpgrades.gameObject.AddComponent<ActionResetUpgradePoints>();
+		UIOneClickButton back = Button(upgradeMenu, "Back", 100, -300);
+		ActionSaveData save = back.gameObject.AddComponent<ActionSaveData>();
+		save.updateManager = upgrades;
+		back.actionOk = Combined(back.gameObject, save, Activate(back.gameObject, upgradeMenu, false));
+		ShowUpgradeWarningOnLevelComplete warning = Obj("UpgradeWarning", panel, 0, 200).AddComponent<ShowUpgradeWarningOnLevelComplete>();
+		warning.warningPanel = Obj("Warning", warning.gameObject, 0, 0);
+		warning.warningPanel.SetActive(false);
+
 		UIEndOfGame end = Obj("EndOfGame", panel, 0, 0).AddComponent<UIEndOfGame>();
 		end.lastLevelId = 2;
 		end.messageLabel = Label(end.gameObject, "Message", 0, 100);
@@ -95,11 +124,8 @@ public static class Scenes
 		UIOneClickButton ok = Button(end.objectToEnable, "OK", 0, -150);
 		ActionCallMethod call = ok.gameObject.AddComponent<ActionCallMethod>();
 		call.eventReceiver = end.gameObject; call.message = "OnUserClickedOnOK";
-		ActionActivateGameObject close = ok.gameObject.AddComponent<ActionActivateGameObject>();
-		close.gameobj = end.gameObject; close.shouldActivate = false;
-		CombinedActions okActions = ok.gameObject.AddComponent<CombinedActions>();
-		okActions.actions = new IAction[] { call, close };
-		ok.actionOk = okActions;
+		ok.actionOk = Combined(ok.gameObject, call, Activate(ok.gameObject, end.gameObject, false));
+		SettingsMenu(panel);
 		Wake();
 	}
 
@@ -129,7 +155,7 @@ public static class Scenes
 		tm.troopPrefabs = new List<Troop> { troopWarrior.GetComponent<Troop>() };
 		tm.troopsPool = new List<Troop>();
 		tm.troopsAlive = new List<Troop>();
-		tm.typesTroops = new TypeTroop[0];
+		tm.typesTroops = new TypeTroop[] { TypeTroop.Warrior };
 		Root("MoneyBanners", "GUIMoneyBannerManager").AddComponent<UIMoneyBannerManager>().prefabMoneyBanner = moneyBanner;
 
 		GameObject graph = Root("Graph");
@@ -144,8 +170,7 @@ public static class Scenes
 
 		GameObject world = Root("World");
 		GameObject ground = Obj("Ground", world, 0, 0);
-		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
-		groundBox.size = new Vector3(200, 1, 200); groundBox.center = new Vector3(0, -0.5f, 0);
+		ground.AddComponent<TerrainCollider>();
 		ground.AddComponent<ClickReceiver>();
 		GameObject slot = Obj("EmptySlot", world, 0, 5, true);
 		slot.AddComponent<BoxCollider>();
@@ -271,6 +296,10 @@ public static class Scenes
 		drag.cameraScene = SceneCamera(rig);
 		drag.parentCameraScene = rig;
 		lm.draggableCamera = drag;
+		SettingsLevel(id, hud, pauseMenu, ground, drag);
+		if (id == 0) Tutorial(lm, hud, pauseAnchor, slot, tower, intro, barrackMenu);
+		Combat(id, world, hud, tower);
+		Economy(hud, barrackMenu, admin, tower, drag.cameraScene);
 		Wake();
 	}
 
@@ -292,7 +321,7 @@ public static class Scenes
 		GameObject go = Obj("Main Camera", parent, 0, 0, false, "MainCamera");
 		go.transform.localPosition = new Vector3(0, 15, -12);
 		go.transform.localRotation = Quaternion.Euler(50, 0, 0);
-		go.AddComponent<Camera>();
+		go.AddComponent<Camera>().cullingMask = ~(1 << GuiLayer);
 		return go.AddComponent<UICamera>();
 	}
 
@@ -300,6 +329,7 @@ public static class Scenes
 	static GameObject Gui()
 	{
 		GameObject root = Root("UI Root (2D)");
+		root.layer = GuiLayer;
 		root.AddComponent<UIRoot>();
 		root.transform.position = new Vector3(0, -1000, 0);
 		GameObject go = Obj("Camera2d", root, 0, 0, false, "Camera2d");
@@ -307,6 +337,7 @@ public static class Scenes
 		cam.orthographic = true;
 		cam.orthographicSize = 384;
 		cam.depth = 1;
+		cam.cullingMask = 1 << GuiLayer;
 		go.AddComponent<UICamera>();
 		GameObject panel = Obj("Panel", go, 0, 0);
 		panel.transform.localPosition = new Vector3(0, 0, 10);
@@ -323,38 +354,9 @@ public static class Scenes
 
 	static void Prefabs()
 	{
-		troopWarrior = Host.CreatePrefab("Warrior");
-		troopWarrior.tag = "Troop";
-		Troop troop = troopWarrior.AddComponent<Troop>();
-		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
-		GameObject body = Obj("Body", troopWarrior, 0, 0);
-		GameObject range = Obj("Range", troopWarrior, 0, 0);
-		GameObject ai = Obj("AI", troopWarrior, 0, 0);
-		troop.entityCost = Cost(troopWarrior, 50, 25);
-		troop.entityCost.deathCost = 10;
-		troopWarrior.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
-		troop.movementAgent = troopWarrior.AddComponent<KinematicAgent>();
-		troop.movementAgent.steeringAlgorithm = troopWarrior.AddComponent<SteeringSeekPath>();
-		troop.attacker = troopWarrior.AddComponent<Attacker>();
-		troop.weapon = troop.attacker.weapon = troopWarrior.AddComponent<Weapon>();
-		troop.weapon.rate = 1;
-		troop.weapon.audioWeapon = new AudioClip[0];
-		Damage damage = troopWarrior.AddComponent<Damage>();
-		damage.amount = 50; damage.armyType = ArmyType.BadBoys;
-		troop.weapon.damages = new Damage[] { damage };
-		body.AddComponent<SphereCollider>().radius = 0.5f;
-		troop.damageable = body.AddComponent<Damageable>();
-		troop.damageable.entityArmy = ArmyType.BadBoys;
-		SphereCollider sight = range.AddComponent<SphereCollider>();
-		sight.radius = 4; sight.isTrigger = true;
-		troop.attackRangeDetector = range.AddComponent<AttackRangeDetector>();
-		troop.attackRangeDetector.attacker = troop.attacker;
-		ActionTriggerer attack = ai.AddComponent<ActionTriggerer>();
-		ConditionAttackerHasTarget hasTarget = ai.AddComponent<ConditionAttackerHasTarget>();
-		hasTarget.attacker = troop.attacker; hasTarget.checkForNullTarget = false;
-		attack.condition = hasTarget;
-		attack.action = ai.AddComponent<ActionAttack>();
-		((ActionAttack)attack.action).attacker = troop.attacker;
+		troopWarrior = MakeWarrior("Warrior", 50);
+		troopVeteran = MakeWarrior("WarriorVeteran", 80);
+		Host.RegisterPrefab("Troops/WarriorVeteran", troopVeteran);
 
 		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100);
 		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150);
@@ -372,6 +374,7 @@ public static class Scenes
 		banner.labelMoney = moneyBanner.AddComponent<UILabel>();
 
 		barrackButton = Host.CreatePrefab("BarrackButton");
+		barrackButton.layer = GuiLayer;
 		UIDoubleButton build = Button<UIDoubleButton>(barrackButton, null, 0, 0);
 		build.conditions = barrackButton.AddComponent<ConditionConstructBarrack>();
 		build.actionOk = barrackButton.AddComponent<ActionGameConstructBarrack>();
@@ -379,17 +382,20 @@ public static class Scenes
 		barrackSlot.sprite = barrackButton.GetComponent<UISprite>(); barrackSlot.doubleButton = build;
 
 		troopButton = Host.CreatePrefab("TroopButton");
+		troopButton.layer = GuiLayer;
 		UIDoubleButton buy = Button<UIDoubleButton>(troopButton, null, 0, 0);
 		buy.conditions = troopButton.AddComponent<ConditionAddTroop>();
 		buy.actionOk = troopButton.AddComponent<ActionAddTroop>();
 		troopButton.AddComponent<TroopSlot>().sprite = troopButton.GetComponent<UISprite>();
 
 		emptySlotButton = Host.CreatePrefab("EmptySlotButton");
+		emptySlotButton.layer = GuiLayer;
 		emptySlotButton.AddComponent<BoxCollider>();
 		emptySlotButton.AddComponent<UISprite>().spriteName = "noneTroopButton";
 		emptySlotButton.AddComponent<TroopSlot>().sprite = emptySlotButton.GetComponent<UISprite>();
 
 		troopSlotButton = Host.CreatePrefab("TroopSlotButton");
+		troopSlotButton.layer = GuiLayer;
 		GameObject sellMenu = Obj("SellMenu", troopSlotButton, 0, 60);
 		GameObject sellButton = Obj("Sell", sellMenu, 0, 0);
 		troopSlotButton.AddComponent<BoxCollider>();
@@ -399,6 +405,7 @@ public static class Scenes
 		slotTroop.sprite = slotSprite;
 		ActionSellSlot sellSlot = troopSlotButton.AddComponent<ActionSellSlot>();
 		sellSlot.slotGameObject = troopSlotButton;
+		sellSlot.labelPrice = Label(sellMenu, "SellPrice", 0, 30);
 		SpringPosition sellSpring = sellMenu.AddComponent<SpringPosition>();
 		sellSpring.enabled = false;
 		slotTroop.springMenu = sellMenu.AddComponent<SpringMenu>();
@@ -406,7 +413,23 @@ public static class Scenes
 		sellButton.AddComponent<BoxCollider>();
 		sellButton.AddComponent<UIDoubleButton>().actionOk = sellSlot;
 
+		upgradeRoot = Host.CreatePrefab("UpgradeTroopSlot");
+		upgradeRoot.layer = GuiLayer;
+		upgradeRoot.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
+		upgradeRoot.AddComponent<UISprite>();
+		upgradeRoot.AddComponent<UIUpgradeButton>();
+		upgradeButton = Host.CreatePrefab("UpgradeButton");
+		upgradeButton.layer = GuiLayer;
+		GameObject bought = Obj("Bought", upgradeButton, 0, 30);
+		UIDoubleButton buyUpgrade = Button<UIDoubleButton>(upgradeButton, null, 0, 0);
+		buyUpgrade.conditions = upgradeButton.AddComponent<ConditionCanPurchaseUpdateOutGame>();
+		buyUpgrade.actionOk = upgradeButton.AddComponent<ActionEnableUpgrade>();
+		upgradeButton.AddComponent<UIUpgradeButton>().enabledSign = bought;
+		bought.AddComponent<UISprite>();
+		bought.SetActive(false);
+
 		star = Host.CreatePrefab("Star");
+		star.layer = GuiLayer;
 		star.AddComponent<UISprite>().spriteName = "star";
 		star.AddComponent<TweenScale>().from = Vector3.zero;
 
@@ -414,6 +437,50 @@ public static class Scenes
 		flagNext.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 		flagDone = Host.CreatePrefab("FlagConquered");
 		flagDone.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+		CombatPrefabs();
+	}
+
+	// A warrior: walks its path, finds enemies in its range and strikes them with its weapon.
+	static GameObject MakeWarrior(string name, float damageAmount)
+	{
+		GameObject go = Host.CreatePrefab(name);
+		go.tag = "Troop";
+		Troop troop = go.AddComponent<Troop>();
+		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
+		GameObject body = Obj("Body", go, 0, 0);
+		GameObject range = Obj("Range", go, 0, 0);
+		GameObject ai = Obj("AI", go, 0, 0);
+		troop.entityCost = Cost(go, 50, 25);
+		troop.entityCost.deathCost = 10;
+		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
+		troop.movementAgent = go.AddComponent<KinematicAgent>();
+		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
+		troop.attacker = go.AddComponent<Attacker>();
+		troop.weapon = troop.attacker.weapon = go.AddComponent<Weapon>();
+		troop.weapon.rate = 1;
+		troop.weapon.audioWeapon = new AudioClip[0];
+		Damage damage = go.AddComponent<Damage>();
+		damage.amount = damageAmount; damage.armyType = ArmyType.BadBoys;
+		troop.weapon.damages = new Damage[] { damage };
+		body.AddComponent<SphereCollider>().radius = 0.5f;
+		troop.damageable = body.AddComponent<Damageable>();
+		troop.damageable.entityArmy = ArmyType.BadBoys;
+		SphereCollider sight = range.AddComponent<SphereCollider>();
+		sight.radius = 4; sight.isTrigger = true;
+		troop.attackRangeDetector = range.AddComponent<AttackRangeDetector>();
+		troop.attackRangeDetector.attacker = troop.attacker;
+		ActionTriggerer attack = ai.AddComponent<ActionTriggerer>();
+		ConditionAttackerHasTarget hasTarget = ai.AddComponent<ConditionAttackerHasTarget>();
+		hasTarget.attacker = troop.attacker; hasTarget.checkForNullTarget = false;
+		attack.condition = hasTarget;
+		attack.action = ai.AddComponent<ActionAttack>();
+		((ActionAttack)attack.action).attacker = troop.attacker;
+		LootResources loot = go.AddComponent<LootResources>();
+		loot.weapon = troop.weapon; loot.amountMoney = 0;
+		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
+		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
+		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
+		return go;
 	}
 
 	static GameObject MakeBarrack(string name, TypeBarrack type, float cost)
@@ -463,6 +530,7 @@ public static class Scenes
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
+		go.layer = parent.layer;
 		go.transform.localPosition = flat ? new Vector3(x, 0, y) : new Vector3(x, y, 0);
 		if (tag != null) go.tag = tag;
 		return go;
@@ -478,15 +546,20 @@ public static class Scenes
 		return Button<UIOneClickButton>(parent, name, x, y);
 	}
 
-	// A button: a collider that takes the touch, its sprite and the button script (on the
-	// parent itself when no name is given).
-	static T Button<T>(GameObject parent, string name, float x, float y) where T : UIOneClickButton
+	// A widget that takes touches: its collider and its sprite (on the parent itself without a name).
+	static GameObject Clickable(GameObject parent, string name, float x, float y)
 	{
 		GameObject go = name == null ? parent : Obj(name, parent, x, y);
 		go.AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
-		UISprite sprite = go.AddComponent<UISprite>();
+		go.AddComponent<UISprite>();
+		return go;
+	}
+
+	static T Button<T>(GameObject parent, string name, float x, float y) where T : UIOneClickButton
+	{
+		GameObject go = Clickable(parent, name, x, y);
 		T button = go.AddComponent<T>();
-		button.imageSprite = sprite;
+		button.imageSprite = go.GetComponent<UISprite>();
 		return button;
 	}
 
@@ -495,6 +568,14 @@ public static class Scenes
 		CombinedActions combined = go.AddComponent<CombinedActions>();
 		combined.actions = actions;
 		return combined;
+	}
+
+	static ActionActivateGameObject Activate(GameObject go, GameObject target, bool active)
+	{
+		ActionActivateGameObject action = go.AddComponent<ActionActivateGameObject>();
+		action.gameobj = target;
+		action.shouldActivate = active;
+		return action;
 	}
 
 	// A black bar that slides in from `hidden` to `shown` (height) when played.

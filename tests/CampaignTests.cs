@@ -92,6 +92,7 @@ public class CampaignTests
 		Assert.Equal(info.bestTime, GameManager.instance.GetInfoForLevel(0).bestTime);
 		Assert.True(GameManager.instance.IsLevelAvailable(1));
 		Assert.False(GameManager.instance.IsLevelAvailable(2));
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -121,6 +122,7 @@ public class CampaignTests
 		Assert.Equal("Level02", Application.loadedLevelName);
 		Assert.Equal(1, LevelManager.Instance.idlevel);
 		Assert.Equal(400f, ResourceManager.GetResourceManager().gold);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -136,6 +138,7 @@ public class CampaignTests
 		Tap("Start");
 		Assert.Equal("Tutorial", Application.loadedLevelName);
 		Assert.NotNull(LevelManager.Instance);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -150,6 +153,7 @@ public class CampaignTests
 		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
 		Assert.Equal(0, GameManager.instance.GetPointsUnlocked());
 		Assert.False(GameManager.instance.IsLevelAvailable(1));
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -184,6 +188,7 @@ public class CampaignTests
 		Host.Run(1.5f);
 		Assert.True(LevelManager.Instance.beginLevel);
 		Assert.Null(Find("BlackBars"));
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -200,6 +205,7 @@ public class CampaignTests
 		Assert.Equal(-1, PlayerPrefs.GetInt("0"));
 		Tap("Quit");
 		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -216,6 +222,7 @@ public class CampaignTests
 		Assert.Null(Find("NotQuickEnough"));
 		Assert.Null(Find("InGameGUI"));
 		Assert.False(music.isPlaying);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -249,6 +256,7 @@ public class CampaignTests
 		Tap("Quit");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -262,13 +270,14 @@ public class CampaignTests
 		Assert.Equal(3f, Time.timeScale);
 		Tap("Speed");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void J42_TheEndingCountsTheStarsAndShowsTheFullOrPartialTextOnce()
 	{
 		NewGame(Saved(0, 3, true) + Saved(1, 3, true) + Saved(2, 3, true));
-		Assert.Equal(UITextOf("ENDING_DESC_FULL"), Text("Message"));
+		Assert.Equal(Localization.Localize("ENDING_DESC_FULL"), Text("Message"));
 		Assert.Equal("/9", Text("Total"));
 		Host.Run(2.5f);
 		Assert.Equal("9", Text("Counter"));
@@ -282,18 +291,14 @@ public class CampaignTests
 		Assert.Null(Find("EndOfGame"));
 		PlayerPrefs.SetInt("lastLevelPlayed", 2);
 		Load("MainMenu");
-		Assert.Equal(UITextOf("ENDING_DESC_PARTIAL"), Text("Message"));
+		Assert.Equal(Localization.Localize("ENDING_DESC_PARTIAL"), Text("Message"));
 		Host.Run(2.5f);
 		Assert.Equal("5", Text("Counter"));
 		Assert.Null(Find("FullEnding"));
 		Tap("OK");
 		Load("MainMenu");
 		Assert.Null(Find("EndOfGame"));
-	}
-
-	static string UITextOf(string key)
-	{
-		return Localization.Localize(key);
+		Assert.Empty(Host.errors);
 	}
 
 	// Rules
@@ -313,6 +318,7 @@ public class CampaignTests
 		LevelManager.Instance.GameResult();
 		Assert.Equal(stars, PlayerPrefs.GetInt("0"));
 		Assert.Equal(300f - timeLeft, PlayerPrefs.GetFloat("time"), 3);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -338,6 +344,7 @@ public class CampaignTests
 		Assert.True(GameManager.instance.GetInfoForLevel(0).completed);
 		Assert.True(GameManager.instance.IsLevelAvailable(1));
 		Assert.False(GameManager.instance.IsLevelAvailable(2));
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -354,5 +361,6 @@ public class CampaignTests
 		Tap("Restart");
 		Assert.False(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
 		Assert.True(LevelManager.Instance.beginLevel);
+		Assert.Empty(Host.errors);
 	}
 }

@@ -3,7 +3,8 @@
 // UICamera, highest camera depth first (the UI camera before the scene camera), against the
 // camera's culling mask and eventReceiverMask; the first camera that hits gives the object.
 // UICamera.lastTouchPosition and lastHit are set before the object gets OnPress(true),
-// OnPress(false) and OnClick; a drag sends OnPress(true), OnDrag(delta) per move, OnPress(false).
+// OnPress(false) and OnClick; a drag sends OnPress(true), OnDrag(delta) per move, OnPress(false), and as it
+// lasts, a frame of the host runs after the press and after each move (a drag from a point to itself is a press held).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -113,6 +114,7 @@ public class UICamera : MonoBehaviour
 		lastHit = hit;
 		GameObject pressed = hit.collider.gameObject;
 		pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Host.Step(Time.fixedDeltaTime);
 
 		int steps = Mathf.Max(1, Mathf.CeilToInt((to - from).magnitude / dragStep));
 		Vector2 previous = from;
@@ -123,6 +125,7 @@ public class UICamera : MonoBehaviour
 			if (Raycast(current, out hit)) lastHit = hit;
 			pressed.SendMessage("OnDrag", current - previous, SendMessageOptions.DontRequireReceiver);
 			previous = current;
+			Host.Step(Time.fixedDeltaTime);
 		}
 		pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}

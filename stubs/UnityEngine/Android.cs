@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		// "ClassName.Method(arg, arg, ...)" for every Call/CallStatic made, in order
 		public static List<string> calls = new List<string>();
@@ -32,13 +32,9 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Record(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(methodName, className); }
-		public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(methodName, className); }
 		public T Get<T>(string fieldName) { return Default<T>(fieldName, className); }
 		public T GetStatic<T>(string fieldName) { return Default<T>(fieldName, className); }
 		public void Set<T>(string fieldName, T val) { }
-		public void SetStatic<T>(string fieldName, T val) { }
-		public void Dispose() { }
 		public override string ToString() { return "AndroidJavaObject " + className; }
 	}
 

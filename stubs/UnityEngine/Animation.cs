@@ -11,7 +11,6 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 	}
 
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public string name;
 		public WrapMode wrapMode;
-		public float weight = 1f;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public float speed
@@ -38,11 +36,6 @@ namespace UnityEngine
 		{
 			get { Fold(); return (float)mTime; }
 			set { mTime = value; mStamp = Time.mTime; }
-		}
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
 		}
 		public bool enabled
 		{
@@ -80,7 +73,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		[NonSerialized] Dictionary<string, AnimationState> mStates;
 		List<AnimationClip> mClips = new List<AnimationClip>();
@@ -96,6 +88,7 @@ namespace UnityEngine
 					if (clip != null) AddState(clip, clip.name);
 					for (int i = 0; i < mClips.Count; i++) AddState(mClips[i], mNames[i]);
 				}
+				else if (clip != null) AddState(clip, clip.name);
 				return mStates;
 			}
 		}
@@ -113,11 +106,6 @@ namespace UnityEngine
 			mNames.Add(newName);
 			if (mStates != null) AddState(clip, newName);
 		}
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s;
-			return States.TryGetValue(name, out s) ? s.clip : null;
-		}
 		public AnimationState this[string name]
 		{
 			get
@@ -126,7 +114,6 @@ namespace UnityEngine
 				return States.TryGetValue(name, out s) ? s : null;
 			}
 		}
-		public int GetClipCount() { return States.Count; }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(States.Values).GetEnumerator(); }
 
 		public bool isPlaying
@@ -137,11 +124,6 @@ namespace UnityEngine
 					if (s.IsPlaying) return true;
 				return false;
 			}
-		}
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.IsPlaying;
 		}
 
 		public bool Play() { return clip != null && Play(clip.name); }

@@ -14,10 +14,6 @@ namespace UnityEngine
 
 		public static int loadedLevel { get { return mLoadedLevel; } }
 		public static string loadedLevelName { get { return mLoadedLevelName; } }
-		public static int levelCount { get { return World.scenes.Count; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return World.pendingLoad >= 0; } }
 		public static RuntimePlatform platform
 		{
 			get

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0.02f);
 		float mAspect = -1f;
 
 		public float aspect
@@ -21,8 +20,6 @@ namespace UnityEngine
 			get { return mAspect > 0f ? mAspect : (float)Screen.width / Mathf.Max(1, Screen.height); }
 			set { mAspect = value; }
 		}
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
 
 		public static Camera main
 		{
@@ -90,9 +87,6 @@ namespace UnityEngine
 			Transform t = transform;
 			return t.position + t.rotation * new Vector3(x, y, position.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 			set { if (mGameObject != null) mGameObject.name = value; else base.name = value; }
 		}
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
 
 		// Unity 4 shortcut properties
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -30,7 +29,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return mGameObject != null ? mGameObject.GetComponent<T>() : default(T); }
 		public Component GetComponent(Type type) { return mGameObject != null ? mGameObject.GetComponent(type) : null; }
-		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type type) { return mGameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(false); }

@@ -17,7 +17,6 @@ namespace UnityEngine
 			Console.Error.WriteLine("Error: " + s);
 		}
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { World.LogException(exception); }
 
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -25,15 +25,10 @@ namespace UnityEngine
 			World.Attach(this, mTransform);
 			World.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return mTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return mTag; } set { mTag = value; } }
-		public bool CompareTag(string tag) { return mTag == tag; }
 
 		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy
@@ -76,13 +71,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.mDestroyed) return c;
 			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in components)
-				if (c is T && !c.mDestroyed) list.Add((T)(object)c);
-			return list.ToArray();
 		}
 
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
@@ -170,19 +158,12 @@ namespace UnityEngine
 				if (go.mTag == tag && World.IsLive(go) && !go.mDestroyed) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
 			foreach (GameObject go in World.objects)
 				if (go.mTag == tag && World.IsLive(go) && !go.mDestroyed) list.Add(go);
 			return list.ToArray();
-		}
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in World.objects)
-				if (go.name == name && World.IsLive(go) && !go.mDestroyed) return go;
-			return null;
 		}
 	}
 }

@@ -59,6 +59,7 @@ namespace UnityEngine
 		public static void Step(float deltaTime) { World.Step(deltaTime); }
 		public static void Run(float seconds, float deltaTime = 0.02f)
 		{
+			if (deltaTime <= 0f) throw new ArgumentException("Host.Run needs a positive deltaTime");
 			double end = Time.mRealtime + seconds - 1e-6;
 			while (Time.mRealtime < end) World.Step(deltaTime);
 		}
@@ -71,8 +72,9 @@ namespace UnityEngine
 		// Input.GetKeyDown/GetKey answer true for this key during the next frame
 		public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
 
-		public static void Tap(Vector2 screenPoint) { if (tapHandler != null) tapHandler(screenPoint); }
-		public static void Tap(GameObject target) { if (tapObjectHandler != null) tapObjectHandler(target); }
-		public static void Drag(Vector2 from, Vector2 to) { if (dragHandler != null) dragHandler(from, to); }
+		public static void Tap(Vector2 screenPoint) { if (tapHandler != null) tapHandler(screenPoint); else NoCamera(); }
+		public static void Tap(GameObject target) { if (tapObjectHandler != null) tapObjectHandler(target); else NoCamera(); }
+		public static void Drag(Vector2 from, Vector2 to) { if (dragHandler != null) dragHandler(from, to); else NoCamera(); }
+		static void NoCamera() { Debug.LogWarning("Host: no UICamera has registered a touch handler; the touch is lost."); }
 	}
 }

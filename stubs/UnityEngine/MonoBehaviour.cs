@@ -30,7 +30,6 @@ namespace UnityEngine
 			return r is IEnumerator ? World.StartRoutine(this, (IEnumerator)r, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { World.StopRoutines(this, methodName); }
-		public void StopAllCoroutines() { World.StopRoutines(this, null); }
 
 		public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		string mName = "";
 
 		public virtual string name { get { return mName; } set { mName = value; } }
-		public int GetInstanceID() { return mId; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 

@@ -1,7 +1,7 @@
 // Stands in for the Unity engine's physics: sphere, box and terrain colliders (the terrain is a flat infinite ground
 // plane at its object's y) with world bounds, layers and enabled; each fixed step sends OnTriggerEnter/Stay/Exit between
 // overlapping colliders when one of them is a trigger (no Rigidbody needed; colliders of one object or one Rigidbody do
-// not pair); Physics.Raycast masked with the nearest hit (triggers are hit, as Unity 4's default); Rigidbody as a holder.
+// not pair, nor layers set apart by IgnoreLayerCollision); Physics.Raycast masked with the nearest hit (triggers are hit, as Unity 4's default); Rigidbody as a holder.
 using System;
 using System.Collections.Generic;
 
@@ -36,7 +36,6 @@ namespace UnityEngine
 				if (names[i].Length > 0 && names[i] == layerName) return i;
 			return -1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 	}
 
 	public class Collider : Component
@@ -206,9 +205,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		// trigger pairs touching at the last step (keys: lower instance id first)
@@ -229,6 +226,15 @@ namespace UnityEngine
 			foreach (long k in gone) pairs.Remove(k);
 		}
 		internal static void Reset() { pairs.Clear(); }
+
+		// the project's layer collision matrix: layer pairs whose colliders never touch
+		static HashSet<int> ignoredLayers = new HashSet<int>();
+		static int LayerKey(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			if (ignore) ignoredLayers.Add(LayerKey(layer1, layer2)); else ignoredLayers.Remove(LayerKey(layer1, layer2));
+		}
 
 		static List<Collider> Colliders()
 		{
@@ -252,6 +258,7 @@ namespace UnityEngine
 					if (!a.isTrigger && !b.isTrigger) continue;
 					if (a.gameObject == b.gameObject || (rbs[i] != null && rbs[i] == rbs[j])) continue;
 					if (a is TerrainCollider && b is TerrainCollider) continue;
+					if (ignoredLayers.Contains(LayerKey(a.gameObject.layer, b.gameObject.layer))) continue;
 					if (!bs[i].Intersects(bs[j]) || !Overlap(a, b)) continue;
 					now[Key(a, b)] = new KeyValuePair<Collider, Collider>(a, b);
 				}
@@ -333,10 +340,6 @@ namespace UnityEngine
 		{
 			RaycastHit h;
 			return Raycast(origin, direction, out h, distance, layerMask);
-		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			return Cast(ray, distance, layerMask).ToArray();
 		}
 		static List<RaycastHit> Cast(Ray ray, float distance, int layerMask)
 		{

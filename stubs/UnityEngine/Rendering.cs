@@ -105,8 +105,6 @@ namespace UnityEngine
 			if (index >= positions.Count) SetVertexCount(index + 1);
 			positions[index] = position;
 		}
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -143,8 +141,6 @@ namespace UnityEngine
 			y = Mathf.Clamp(y, 0, height - 1);
 			return pixels[y * width + x];
 		}
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { for (int i = 0; i < colors.Length && i < pixels.Length; i++) SetPixel(i % width, i / width, colors[i]); }
 		public void Apply() { }
 	}
 
@@ -153,8 +149,6 @@ namespace UnityEngine
 		Vector3[] mVertices = new Vector3[0];
 		int[] mTriangles = new int[0];
 		public Bounds bounds;
-		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
 
 		public Vector3[] vertices { get { return (Vector3[])mVertices.Clone(); } set { mVertices = (Vector3[])value.Clone(); } }
 		public int[] triangles { get { return (int[])mTriangles.Clone(); } set { mTriangles = (int[])value.Clone(); } }
@@ -166,8 +160,6 @@ namespace UnityEngine
 			foreach (Vector3 v in mVertices) b.Encapsulate(v);
 			bounds = b;
 		}
-		public void RecalculateNormals() { }
-		public void Clear() { mVertices = new Vector3[0]; mTriangles = new int[0]; }
 	}
 
 	public class MeshFilter : Component
@@ -181,16 +173,10 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
-		public float duration = 5f;
-		public bool loop = true;
-		public bool playOnAwake = true;
-		public float playbackSpeed = 1f;
 		[NonSerialized] bool mPlaying;
 		[NonSerialized] float mTime;
 
 		public bool isPlaying { get { return mPlaying; } }
-		public bool isStopped { get { return !mPlaying; } }
-		public float time { get { return mTime; } set { mTime = value; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
 		{
@@ -203,7 +189,6 @@ namespace UnityEngine
 			mPlaying = false;
 			if (withChildren) foreach (ParticleSystem p in Children()) p.mPlaying = false;
 		}
-		public void Clear() { }
 		public void Simulate(float t) { Simulate(t, true, true); }
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
@@ -216,8 +201,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public float range = 10f;
-		public Color color = Color.white;
 	}
 
 	public sealed class TerrainData : Object
@@ -240,7 +223,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public float SampleHeight(Vector3 worldPosition) { return 0f; }
 	}
 
 	public static class GUI

@@ -1,6 +1,6 @@
 // Stands in for the Unity engine's Resources and TextAsset: Resources.Load returns an asset registered with
-// Host.RegisterPrefab, else the data file AppContext.BaseDirectory/Resources/<path>.xml or .txt (or under
-// Assets/Resources/) as a TextAsset, else null.
+// Host.RegisterPrefab, else the data file AppContext.BaseDirectory/Resources/<path>.xml or .txt as a
+// TextAsset, else null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,6 @@ namespace UnityEngine
 		public TextAsset() { mText = ""; }
 		public TextAsset(string text) { mText = text; }
 		public string text { get { return mText; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(mText); } }
 		public override string ToString() { return mText; }
 	}
 
@@ -29,11 +28,9 @@ namespace UnityEngine
 			if (registered.TryGetValue(path, out o) && o != null) return o;
 			TextAsset t;
 			if (files.TryGetValue(path, out t)) return t;
-			foreach (string ext in new string[] { ".xml", ".txt", "@.xml", "@.txt" })
+			foreach (string ext in new string[] { ".xml", ".txt" })
 			{
-				// Resources/ beside the program; Assets/Resources/ too, where a plain content copy puts it
-				string file = ext[0] == '@' ? Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", path + ext.Substring(1))
-					: Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
 				if (!File.Exists(file)) continue;
 				t = new TextAsset(File.ReadAllText(file));
 				t.name = Path.GetFileName(path);

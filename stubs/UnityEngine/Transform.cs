@@ -1,13 +1,12 @@
 // Stands in for the Unity engine's Transform: a parent/child tree with local and world position, rotation and scale;
 // setting parent keeps the world pose.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum Space { World = 0, Self = 1 }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 mLocalPosition;
 		Quaternion mLocalRotation = Quaternion.identity;
@@ -18,7 +17,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
 		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
 		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
-		public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -30,7 +28,6 @@ namespace UnityEngine
 			get { return mParent == null ? mLocalRotation : mParent.rotation * mLocalRotation; }
 			set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
@@ -49,7 +46,6 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, mLocalScale.x), Div(q.y, mLocalScale.y), Div(q.z, mLocalScale.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Transform parent
@@ -103,7 +99,6 @@ namespace UnityEngine
 		}
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public void DetachChildren()
 		{
 			foreach (Transform c in children.ToArray()) c.parent = null;
@@ -114,12 +109,6 @@ namespace UnityEngine
 			for (Transform t = this; t != null; t = t.mParent)
 				if (t == parent) return true;
 			return false;
-		}
-		public Transform Find(string name)
-		{
-			foreach (Transform c in children)
-				if (c.name == name) return c;
-			return null;
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
@@ -134,13 +123,6 @@ namespace UnityEngine
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * q;
-			else rotation = q * rotation;
 		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{

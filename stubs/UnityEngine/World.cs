@@ -500,6 +500,15 @@ namespace UnityEngine
 			fields[t] = found;
 			return found;
 		}
+		// element types Unity would serialize in an array or List (an unserializable one leaves the field alone)
+		static bool SerializableType(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(object) || t.IsInterface || typeof(Object).IsAssignableFrom(t)) return true;
+			if (typeof(Delegate).IsAssignableFrom(t)) return false;
+			if (t.IsValueType && t.Assembly == engine) return true;
+			if (t.Namespace != null && t.Namespace.StartsWith("System")) return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+			return t.IsDefined(typeof(SerializableAttribute), false);
+		}
 		static bool TryCopy(object v, Dictionary<object, object> map, int depth, out object result)
 		{
 			result = v;
@@ -517,7 +526,7 @@ namespace UnityEngine
 			if (depth > 7) return false;
 			if (t.IsArray)
 			{
-				if (t.GetArrayRank() != 1) return false;
+				if (t.GetArrayRank() != 1 || !SerializableType(t.GetElementType())) return false;
 				Array a = (Array)v;
 				Array n = Array.CreateInstance(t.GetElementType(), a.Length);
 				for (int i = 0; i < a.Length; i++)
@@ -530,8 +539,9 @@ namespace UnityEngine
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				IList n = (IList)Activator.CreateInstance(t);
 				Type et = t.GetGenericArguments()[0];
+				if (!SerializableType(et)) return false;
+				IList n = (IList)Activator.CreateInstance(t);
 				foreach (object item in (IList)v)
 				{
 					object c;
@@ -686,7 +696,6 @@ namespace UnityEngine
 			TearDownScene(false);
 			Application.mLoadedLevel = index;
 			Application.mLoadedLevelName = scenes[index].Key;
-			Time.levelLoaded();
 			try { scenes[index].Value(); }
 			catch (Exception e) { LogException(e); }
 			foreach (MonoBehaviour mb in behaviours.ToArray())

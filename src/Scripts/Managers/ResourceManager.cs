@@ -49,7 +49,7 @@ public class ResourceManager : MonoBehaviour
 			{
 				if (resourceListeners != null)
 				{
-					resourceListeners(0,gold,value - mEnergy,energy);
+					resourceListeners(0,gold,value - mEnergy,Mathf.Min(Mathf.Max(value,0),maxEnergy));
 				}
 				mEnergy = Mathf.Min(Mathf.Max(value,0),maxEnergy);
 			}

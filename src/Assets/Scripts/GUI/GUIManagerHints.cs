@@ -54,9 +54,10 @@ public class GUIManagerHints : MonoBehaviour
         var i = hintObjects.IndexOf(hint) + 1;
         for (var j = i; j < hintObjects.Count; j++)
         {
-            hintObjects[j].transform.localPosition += new Vector3(0, -offsetHint.y);
+            hintButtons[j].transform.localPosition += new Vector3(0, -offsetHint.y);
         }
         hintObjects.Remove(hint);
+        if (i > 0) { Destroy(hintButtons[i - 1]); hintButtons.RemoveAt(i - 1); }
         // two sides had to be updated (hintObjects and hintButtons)
         // but this one is necessary after a level is finished and the
         // hint may still be in hintObjects, but hintButtons will be null

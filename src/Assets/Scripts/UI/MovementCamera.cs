@@ -61,6 +61,7 @@ public class MovementCamera : MonoBehaviour {
         
         if(this.guiTutorial != null && this.stepTutorial != null) {
             this.stepTutorial.SetActive(true);
+            this.stepTutorial.GetComponent<GUIStepTutorial>().ActivateStep();
             this.guiTutorial = null;
             this.stepTutorial = null;
         }

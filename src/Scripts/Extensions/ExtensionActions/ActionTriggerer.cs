@@ -16,7 +16,7 @@ public class ActionTriggerer : MonoBehaviour {
 
     void Update () {
         if (condition.Test()) {
-            action.Act(null);
+            action.Act(transform.root.gameObject);
         }
 		
 	}
@@ -31,6 +31,6 @@ public class ActionTriggerer : MonoBehaviour {
     /// Fire the actiong regardless the condition
     /// </summary>
     public void ForceAct() {
-        action.Act(null);
+        action.Act(transform.root.gameObject);
     }
 }

@@ -30,7 +30,7 @@ public class ActionThrowSlowTowerSpell : IAction
         {
             if (hit.collider.GetComponent<Damageable>().entityArmy == ArmyType.Wizard)
             {
-                hit.collider.gameObject.AddComponent<SlowDown>();
+                hit.collider.gameObject.AddComponent<SlowDown>().ApplyEffect(hit.collider.gameObject);
                 Selectable checkSelectable = hit.collider.gameObject.GetComponent<Selectable>();
                 if (checkSelectable != null)
                 {
@@ -44,6 +44,7 @@ public class ActionThrowSlowTowerSpell : IAction
                 resourceManager.ChangeResources(0, -(int)entityCost.cost);
             }
 
+            RegisterEvent(false);
             this.button.DeactivateButton();
         }
     }

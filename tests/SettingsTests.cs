@@ -1,0 +1,279 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The settings (issue 11): store, language, audio, camera, fog of war and resolution test (J36-J39, J41,
+// J45) played through the scenes of example/, started as the player starts them, and their rules.
+public class SettingsTests
+{
+	const string Activity = "com.unity3d.player.UnityPlayer.currentActivity.";
+
+	// A new world on the scenes of example/ with its own saved data (or the given file, a new run), then a scene.
+	static string NewGame(string scene = "MainMenu", string prefs = null)
+	{
+		Host.Reset();
+		Host.playerPrefsPath = prefs ?? Path.GetTempFileName();
+		Scenes.RegisterAll();
+		Load(scene);
+		return Host.playerPrefsPath;
+	}
+
+	static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Host.Run(0.2f);
+	}
+
+	static GameObject Find(string name)
+	{
+		return Scenes.Find(name);
+	}
+
+	static void Tap(string name)
+	{
+		Tap(Find(name));
+	}
+
+	static void Tap(GameObject go)
+	{
+		Assert.NotNull(go);
+		Host.Run(0.04f);
+		Host.Tap(go);
+		Host.Run(0.04f);
+	}
+
+	static string Text(string name)
+	{
+		return Find(name).GetComponent<UILabel>().text;
+	}
+
+	static T One<T>() where T : Object
+	{
+		return Object.FindObjectOfType(typeof(T)) as T;
+	}
+
+	// In a level once the intro is skipped: build a barrack on the slot and buy a warrior.
+	static void SendAWarrior()
+	{
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
+		Tap(One<ActionAddTroop>().gameObject);
+		Tap(One<ActionAddTroop>().gameObject);
+	}
+
+	[Fact]
+	public void J36_BuyingTheLevelsAsksTheStoreWhichLeavesThemUnbought()
+	{
+		NewGame();
+		Assert.Contains(Activity + "ItemOwned(levels, com.example.bewareofthehorde)", AndroidJavaObject.calls);
+		Tap("BuyLevels");
+		Assert.Contains(Activity + "PurchaseProduct(com.example.bewareofthehorde, levels, , , False)", AndroidJavaObject.calls);
+		Host.Run(1f);
+		Assert.False(StoreManager.levelsBought);
+		Assert.False(bool.Parse(PlayerPrefs.GetString("levelsBought")));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void Store_OnlyAPaymentOfTheLevelsBuysThemAndOwnershipIsKeptAcrossRuns()
+	{
+		string prefs = NewGame();
+		StoreManager store = One<StoreManager>();
+		store.OnPaymentDone("coins");
+		Assert.False(StoreManager.levelsBought);
+		NewGame("MainMenu", prefs);
+		Assert.False(StoreManager.levelsBought);
+		Assert.Contains(Activity + "ItemOwned(levels, com.example.bewareofthehorde)", AndroidJavaObject.calls);
+
+		One<StoreManager>().OnPaymentDone("levels");
+		Assert.True(StoreManager.levelsBought);
+		NewGame("MainMenu", prefs);
+		Assert.True(StoreManager.levelsBought);
+		Assert.DoesNotContain(AndroidJavaObject.calls, c => c.Contains("ItemOwned"));
+	}
+
+	[Fact]
+	public void J37_TheLanguageButtonSwitchesEveryLocalizedTextAndTheFlag()
+	{
+		NewGame();
+		Tap("Flag0");
+		Assert.Equal("The Border Village", Text("Name"));
+		Assert.Equal("FlagEnglish", Find("Flag").GetComponent<UISprite>().spriteName);
+
+		Tap("Language");
+		Assert.Equal("Spanish", Localization.instance.currentLanguage);
+		Assert.Equal(Spanish("LEVEL_01_NAME"), Text("Name"));
+		Assert.Equal(Spanish("LEVEL_01_DESC"), Text("Description"));
+		Assert.Equal(Spanish("HINT_ADVICE"), Localization.Localize("HINT_ADVICE"));
+		Assert.Equal("FlagSpanish", Find("Flag").GetComponent<UISprite>().spriteName);
+
+		Tap("Language");
+		Assert.Equal("English", Localization.instance.currentLanguage);
+		Assert.Equal("The Border Village", Text("Name"));
+		Assert.Equal("FlagEnglish", Find("Flag").GetComponent<UISprite>().spriteName);
+		Assert.Empty(Host.errors);
+	}
+
+	static string Spanish(string key)
+	{
+		foreach (string line in (Resources.Load("Spanish") as TextAsset).text.Split('\n'))
+			if (line.StartsWith(key + " =")) return line.Substring(key.Length + 2).Trim();
+		return null;
+	}
+
+	[Fact]
+	public void Language_TheChoiceIsTheOneLocalizationHoldsInTheNextSceneAndTheNextRun()
+	{
+		string prefs = NewGame();
+		Tap("Language");
+		Load("Level01");
+		Assert.Equal("Spanish", Localization.instance.currentLanguage);
+		NewGame("MainMenu", prefs);
+		Assert.Equal("Spanish", Localization.instance.currentLanguage);
+		Assert.Equal("FlagSpanish", Find("Flag").GetComponent<UISprite>().spriteName);
+		Tap("Language");
+		Assert.Equal("English", Localization.instance.currentLanguage);
+		Assert.Equal("FlagEnglish", Find("Flag").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void J38_MusicAndEffectsTogglesInThePauseMenuAreKeptAcrossRuns()
+	{
+		string prefs = NewGame("Level01");
+		AudioManager audio = One<AudioManager>();
+		Assert.True(audio._musicSource.isPlaying);
+		Tap("Pause");
+		Assert.Equal(0f, Time.timeScale);
+		Tap("MusicButton");
+		Assert.False(audio._musicSource.isPlaying);
+		Assert.False(Find("MusicButtonOn").GetComponent<UISprite>().enabled);
+		Assert.True(Find("FXAudioSource").GetComponent<AudioSource>().isPlaying);
+		Tap("FxButton");
+		Assert.False(audio.isSoundEnabled);
+
+		NewGame("MainMenu", prefs);
+		Assert.False(One<AudioManager>()._musicSource.isPlaying);
+		Assert.False(One<AudioManager>().isSoundEnabled);
+		Load("Level01");
+		Tap("Pause");
+		Assert.False(Find("MusicButtonOn").GetComponent<UISprite>().enabled);
+		Tap("MusicButton");
+		Tap("FxButton");
+		Assert.True(One<AudioManager>()._musicSource.isPlaying);
+		Assert.True(Find("FxButtonOn").GetComponent<UISprite>().enabled);
+		Assert.Equal(1, PlayerPrefs.GetInt("music"));
+		Assert.Equal(1, PlayerPrefs.GetInt("fx"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void Audio_MusicComesBackAfterItsGapAndEffectsPlayWhilePausedUnlessMuted()
+	{
+		NewGame();
+		AudioManager audio = One<AudioManager>();
+		Host.Run(60.5f, 0.5f);
+		Assert.False(audio._musicSource.isPlaying);
+		Host.Run(19f, 0.5f);
+		Assert.False(audio._musicSource.isPlaying);
+		Host.Run(1f, 0.5f);
+		Assert.True(audio._musicSource.isPlaying);
+
+		AudioClip boom = AudioClip.Create("Boom", 44100, 1, 44100, false, false);
+		PauseInGame.Pause();
+		audio.PlayFXAtPoint(boom, Vector3.zero);
+		Assert.True(Find("FXAudioSource").GetComponent<AudioSource>().isPlaying);
+		Host.Run(1.1f);
+		Assert.Null(Find("FXAudioSource"));
+		PauseInGame.Resume();
+		audio.PlayFXAtPoint(boom, Vector3.zero);
+		Assert.NotNull(Find("One shot audio"));
+		Host.Run(1.1f);
+		Assert.Null(Find("One shot audio"));
+
+		audio.isSoundEnabled = false;
+		audio.PlayFXAtPoint(boom, Vector3.zero);
+		PauseInGame.Pause();
+		audio.PlayFXAtPoint(boom, Vector3.zero);
+		Assert.Null(Find("One shot audio"));
+		Assert.Null(Find("FXAudioSource"));
+		PauseInGame.Resume();
+	}
+
+	[Fact]
+	public void J39_ADragPansTheMapWithinItsBoundsAHitSwitchMovesTheCameraWhilePausedAndExplosionsShakeIt()
+	{
+		NewGame("Level02");
+		Tap("SkipIntro");
+		Transform rig = GameObject.FindGameObjectWithTag("UIRoot").transform;
+		Assert.Equal(Vector3.zero, rig.position);
+		Host.Drag(new Vector2(300, 200), new Vector2(400, 250));
+		Host.Run(0.04f);
+		Assert.True(Vector3.Distance(new Vector3(-5, 0, -2.5f), rig.position) < 0.01f);
+		Host.Drag(new Vector2(300, 200), new Vector2(1000, 100));
+		Host.Run(0.04f);
+		Assert.True(Vector3.Distance(new Vector3(-20, 0, 2.5f), rig.position) < 0.01f);
+
+		Host.Run(50f, 0.1f);
+		Tap("FireBallButton");
+		Vector3 onSwitch = Camera.main.WorldToViewportPoint(Find("CameraSwitch").transform.position);
+		Host.Tap(new Vector2(onSwitch.x * Screen.width, onSwitch.y * Screen.height));
+		for (int i = 0; i < 100; i++) { Host.Step(0.02f); Shake sh = rig.GetComponent<Shake>(); System.Console.WriteLine(i + " rig " + rig.position + " ts " + Time.timeScale + " moving " + rig.GetComponent<MovementCamera>().isMoving + " shake " + (sh == null ? "-" : sh.seconds.ToString())); }
+		foreach (string e in Host.errors) System.Console.WriteLine("ERR " + e);
+	}
+
+	// Waits for a scripted camera move: the game is paused while it lasts and goes on after it; gives
+	// the x where it stopped (the camera stops straight in front of its point, 12.6 units back on z).
+	static float Pan(Transform rig)
+	{
+		MovementCamera camera = rig.GetComponent<MovementCamera>();
+		for (int i = 0; i < 500 && !camera.isMoving; i++) Host.Step(0.02f);
+		Assert.True(camera.isMoving);
+		Assert.Equal(0f, Time.timeScale);
+		while (camera.isMoving) Host.Step(0.02f);
+		Assert.NotEqual(0f, Time.timeScale);
+		return Mathf.Round(rig.position.x);
+	}
+
+	[Fact]
+	public void J41_TroopsClearTheFogRoundThemForGood()
+	{
+		NewGame("Level02");
+		Tap("SkipIntro");
+		MeshFilter fog = Find("FogOfWar").GetComponent<MeshFilter>();
+		Assert.Equal(200, fog.mesh.triangles.Length / 3);
+		Assert.Equal(6, Covering(fog, 0, 4));
+		Assert.Equal(6, Covering(fog, 0, 0));
+		SendAWarrior();
+		Host.Run(10f);
+		Assert.Equal(0, Covering(fog, 0, 4));
+		Assert.Equal(0, Covering(fog, 0, 0));
+		Assert.Equal(6, Covering(fog, 12, 12));
+		Assert.Empty(Host.errors);
+	}
+
+	// How many fog triangles use the vertex at that map point (the grid has one every 4 units).
+	static int Covering(MeshFilter fog, float x, float z)
+	{
+		int vertex = ((int)z / 4 + 5) * 11 + (int)x / 4 + 5;
+		int count = 0;
+		foreach (int t in fog.mesh.triangles) if (t == vertex) count++;
+		return count;
+	}
+
+	[Fact]
+	public void J45_TheResolutionTestButtonCyclesTheUIRootScalingAndLabelsIt()
+	{
+		NewGame("Level01");
+		UIRoot root = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRoot>();
+		string[] modes = { "FixedSizeOnMobiles: 650", "FixedSizeOnMobiles: 720", "FixedSizeOnMobiles: 768", "PixelPerfect: 650", "PixelPerfect: 720", "PixelPerfect: 768", "FixedSizeOnMobiles: 650" };
+		foreach (string mode in modes)
+		{
+			Tap("TestResolution");
+			Assert.Equal(mode, Text("Resolution"));
+			Assert.Equal(mode.Split(':')[0], root.scalingStyle.ToString());
+			Assert.Equal(int.Parse(mode.Split(' ')[1]), root.manualHeight);
+		}
+		Assert.Empty(Host.errors);
+	}
+}

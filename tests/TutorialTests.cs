@@ -1,0 +1,247 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The tutorial (issue 10): J31 its steps and J32 its hints and posters, played in the Tutorial scene of example/
+// from the main menu's Start, and the rules they rest on.
+public class TutorialTests
+{
+	// A new world on the scenes of example/ with its own saved data; Start tapped in the main menu.
+	static void StartTutorial(bool playedBefore = false)
+	{
+		Host.Reset();
+		Host.playerPrefsPath = Path.GetTempFileName();
+		if (playedBefore) PlayerPrefs.SetString("TutorialPlayed", "true");
+		Scenes.RegisterAll();
+		Application.LoadLevel("MainMenu");
+		Host.Run(0.2f);
+		Tap("Start");
+	}
+
+	static GameObject Find(string name)
+	{
+		return Scenes.Find(name);
+	}
+
+	static void Tap(GameObject go)
+	{
+		Assert.NotNull(go);
+		Host.Run(0.04f);
+		Host.Tap(go);
+		Host.Run(0.04f);
+	}
+
+	static void Tap(string name)
+	{
+		Tap(Find(name));
+	}
+
+	static T One<T>() where T : Object
+	{
+		return Object.FindObjectOfType(typeof(T)) as T;
+	}
+
+	static GameObject[] HintButtons()
+	{
+		return System.Array.ConvertAll(Object.FindObjectsOfType(typeof(ActionShowPoster)) as ActionShowPoster[], a => a.gameObject);
+	}
+
+	// Frames until a new hint button shows.
+	static void WaitForHint()
+	{
+		int shown = HintButtons().Length;
+		for (int i = 0; i < 50 && HintButtons().Length == shown; i++) Host.Run(0.1f);
+	}
+
+	// Taps the newest hint button, checks its poster, closes it.
+	static void Read(string poster)
+	{
+		GameObject[] buttons = HintButtons();
+		Tap(buttons[buttons.Length - 1]);
+		Assert.NotNull(Find(poster));
+		Tap("ClosePoster");
+		Assert.Null(Find(poster));
+	}
+
+	static void Build()
+	{
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
+	}
+
+	static bool Available(TypeTroop type)
+	{
+		return LevelManager.Instance.IsTroopTypeAvailable(type);
+	}
+
+	[Fact]
+	public void J31_TheStepsRunInOrderFromTheIntroToTheEndOfTheTutorial()
+	{
+		StartTutorial();
+		Assert.NotNull(Find("StepWelcome"));
+		Assert.Null(Find("StepBuild"));
+		Assert.Equal("true", PlayerPrefs.GetString("TutorialPlayed"));
+		Assert.False(Available(TypeTroop.Warrior));
+		Host.Run(8.5f);
+		Assert.NotNull(Find("StepBuild"));
+		Assert.Equal("Sign(Clone)", Find("EmptySlot").transform.GetChild(0).name);
+		Assert.True(Find("ConstructMenuSign").transform.GetChild(0).gameObject.activeSelf);
+
+		float gold = ResourceManager.GetResourceManager().gold;
+		Build();
+		Barrack barrack = One<Barrack>();
+		Assert.Null(Find("StepBuild"));
+		Assert.NotNull(Find("StepTroop"));
+		Assert.Null(Find("ConstructMenuSign").GetComponentInChildren<UISprite>());
+		Assert.InRange(ResourceManager.GetResourceManager().gold, gold, gold + 5);
+		Assert.True(Available(TypeTroop.Warrior));
+		Assert.Equal(2, barrack.troopsInConstruct.Count);
+		GameObject buy = One<ActionAddTroop>().gameObject;
+		Assert.Equal("Sign(Clone)", buy.transform.GetChild(0).name);
+
+		float energy = ResourceManager.GetResourceManager().energy;
+		Read("PosterTroop");
+		Assert.InRange(ResourceManager.GetResourceManager().energy, energy + 60, energy + 61);
+		Read("PosterSpell");
+		Assert.NotNull(Find("StepZone"));
+		Assert.Equal(3, barrack.troopsInConstruct.Count);
+
+		Tap(buy);
+		Assert.False(buy.transform.GetChild(0).gameObject.activeSelf);
+		Tap(buy);
+		WaitForHint();
+		Read("PosterTower");
+		Assert.NotNull(Find("StepTower"));
+		Assert.NotNull(Find("StepDeath"));
+		Assert.False(Available(TypeTroop.Archer));
+		for (int i = 0; i < 50 && Find("StepTower") != null; i++) Host.Run(0.1f);
+		Assert.True(One<GUITutorial>().finishTutorial);
+		Assert.True(Available(TypeTroop.Archer));
+		Assert.NotNull(Find("InGameGUI"));
+		Assert.NotNull(Find("Pause"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J32_AHintOpensItsPosterWhichPausesAndLocksTheMenusUntilClosed()
+	{
+		StartTutorial();
+		GameObject hint = HintButtons()[0];
+		Assert.Equal("Advice", hint.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("Hint_Advice", hint.GetComponent<UISprite>().spriteName);
+		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[], s => s.clip.name == "HintWarn" && s.isPlaying);
+
+		Tap(hint);
+		Assert.NotNull(Find("PosterWelcome"));
+		Assert.Equal("Advice", Find("PosterKindLabel").GetComponent<UILabel>().text);
+		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[], s => s.clip.name == "PosterSound");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Null(Find("InGameGUI"));
+		Assert.Null(Find("Pause"));
+		Assert.Null(Find("HintButton(Clone)"));
+		Assert.Null(Find("SkipTutorial"));
+
+		Tap("ClosePoster");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotNull(Find("InGameGUI"));
+		Assert.NotNull(Find("Pause"));
+		Assert.Null(Find("PosterWelcome"));
+		Assert.Empty(HintButtons());
+		Assert.Null(Find("StepWelcome"));
+		Assert.Empty(Host.errors);
+	}
+
+	// Rules
+
+	[Fact]
+	public void AStepWaitsForItsConditionThenItsNextStepsStart()
+	{
+		StartTutorial();
+		Tap("SkipIntro");
+		Host.Run(3f);
+		Assert.NotNull(Find("StepBuild"));
+		Assert.Null(Find("StepTroop"));
+		Build();
+		Read("PosterTroop");
+		Read("PosterSpell");
+		Host.Run(3f);
+		Assert.NotNull(Find("StepZone"));
+		Tap(One<ActionAddTroop>().gameObject);
+		Tap(One<ActionAddTroop>().gameObject);
+		WaitForHint();
+		Read("PosterTower");
+
+		Troop troop = One<Troop>();
+		Assert.NotNull(Find("StepDeath"));
+		Assert.Single(HintButtons());
+		troop.damageable.ForceDead();
+		Host.Run(0.1f);
+		Assert.Equal("Hint_Troop", HintButtons()[1].GetComponent<UISprite>().spriteName);
+		Read("PosterDeath");
+		Assert.Null(Find("StepDeath"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Theory]
+	[InlineData(HintType.Advice, "Hint_Advice", "Advice")]
+	[InlineData(HintType.Warning, "Hint_Advice", "Advice")]
+	[InlineData(HintType.Enemy, "Hint_Enemy", "New enemy")]
+	[InlineData(HintType.Barrack, "iconBarrack", "New barrack")]
+	[InlineData(HintType.Troop, "Hint_Troop", "New troop")]
+	public void AHintButtonShowsItsKind(HintType type, string sprite, string label)
+	{
+		StartTutorial();
+		One<GUIManagerHints>().ShowHint(new GameObject("Poster"), type);
+		GameObject hint = HintButtons()[1];
+		Assert.Equal(sprite, hint.GetComponent<UISprite>().spriteName);
+		Assert.Equal(label, hint.GetComponentInChildren<UILabel>().text);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void HintsStackHideWhilePausedAndAClosedOneMakesRoom()
+	{
+		StartTutorial();
+		Tap("SkipIntro");
+		Build();
+		GameObject[] hints = HintButtons();
+		Assert.Equal(2, hints.Length);
+		Vector3 first = hints[0].transform.localPosition;
+		Assert.Equal(first.y - 60, hints[1].transform.localPosition.y);
+
+		Tap("Speed");
+		Tap("Pause");
+		Assert.Empty(HintButtons());
+		Tap("Resume");
+		Assert.Equal(2, HintButtons().Length);
+
+		Tap(hints[0]);
+		Assert.Equal(0f, Time.timeScale);
+		Tap("ClosePoster");
+		Assert.Equal(2f, Time.timeScale);
+		Assert.Single(HintButtons());
+		Assert.Equal(first, hints[1].transform.localPosition);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void SkipButtonsOnlyWhenPlayedBeforeAndSkippingEndsTheTutorial()
+	{
+		StartTutorial(true);
+		Tap(HintButtons()[0]);
+		Assert.NotNull(Find("SkipTutorial"));
+		Tap("SkipTutorial");
+		Assert.Null(Find("Tutorial"));
+		Assert.Empty(HintButtons());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotNull(Find("InGameGUI"));
+		Assert.NotNull(Find("Pause"));
+		Assert.True(Available(TypeTroop.Warrior));
+		Assert.True(Available(TypeTroop.Archer));
+		Tap("SkipIntro");
+		Build();
+		Assert.Equal(3, One<Barrack>().troopsInConstruct.Count);
+		Assert.Empty(Host.errors);
+	}
+}
