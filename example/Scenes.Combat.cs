@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Combat content (issue 9): the troops' AI on the warrior prefabs, and in the levels after the tutorial the
-// turrets, the spells' buttons, the wizard, the traps, the doors, the bridge and the goblin slaves.
+// Combat content (issue 9): the troops' AI on the warrior prefabs, health bars, and after the tutorial: in Level02
+// the turrets, the spells' buttons and the traps; in Level03 the wizard, the doors, the bridge and the goblin slaves.
 // Objects, inspector values and wiring only; the game's classes do the rest.
 public static partial class Scenes
 {
-	// Unity's "Ignore Raycast" layer holds the range triggers; projectiles have their own layer. The project's
-	// collision matrix keeps projectiles off triggers and other projectiles, and range triggers off each other.
+	// Unity's "Ignore Raycast" layer holds the range triggers (untouchable), enemies are on the economy's EnemyLayer,
+	// projectiles have their own layer. The project's collision matrix keeps projectiles off triggers and other
+	// projectiles, and range triggers off each other.
 	public const int DetectorLayer = 2, ProjectileLayer = 9;
 	public static GameObject arrow, bolt, multiarrow, meteor, comet, healSphere, turretWreck, fireExplosion;
 
@@ -218,6 +219,7 @@ public static partial class Scenes
 	static Damageable Enemy(GameObject parent, string name, float x, float z, float health, Vector3 size)
 	{
 		GameObject go = Obj(name, parent, x, z, true);
+		go.layer = EnemyLayer;
 		go.AddComponent<BoxCollider>().size = size;
 		go.AddComponent<ClickReceiver>();
 		Damageable damageable = go.AddComponent<Damageable>();
@@ -247,8 +249,6 @@ public static partial class Scenes
 		if (stm.GetComponent<SetAttackPoint>() == null) stm.AddComponent<SetAttackPoint>();
 		GameObject combat = Obj("Combat", world, 0, 0);
 		GameObject ground = Obj("Terrain", combat, -100, -100, true);
-		ground.AddComponent<TerrainCollider>();
-		ground.AddComponent<ClickReceiver>();
 		ground.AddComponent<Terrain>().terrainData = new TerrainData { size = new Vector3(200, 50, 200) };
 		TerrainSplatter splatter = ground.AddComponent<TerrainSplatter>();
 		splatter.terrainMaterial = new Material(Shader.Find("Diffuse"));
@@ -263,17 +263,17 @@ public static partial class Scenes
 		{
 			Towers(combat);
 			Spells(hud);
+			Traps(combat, RootNamed("Graph"));
 		}
 		else
 		{
 			Wizard(combat);
-			Traps(combat, RootNamed("Graph"));
 			Doors(combat);
 			Goblins(combat, hud);
 		}
 	}
 
-	// A practice barricade with hit feedback; the turrets of every kind; a barrel that explodes when burnt.
+	// A practice barricade with hit feedback; the turrets of every kind (one spawns fire); a barrel that explodes when burnt.
 	static void Towers(GameObject combat)
 	{
 		Damageable barricade = Enemy(combat, "Barricade", 30, -20, 2000, new Vector3(2, 2, 2));
@@ -285,12 +285,10 @@ public static partial class Scenes
 		SpreadDustOnHit dust = barricade.gameObject.AddComponent<SpreadDustOnHit>();
 		dust.dustParticles = Obj("Dust", barricade.gameObject, 0, 0).AddComponent<ParticleSystem>();
 		DamageableSoundPlayer sounds = barricade.gameObject.AddComponent<DamageableSoundPlayer>();
-		sounds.hitAudioSources = new AudioClip[] { AudioClip.Create("Hit", 4410, 1, 44100, false, false) };
+		sounds.hitAudioSources = new AudioClip[] { AudioClip.Create("Hit", 88200, 1, 44100, false, false) };
 		barricade.gameObject.AddComponent<SplatTerrainOnDeath>().splatTexture = new Texture2D(4, 4);
-		GameObject spinner = Obj("Spinner", barricade.gameObject, 0, 0);
-		spinner.AddComponent<Rigidbody>();
-		spinner.AddComponent<Damageable>().mInitialHealth = 1000;
-		spinner.AddComponent<SpinOnHit>();
+		barricade.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		barricade.gameObject.AddComponent<SpinOnHit>();
 
 		Turret archer = Turret<HealthiestTargetSelector>(combat, "ArcherTurret", -30, 0, 8);
 		RangedParabolicWeapon bow = Ranged<RangedParabolicWeapon>(archer, arrow);
@@ -320,6 +318,11 @@ public static partial class Scenes
 		flames.attacker.weapon.rate = 0.5f; flames.attacker.weapon.audioWeapon = new AudioClip[0];
 		flames.attacker.weapon.damages = new Damage[] { Dmg(nozzle, 6, ArmyType.Wizard, DamageType.Elemental, DamageSubType.Fire) };
 
+		Turret geyser = Turret<TargetSelector>(combat, "FireGeyser", -45, -10, 3);
+		InstantiateWeapon spawner = geyser.gameObject.AddComponent<InstantiateWeapon>();
+		spawner.objectPrefab = fireExplosion; spawner.rate = 3; spawner.audioWeapon = new AudioClip[0];
+		geyser.attacker.weapon = spawner;
+
 		Damageable barrel = Enemy(combat, "Barrel", -45, 20, 50, Vector3.one);
 		FlammableDefense flammable = barrel.gameObject.AddComponent<FlammableDefense>();
 		barrel.damageDefenses = new DamageDefense[] { flammable };
@@ -327,7 +330,7 @@ public static partial class Scenes
 		blast.audioWeapon = new AudioClip[0];
 		blast.explosionPrefab = comet.GetComponent<FireBallSpell>().fireBall;
 		GameObject blastRange = Obj("Blast", barrel.gameObject, 0, 0);
-		blast.weaponToDealDamage = AreaWeapon(blastRange, 4, ArmyType.Wizard, 1, Dmg(blastRange, 30, ArmyType.Wizard, DamageType.Demolition, DamageSubType.Explosive));
+		blast.weaponToDealDamage = AreaWeapon(blastRange, 5, ArmyType.Wizard, 1, Dmg(blastRange, 30, ArmyType.Wizard, DamageType.Demolition, DamageSubType.Explosive));
 		((AreaWeapon)blast.weaponToDealDamage).rangeDetector.ignoreTarget = barrel;
 	}
 
@@ -388,7 +391,7 @@ public static partial class Scenes
 
 		UIOneClickButton slow = Button(hud, "SlowTowerButton", 100, -350);
 		ActionThrowSlowTowerSpell throwSlow = slow.gameObject.AddComponent<ActionThrowSlowTowerSpell>();
-		throwSlow.button = slow; throwSlow.layerMask = 1; throwSlow.entityCost = SpellCost(slow, 40);
+		throwSlow.button = slow; throwSlow.layerMask = 1 << EnemyLayer; throwSlow.entityCost = SpellCost(slow, 40);
 		slow.actionOk = throwSlow;
 	}
 
@@ -496,7 +499,7 @@ public static partial class Scenes
 		Door gate = door.AddComponent<Door>();
 		gate.damageable = doorway;
 		gate.damageableCollider = doorway.collider;
-		gate.movementCollider = Obj("Blocker", door, 0, 0).AddComponent<BoxCollider>();
+		gate.movementCollider = Obj("Frame", door, 0, 0).AddComponent<BoxCollider>();
 		gate.leftDoorAnimation = Opening(Obj("Left", door, -1, 0));
 		gate.rightDoorAnimation = Opening(Obj("Right", door, 1, 0));
 		gate.opennessDamageable = Obj("Lock", door, 0, 0).AddComponent<Damageable>();

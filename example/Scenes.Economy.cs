@@ -37,11 +37,13 @@ public static partial class Scenes
 		SphereCollider sweep = selection.AddComponent<SphereCollider>();
 		sweep.radius = 1.5f; sweep.isTrigger = true;
 		selection.AddComponent<UISelectionColliderTroops>();
+		selection.SetActive(false);
 		GameObject wall = Obj("Wall", world, -4, -3, true);
 		wall.layer = WallLayer;
 		wall.AddComponent<BoxCollider>().size = new Vector3(8, 2, 0.5f);
 
 		GameObject touches = EconomyRoot("SceneTouchManager");
+		touches.GetComponent<SceneTouchManager>().selectionCollider = selection;
 		SetAttackPoint orders = touches.GetComponent<SetAttackPoint>();
 		if (orders == null) orders = touches.AddComponent<SetAttackPoint>();
 		orders.goodRallyPoint = Flag(world, "GoodRallyPoint");
@@ -101,6 +103,7 @@ public static partial class Scenes
 	static void EconomyPrefabs()
 	{
 		troopArcher = MakeArcher();
+		moneyBanner.SetActive(false); // a new banner wakes once configured
 		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher })
 		{
 			Troop t = troop.GetComponent<Troop>();

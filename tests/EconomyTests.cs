@@ -6,14 +6,14 @@ using Xunit;
 // scenes of example/, started as the player starts them, and the rules they rest on.
 public class EconomyTests
 {
-	// A new world on the scenes of example/ in the third level (500 gold), the intro skipped; the tower
+	// A new world on the scenes of example/ in the second level (400 gold), the intro skipped; the tower
 	// put out of the troops' way unless they are to fight it (its fall would end the level).
 	static void Play(bool towerInTheWay = false)
 	{
 		Host.Reset();
 		Host.playerPrefsPath = Path.GetTempFileName();
 		Scenes.RegisterAll();
-		Application.LoadLevel("Level03");
+		Application.LoadLevel("Level02");
 		Host.Run(0.2f);
 		Tap(Find("SkipIntro"));
 		if (!towerInTheWay) Find("Tower").transform.position = new Vector3(8, 0, 10);
@@ -154,9 +154,7 @@ public class EconomyTests
 
 		float gold = Res.gold;
 		Tap(Find("SellBarrack"));
-		System.Console.WriteLine("after 1st " + (Res.gold - gold));
 		Tap(Find("SellBarrack"));
-		System.Console.WriteLine("after 2nd " + (Res.gold - gold));
 		Host.Run(1f);
 		Near(gold + 50 + 25 + 2, Res.gold);
 		Assert.Null(One<Barrack>());
@@ -242,6 +240,328 @@ public class EconomyTests
 		Near(gold + 25, Res.gold);
 		Assert.Equal(TypeTroop.None, barrack.troopsInConstruct[0].typeTroop);
 		Assert.Equal(new TypeTroop[] { TypeTroop.None, TypeTroop.None, TypeTroop.None }, System.Array.ConvertAll(Strip(), s => s.typeTroop));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J16_TheRallyPointButtonShowsThePosterAndTheNextGroundTapSetsWhereNewTroopsGo()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackGround);
+		Tap(Find("RallyPoint"));
+		Assert.Equal(Localization.Localize("TIP_BARRACK_SET_RALLY_POINT"), Find("RallyPointPoster").GetComponentInChildren<UILabel>().text);
+		Vector3 point = new Vector3(-3, 0, 3);
+		TapAt(point);
+		Near(point, barrack.rallyPointPosition);
+		Assert.Null(Find("RallyPointPoster"));
+		Near(point, Find("GoodRallyPoint").transform.position);
+		Assert.False(One<UIBarrackMenu>().springMenu.IsHidden);
+		Troop troop = Buy(barrack, TypeTroop.Warrior);
+		Host.Run(5f);
+		Near(point, troop.transform.position, 0.5f);
+
+		Tap(Find("RallyPoint"));
+		Tap(Find("RallyPoint"));
+		Assert.Null(Find("RallyPointPoster"));
+		TapAt(new Vector3(3, 0, 3));
+		Near(point, barrack.rallyPointPosition);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J17_APressOrADragSelectsTroopsTheTroopsPanelCountsThemAndKeepsOneTypeSelectAllAndDeselect()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackPit);
+		Troop warrior = Buy(barrack, TypeTroop.Warrior);
+		Troop archer = Buy(barrack, TypeTroop.Archer);
+		Tap(Find("Ground"));
+		Host.Run(3f);
+		SetAttackPoint orders = One<SetAttackPoint>();
+		Host.Drag(OnScreen(warrior.transform.position), OnScreen(warrior.transform.position));
+		Assert.Equal(2, orders.troops.Count);
+		Assert.Equal("Warrior 1, Archer 1", Panel());
+
+		Tap(PanelSlot(TypeTroop.Archer));
+		Host.Run(0.1f);
+		Assert.Equal(new Troop[] { archer }, orders.troops.ToArray());
+		Assert.Equal("Archer 1", Panel());
+		TapAt(new Vector3(-5, 0, 4));
+		Host.Run(3f);
+		Tap(Find("Deselect"));
+		Assert.Empty(orders.troops);
+		Assert.Equal("", Panel());
+
+		Host.Drag(OnScreen(warrior.transform.position), OnScreen(archer.transform.position));
+		Assert.Equal(2, orders.troops.Count);
+		Tap(Find("Deselect"));
+		Tap(Find("SelectAll"));
+		Assert.Equal(2, orders.troops.Count);
+		Assert.Equal("Warrior 1, Archer 1", Panel());
+		Assert.Empty(Host.errors);
+	}
+
+	// The troops panel: each selected type with its count.
+	static string Panel()
+	{
+		Host.Run(0.04f);
+		System.Collections.Generic.List<string> types = new System.Collections.Generic.List<string>();
+		foreach (TroopSlot slot in One<TroopsPanel>().GetComponentsInChildren<TroopSlot>())
+			types.Add(slot.typeTroop + " " + slot.label.text);
+		return string.Join(", ", types);
+	}
+
+	static GameObject PanelSlot(TypeTroop type)
+	{
+		foreach (TroopSlot slot in One<TroopsPanel>().GetComponentsInChildren<TroopSlot>())
+			if (slot.typeTroop == type) return slot.gameObject;
+		return null;
+	}
+
+	static Vector3 PathEnd(Troop troop)
+	{
+		System.Collections.Generic.List<Vector3> path = troop.GetComponentInChildren<SteeringSeekPath>().mPath;
+		return path[path.Count - 1];
+	}
+
+	[Fact]
+	public void J18_AGroundTapSendsTheSelectionAlongItsPathATapOnAnEnemyGivesArchersTheirTargetAndStopHaltsThem()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackPit);
+		Troop warrior = Buy(barrack, TypeTroop.Warrior);
+		RangedTroop archer = (RangedTroop)Buy(barrack, TypeTroop.Archer);
+		Tap(Find("Ground"));
+		Host.Run(3f);
+		Host.Drag(OnScreen(warrior.transform.position), OnScreen(warrior.transform.position));
+		Vector3 point = new Vector3(12, 0, 4);
+		TapAt(point);
+		foreach (Troop troop in new Troop[] { warrior, archer })
+		{
+			Near(point, PathEnd(troop));
+			Assert.Contains(new Vector3(10, 0, 0), troop.GetComponentInChildren<SteeringSeekPath>().mPath);
+		}
+		Near(point, Find("GoodRallyPoint").transform.position);
+		Host.Run(6f);
+		Near(point, archer.transform.position, 0.5f);
+
+		Damageable tower = Find("Tower").GetComponent<Damageable>();
+		Tap(tower.gameObject);
+		Assert.Same(tower, archer.conditionEnemyInRange.target);
+		Assert.Same(tower, archer.conditionDeadTarget.damageable);
+		Near(tower.transform.position, PathEnd(archer));
+		Host.Run(0.5f);
+		Tap(Find("Stop"));
+		Vector3 stopped = archer.transform.position;
+		Assert.True(archer.GetComponentInChildren<SteeringSeekPath>().hasArrived);
+		Host.Run(1f);
+		Near(stopped, archer.transform.position);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J40_ABarrackOffScreenShowsItsShortcutWhichOpensItsMenu()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackGround);
+		Tap(Find("Ground"));
+		Host.Run(1f);
+		Assert.Null(Find("Shortcut"));
+		Host.Drag(OnScreen(new Vector3(-6, 0, 2)), OnScreen(new Vector3(10, 0, 2)));
+		Host.Run(0.5f);
+		GameObject shortcut = Find("Shortcut");
+		Assert.NotNull(shortcut);
+		Assert.True(One<UIBarrackMenu>().springMenu.IsHidden);
+		Tap(shortcut);
+		Assert.False(One<UIBarrackMenu>().springMenu.IsHidden);
+		Assert.Same(barrack, One<UIBarrackMenu>().barrack);
+		Host.Drag(OnScreen(new Vector3(6, 0, 2)), OnScreen(new Vector3(-10, 0, 2)));
+		Host.Run(0.5f);
+		Assert.Null(Find("Shortcut"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J10_GoldStartsAsTheLevelSaysComesInOnceItBeginsAMoneyBarrackPaysAndTheHudFollows()
+	{
+		Host.Reset();
+		Host.playerPrefsPath = Path.GetTempFileName();
+		Scenes.RegisterAll();
+		Application.LoadLevel("Level02");
+		Host.Run(1f);
+		Assert.Equal(400f, Res.gold);
+		Assert.Equal("400", Find("Gold").GetComponent<UILabel>().text);
+		Assert.Equal("0", Find("Energy").GetComponent<UILabel>().text);
+
+		Tap(Find("SkipIntro"));
+		Host.Run(5f);
+		Near(410.2f, Res.gold);
+		Near(5.1f, Res.energy, 0.2f);
+		Assert.Equal(Mathf.FloorToInt(Res.gold).ToString(), Find("Gold").GetComponent<UILabel>().text);
+		Assert.Equal("5", Find("Energy").GetComponent<UILabel>().text);
+		Assert.Equal(Res.energy / 100f, Find("EnergyBar").GetComponent<UISlider>().sliderValue);
+
+		Barrack pit = Build(Scenes.barrackPit);
+		float gold = Res.gold, energy = Res.energy;
+		Host.Run(2.1f);
+		Near(gold + 2 * 2.1f + 1, Res.gold, 0.2f);
+		Near(energy + 2.1f + 1, Res.energy, 0.2f);
+		System.Collections.Generic.List<string> banners = new System.Collections.Generic.List<string>();
+		foreach (UIMoneyBanner banner in Object.FindObjectsOfType(typeof(UIMoneyBanner)) as UIMoneyBanner[])
+			banners.Add(banner.labelMoney.text + (banner.labelMoney.color == Color.yellow ? " yellow" : banner.labelMoney.color == Color.cyan ? " cyan" : ""));
+		banners.Sort();
+		Assert.Equal(new string[] { "_COINS_ 1 yellow", "_MANA_ 1 cyan" }, banners.ToArray());
+		Assert.Empty(Host.errors);
+	}
+
+	// Rules
+
+	[Fact]
+	public void NoIncomeBeforeTheLevelBeginsAndEnergyStopsAtMaxEnergy()
+	{
+		Host.Reset();
+		Host.playerPrefsPath = Path.GetTempFileName();
+		Scenes.RegisterAll();
+		Application.LoadLevel("Level02");
+		Host.Run(3f);
+		Assert.Equal(400f, Res.gold);
+		Assert.Equal(0f, Res.energy);
+		Tap(Find("SkipIntro"));
+		Host.Run(105f, 0.1f);
+		Assert.Equal(100f, Res.energy);
+		Assert.Equal("100", Find("Energy").GetComponent<UILabel>().text);
+		Assert.Equal(1f, Find("EnergyBar").GetComponent<UISlider>().sliderValue);
+		Near(610f, Res.gold, 1f);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheTowerPaysForEachStretchOfHealthItLosesAndForItsFall()
+	{
+		Play();
+		Damageable tower = Find("Tower").GetComponent<Damageable>();
+		Damage hit = new GameObject("Hit").AddComponent<Damage>();
+		hit.armyType = ArmyType.BadBoys;
+		float gold = Res.gold;
+		float[] amounts = { 10, 15, 40, 35 }, paid = { 0, 5, 15, 120 };
+		for (int i = 0; i < amounts.Length; i++)
+		{
+			hit.amount = amounts[i];
+			tower.ReceiveDamage(new Damage[] { hit });
+			Assert.Equal(gold + paid[i], Res.gold);
+		}
+		Assert.True(tower.isDead);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ABarrackIsRefusedWhenTheGoldIsShortAndSellingRefundsItsPriceAndItsTroopsPrices()
+	{
+		Play();
+		Res.gold = 90;
+		Tap(Find("EmptySlot"));
+		Tap(BuildButton(Scenes.barrackGround));
+		Tap(BuildButton(Scenes.barrackGround));
+		Assert.Null(One<Barrack>());
+		Near(90f, Res.gold);
+		Assert.NotNull(Find("EmptySlot"));
+
+		Res.gold = 400;
+		Tap(BuildButton(Scenes.barrackGround));
+		Tap(BuildButton(Scenes.barrackGround));
+		Barrack barrack = One<Barrack>();
+		Assert.NotNull(barrack);
+		Buy(barrack, TypeTroop.Warrior);
+		Buy(barrack, TypeTroop.Warrior);
+		Assert.Equal(50f + 25 + 25, new SummaryBarrack(barrack).sellCost);
+		float gold = Res.gold;
+		Tap(Find("SellBarrack"));
+		Tap(Find("SellBarrack"));
+		Near(gold + 100, Res.gold);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ATroopIsRefusedWhenTheSlotsAreFullOrTheGoldIsShort()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackGround);
+		for (int i = 0; i < 3; i++) Assert.NotNull(Buy(barrack, TypeTroop.Warrior));
+		Assert.NotNull(Find("FullTooltip"));
+		float gold = Res.gold;
+		Tap(BuyButton(TypeTroop.Warrior));
+		Tap(BuyButton(TypeTroop.Warrior));
+		Near(gold, Res.gold);
+		Assert.Equal(3, One<TroopManager>().troopsAlive.Count);
+
+		Tap(Strip()[2].gameObject);
+		Tap(Find("Sell"));
+		Tap(Find("Sell"));
+		Assert.Null(Find("FullTooltip"));
+		Res.gold = 40;
+		Tap(BuyButton(TypeTroop.Warrior));
+		Tap(BuyButton(TypeTroop.Warrior));
+		Near(40f, Res.gold);
+		Assert.Equal(TypeTroop.None, barrack.troopsInConstruct[2].typeTroop);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void EachTroopIsRebuiltAfterItsOwnConstructionTimeAndEachDeathCostsItsDeathCostOnce()
+	{
+		Play();
+		Barrack barrack = Build(Scenes.barrackPit);
+		Troop warrior = Buy(barrack, TypeTroop.Warrior);
+		Troop archer = Buy(barrack, TypeTroop.Archer);
+		Res.amountGoldForTime = 0;
+		Host.Run(1f);
+		float gold = Res.gold;
+		warrior.damageable.ForceDead();
+		archer.damageable.ForceDead();
+		warrior.damageable.ForceDead();
+		Host.Run(0.1f);
+		Assert.Equal(gold - 10 - 15, Res.gold);
+		Assert.Equal(2, One<TroopManager>().troopsPool.Count);
+		Host.Run(2.8f);
+		Assert.False(warrior.gameObject.activeSelf);
+		Host.Run(0.2f);
+		Assert.True(warrior.gameObject.activeSelf);
+		Assert.False(archer.gameObject.activeSelf);
+		Host.Run(1f);
+		Assert.True(archer.gameObject.activeSelf);
+		Assert.Empty(One<TroopManager>().troopsPool);
+		Assert.Equal(new Troop[] { warrior, archer, null }, barrack.troopsAlive);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void AnOrderOrARallyPointBehindAWallGoesToTheNearestNodeAndTapsOnBarracksAreNoOrders()
+	{
+		Play();
+		SetAttackPoint orders = One<SetAttackPoint>();
+		AIGraphNode node = Find("Node0").GetComponent<AIGraphNode>();
+		Assert.True(orders.IsPointValid(null, node, new Vector3(-3, 0, 3)));
+		Assert.False(orders.IsPointValid(null, node, new Vector3(-4, 0, -6)));
+
+		Barrack barrack = Build(Scenes.barrackGround);
+		Assert.False(orders.IsPointValid(barrack.gameObject, node, barrack.transform.position));
+		Tap(Find("RallyPoint"));
+		TapAt(new Vector3(-3, 0, 3));
+		Tap(Find("RallyPoint"));
+		TapAt(new Vector3(-4, 0, -6));
+		Near(new Vector3(-3, 0, 3), barrack.rallyPointPosition);
+		Assert.NotNull(Find("WrongRallyPoint"));
+
+		Troop troop = Buy(barrack, TypeTroop.Warrior);
+		Tap(Find("Ground"));
+		Host.Run(4f);
+		Host.Drag(OnScreen(troop.transform.position), OnScreen(troop.transform.position));
+		TapAt(new Vector3(-4, 0, -6));
+		Near(node.position, PathEnd(troop));
+		Assert.NotNull(Find("WrongRallyPoint"));
+		Tap(barrack.gameObject);
+		Near(node.position, PathEnd(troop));
+		Assert.Single(orders.troops);
 		Assert.Empty(Host.errors);
 	}
 }

@@ -103,9 +103,9 @@ public class SettingsTests
 
 		Tap("Language");
 		Assert.Equal("Spanish", Localization.instance.currentLanguage);
-		Assert.Equal(Spanish("LEVEL_01_NAME"), Text("Name"));
-		Assert.Equal(Spanish("LEVEL_01_DESC"), Text("Description"));
-		Assert.Equal(Spanish("HINT_ADVICE"), Localization.Localize("HINT_ADVICE"));
+		Assert.Equal("La aldea fronteriza", Text("Name"));
+		Assert.Equal("Construye tus primeros cuarteles y derriba la torre del mago.", Text("Description"));
+		Assert.Equal("Consejo", Localization.Localize("HINT_ADVICE"));
 		Assert.Equal("FlagSpanish", Find("Flag").GetComponent<UISprite>().spriteName);
 
 		Tap("Language");
@@ -115,13 +115,6 @@ public class SettingsTests
 		Assert.Empty(Host.errors);
 	}
 
-	static string Spanish(string key)
-	{
-		foreach (string line in (Resources.Load("Spanish") as TextAsset).text.Split('\n'))
-			if (line.StartsWith(key + " =")) return line.Substring(key.Length + 2).Trim();
-		return null;
-	}
-
 	[Fact]
 	public void Language_TheChoiceIsTheOneLocalizationHoldsInTheNextSceneAndTheNextRun()
 	{
@@ -129,6 +122,7 @@ public class SettingsTests
 		Tap("Language");
 		Load("Level01");
 		Assert.Equal("Spanish", Localization.instance.currentLanguage);
+		Assert.Equal("Toca el mapa para lanzar la bola de fuego", Localization.Localize("TIP_THROW_FIREBALL"));
 		NewGame("MainMenu", prefs);
 		Assert.Equal("Spanish", Localization.instance.currentLanguage);
 		Assert.Equal("FlagSpanish", Find("Flag").GetComponent<UISprite>().spriteName);
@@ -186,13 +180,18 @@ public class SettingsTests
 		Host.Run(1.1f);
 		Assert.Null(Find("FXAudioSource"));
 		PauseInGame.Resume();
-		audio.PlayFXAtPoint(boom, Vector3.zero);
+		Damageable target = new GameObject("Target").AddComponent<Damageable>();
+		target.gameObject.AddComponent<DamageableSoundPlayer>().hitAudioSources = new AudioClip[] { boom };
+		Damage hit = target.gameObject.AddComponent<Damage>();
+		hit.amount = 20;
+		target.ReceiveDamage(new Damage[] { hit });
 		Assert.NotNull(Find("One shot audio"));
 		Host.Run(1.1f);
 		Assert.Null(Find("One shot audio"));
 
 		audio.isSoundEnabled = false;
 		audio.PlayFXAtPoint(boom, Vector3.zero);
+		target.ReceiveDamage(new Damage[] { hit });
 		PauseInGame.Pause();
 		audio.PlayFXAtPoint(boom, Vector3.zero);
 		Assert.Null(Find("One shot audio"));
@@ -214,12 +213,62 @@ public class SettingsTests
 		Host.Run(0.04f);
 		Assert.True(Vector3.Distance(new Vector3(-20, 0, 2.5f), rig.position) < 0.01f);
 
-		Host.Run(50f, 0.1f);
+		Host.Run(50f, 0.5f);
 		Tap("FireBallButton");
 		Vector3 onSwitch = Camera.main.WorldToViewportPoint(Find("CameraSwitch").transform.position);
 		Host.Tap(new Vector2(onSwitch.x * Screen.width, onSwitch.y * Screen.height));
-		for (int i = 0; i < 100; i++) { Host.Step(0.02f); Shake sh = rig.GetComponent<Shake>(); System.Console.WriteLine(i + " rig " + rig.position + " ts " + Time.timeScale + " moving " + rig.GetComponent<MovementCamera>().isMoving + " shake " + (sh == null ? "-" : sh.seconds.ToString())); }
-		foreach (string e in Host.errors) System.Console.WriteLine("ERR " + e);
+		Assert.Equal(10f, Pan(rig));
+		Vector3 rest = rig.position;
+		for (int i = 0; i < 200 && rig.position == rest; i++) Host.Step(0.02f);
+		Assert.InRange(Vector3.Distance(rest, rig.position), 0.01f, 3f);
+		Host.Run(2f);
+		Assert.Equal(rest, rig.position);
+
+		// a hit on a door's switch (the door of the combat scenes, in whichever level holds it)
+		Door door = One<Door>();
+		if (door == null)
+		{
+			Load("Level03");
+			Tap("SkipIntro");
+			door = One<Door>();
+		}
+		Damage blow = door.gameObject.AddComponent<Damage>();
+		blow.amount = 10;
+		blow.armyType = ArmyType.BadBoys;
+		float doorX = door.transform.position.x;
+		door.hitSwitch.damageable.ReceiveDamage(new Damage[] { blow });
+		rig = GameObject.FindGameObjectWithTag("UIRoot").transform;
+		Assert.Equal(doorX, Pan(rig));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void DragClamp_TheMapStaysWithinItsRangeOnEachSideOfTheInitialPosition()
+	{
+		Host.Reset();
+		Host.playerPrefsPath = Path.GetTempFileName();
+		GameObject rig = new GameObject("Rig");
+		GameObject camera = new GameObject("Camera");
+		camera.transform.parent = rig.transform;
+		camera.AddComponent<Camera>();
+		UIDragabbleCameraCustom drag = rig.AddComponent<UIDragabbleCameraCustom>();
+		drag.cameraScene = camera.AddComponent<UICamera>();
+		drag.parentCameraScene = rig;
+		drag.initialPosition = rig.transform.position = new Vector3(10, 0, 10);
+		drag.range = new Vector2[] { new Vector2(5, 2), new Vector2(1, 3) };
+		Host.Step(0.02f);
+		Assert.Equal(new Vector3(5, 0, 8), Dragged(camera, -100, -100));
+		Assert.Equal(new Vector3(11, 0, 13), Dragged(camera, 100, 100));
+		Assert.Equal(new Vector3(10.5f, 0, 12), Dragged(camera, -0.5f, -1));
+	}
+
+	// The camera moved in its plane as NGUI's drag moves it: the map moves on x and z instead.
+	static Vector3 Dragged(GameObject camera, float x, float y)
+	{
+		camera.transform.localPosition += new Vector3(x, y, 0);
+		Host.Step(0.02f);
+		Assert.Equal(Vector3.zero, camera.transform.localPosition);
+		return camera.transform.parent.position;
 	}
 
 	// Waits for a scripted camera move: the game is paused while it lasts and goes on after it; gives
@@ -230,7 +279,7 @@ public class SettingsTests
 		for (int i = 0; i < 500 && !camera.isMoving; i++) Host.Step(0.02f);
 		Assert.True(camera.isMoving);
 		Assert.Equal(0f, Time.timeScale);
-		while (camera.isMoving) Host.Step(0.02f);
+		for (int i = 0; i < 500 && camera.isMoving; i++) Host.Step(0.02f);
 		Assert.NotEqual(0f, Time.timeScale);
 		return Mathf.Round(rig.position.x);
 	}
@@ -242,11 +291,13 @@ public class SettingsTests
 		Tap("SkipIntro");
 		MeshFilter fog = Find("FogOfWar").GetComponent<MeshFilter>();
 		Assert.Equal(200, fog.mesh.triangles.Length / 3);
-		Assert.Equal(6, Covering(fog, 0, 4));
+		Assert.Equal(6, Covering(fog, 0, 8));
 		Assert.Equal(6, Covering(fog, 0, 0));
 		SendAWarrior();
 		Host.Run(10f);
-		Assert.Equal(0, Covering(fog, 0, 4));
+		foreach (GameObject troop in GameObject.FindGameObjectsWithTag("Troop"))
+			Assert.True(Vector3.Distance(troop.transform.position, new Vector3(0, 0, 8)) > 4);
+		Assert.Equal(0, Covering(fog, 0, 8));
 		Assert.Equal(0, Covering(fog, 0, 0));
 		Assert.Equal(6, Covering(fog, 12, 12));
 		Assert.Empty(Host.errors);

@@ -112,11 +112,15 @@ public class TutorialTests
 		Tap(buy);
 		WaitForHint();
 		Read("PosterTower");
-		Assert.NotNull(Find("StepTower"));
 		Assert.NotNull(Find("StepDeath"));
-		Assert.False(Available(TypeTroop.Archer));
-		for (int i = 0; i < 50 && Find("StepTower") != null; i++) Host.Run(0.1f);
-		Assert.True(One<GUITutorial>().finishTutorial);
+		GUITutorial tutorial = One<GUITutorial>();
+		for (int i = 0; i < 50 && !tutorial.finishTutorial; i++)
+		{
+			Assert.False(Available(TypeTroop.Archer));
+			Host.Run(0.1f);
+		}
+		Assert.InRange(Find("Tower").GetComponent<Damageable>().health, 1, 50);
+		Assert.Null(Find("StepTower"));
 		Assert.True(Available(TypeTroop.Archer));
 		Assert.NotNull(Find("InGameGUI"));
 		Assert.NotNull(Find("Pause"));
@@ -231,6 +235,7 @@ public class TutorialTests
 		StartTutorial(true);
 		Tap(HintButtons()[0]);
 		Assert.NotNull(Find("SkipTutorial"));
+		Assert.Null(Find("InGameGUI"));
 		Tap("SkipTutorial");
 		Assert.Null(Find("Tutorial"));
 		Assert.Empty(HintButtons());

@@ -225,7 +225,7 @@ namespace UnityEngine
 				if (ReferenceEquals(kv.Value.Key, c) || ReferenceEquals(kv.Value.Value, c)) gone.Add(kv.Key);
 			foreach (long k in gone) pairs.Remove(k);
 		}
-		internal static void Reset() { pairs.Clear(); }
+		internal static void Reset() { pairs.Clear(); ignoredLayers.Clear(); }
 
 		// the project's layer collision matrix: layer pairs whose colliders never touch
 		static HashSet<int> ignoredLayers = new HashSet<int>();

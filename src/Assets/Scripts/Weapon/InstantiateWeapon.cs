@@ -12,7 +12,7 @@ public class InstantiateWeapon : Weapon
 		
 		if (audioWeapon.Length > 0) {
 			int index = Random.Range(0, audioWeapon.Length);
-			AudioSource.PlayClipAtPoint(audioWeapon[index], transform.position);
+			audioManager.PlayFXAtPoint(audioWeapon[index], transform.position);
 		}
 		
 		InstantiateObject();

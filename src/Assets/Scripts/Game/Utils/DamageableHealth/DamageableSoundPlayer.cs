@@ -31,7 +31,7 @@ public class DamageableSoundPlayer : MonoBehaviour
     {
         if (deathAudioSource != null)
         {
-            AudioSource.PlayClipAtPoint(deathAudioSource, transform.position);
+            GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>().PlayFXAtPoint(deathAudioSource, transform.position);
         }
     }
 
@@ -40,7 +40,7 @@ public class DamageableSoundPlayer : MonoBehaviour
         if (hitAudioSources.Length > 0)
         {
             int random = UnityEngine.Random.Range(0, hitAudioSources.Length);
-            AudioSource.PlayClipAtPoint(hitAudioSources[random], transform.position);
+            GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>().PlayFXAtPoint(hitAudioSources[random], transform.position);
         }
     }
 }
