@@ -564,7 +564,7 @@ public static partial class Scenes
 // clip passes the event's time (each loop); the Animation stand-in has no events, so this does it.
 public class ClipEvent : MonoBehaviour
 {
-	public Animation animation;
+	public Animation clipOwner;
 	public string clip, function;
 	public float time;
 	int sent;
@@ -573,12 +573,12 @@ public class ClipEvent : MonoBehaviour
 	public static void Add(GameObject go, Animation animation, string clip, float time, string function)
 	{
 		ClipEvent e = go.AddComponent<ClipEvent>();
-		e.animation = animation; e.clip = clip; e.time = time; e.function = function;
+		e.clipOwner = animation; e.clip = clip; e.time = time; e.function = function;
 	}
 
 	void Update()
 	{
-		AnimationState state = animation[clip];
+		AnimationState state = clipOwner[clip];
 		float t = state.time;
 		if (t < last) sent = 0;
 		last = t;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class AITests
 {
@@ -10,12 +11,6 @@ public class AITests
 		public List<Damageable> dead = new List<Damageable>();
 		public Damageable SelectTarget() { return targets.Count > 0 ? targets.Dequeue() : null; }
 		public void OnEntityDead(Damageable target) { dead.Add(target); }
-	}
-
-	static void NewWorld()
-	{
-		Host.Reset();
-		Host.playerPrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ai-tests-" + System.Guid.NewGuid() + ".xml");
 	}
 
 	static AIGraphNode Node(string name, float x, float z)
@@ -94,9 +89,7 @@ public class AITests
 	public void AttackerChoosesHitsAndDropsDeadTarget()
 	{
 		NewWorld();
-		GameObject audio = new GameObject("AudioManager");
-		audio.tag = "AudioManager";
-		audio.AddComponent<AudioManager>();
+		AddAudioManager();
 
 		Damageable first = new GameObject("first").AddComponent<Damageable>();
 		Damageable second = new GameObject("second").AddComponent<Damageable>();

@@ -1,27 +1,19 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The start, the campaign and the level flow (issue 7): J01-J09 and J42 played through the
 // scenes of example/, started as the player starts them, and the rules they rest on.
 public class CampaignTests
 {
-	// A new world on the scenes of example/, with its own saved data, then the main menu.
+	// A new world on the scenes of example/, with its own saved data (these levels, if given), then the main menu.
 	static string NewGame(string savedLevels = null)
 	{
-		Host.Reset();
-		string prefs = Path.GetTempFileName();
-		Host.playerPrefsPath = prefs;
+		string prefs = NewWorld();
 		if (savedLevels != null) PlayerPrefs.SetString("LEVELS_DATA", "<Datagame><Levels>" + savedLevels + "</Levels></Datagame>");
 		Scenes.RegisterAll();
 		Load("MainMenu");
 		return prefs;
-	}
-
-	static void Load(string scene)
-	{
-		Application.LoadLevel(scene);
-		Host.Run(0.2f);
 	}
 
 	static string Saved(int id, int score, bool completed, float bestTime = -1)
@@ -29,44 +21,11 @@ public class CampaignTests
 		return "<Level id=\"" + id + "\" score=\"" + score + "\" unlocked=\"True\" completed=\"" + completed + "\" bestTime=\"" + bestTime + "\"/>";
 	}
 
-	static GameObject Find(string name)
-	{
-		return Scenes.Find(name);
-	}
-
-	// The player's touch, a frame after the button appeared (buttons read their state in Update).
-	static void Tap(GameObject go)
-	{
-		Assert.NotNull(go);
-		Host.Run(0.04f);
-		Host.Tap(go);
-		Host.Run(0.04f);
-	}
-
-	static void Tap(string name)
-	{
-		Tap(Find(name));
-	}
-
-	static string Text(string name)
-	{
-		return Find(name).GetComponent<UILabel>().text;
-	}
-
-	static T One<T>() where T : Object
-	{
-		return Object.FindObjectOfType(typeof(T)) as T;
-	}
-
 	// In a level: skip the intro, build a barrack, buy a warrior, let it take the tower.
 	static void WinLevel()
 	{
 		Tap("SkipIntro");
-		Tap("EmptySlot");
-		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
-		Tap(One<ActionAddTroop>().gameObject);
-		Tap(One<ActionAddTroop>().gameObject);
+		SendAWarrior();
 		for (int i = 0; i < 100 && Find("Victory") == null; i++) Host.Run(0.5f);
 	}
 
@@ -84,8 +43,7 @@ public class CampaignTests
 		Assert.InRange(info.bestTime, 0.1f, 60f);
 		Assert.NotNull(Find("Flag1"));
 
-		Host.Reset();
-		Host.playerPrefsPath = prefs;
+		NewWorld(prefs);
 		Scenes.RegisterAll();
 		Load("MainMenu");
 		Assert.True(GameManager.instance.GetInfoForLevel(0).completed);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Combat (issue 9): J19-J30, J43, J44 played in the levels of example/ and the rules they rest on.
 public class CombatTests
@@ -9,23 +9,9 @@ public class CombatTests
 	// A level loaded as the game loads it, its intro skipped: the level has begun.
 	static void Play(string level)
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
-		Scenes.RegisterAll();
-		Application.LoadLevel(level);
-		Host.Run(0.2f);
-		Tap(Find("SkipIntro"));
+		NewGame(level);
+		Tap("SkipIntro");
 		Host.Run(0.5f);
-	}
-
-	static GameObject Find(string name) { return Scenes.Find(name); }
-
-	static void Tap(GameObject go)
-	{
-		Assert.NotNull(go);
-		Host.Run(0.04f);
-		Host.Tap(go);
-		Host.Run(0.04f);
 	}
 
 	static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
@@ -103,8 +89,8 @@ public class CombatTests
 
 		Troop near = Warrior(-45, 24.7f, -45, 24.7f);
 		Energy(100);
-		Tap(Find("FireBallButton"));
-		Tap(Find("Barrel"));
+		Tap("FireBallButton");
+		Tap("Barrel");
 		Host.Run(1f);
 		Assert.Null(Find("Barrel"));
 		Assert.Equal(70f, Health(near));
@@ -177,22 +163,13 @@ public class CombatTests
 		return d;
 	}
 
-	// A touch on the map at that point, as the player's finger on the screen.
-	static void TapMap(float x, float z)
-	{
-		Host.Run(0.04f);
-		Vector3 vp = Camera.main.WorldToViewportPoint(new Vector3(x, 0, z));
-		Host.Tap(new Vector2(vp.x * Screen.width, vp.y * Screen.height));
-		Host.Run(0.04f);
-	}
-
 	[Fact]
 	public void J25_WithEnoughEnergyTheFireballButtonAndATapDropAMeteorThatBurnsShakesAndScorches()
 	{
 		Play("Level02");
 		UISprite sprite = Get<UISprite>("FireBallButton");
 		Energy(20);
-		Tap(Find("FireBallButton"));
+		Tap("FireBallButton");
 		Assert.InRange(sprite.fillAmount, 0.4f, 0.42f);
 		Assert.Null(Find("FireBallPoster"));
 
@@ -200,22 +177,22 @@ public class CombatTests
 		Host.Run(0.1f);
 		Assert.Equal(1f, sprite.fillAmount);
 		Assert.True(Sounded("Ready"));
-		Tap(Find("FireBallButton"));
+		Tap("FireBallButton");
 		Assert.Equal("Tap on the map to throw the fireball", Find("FireBallPoster").GetComponentInChildren<UILabel>().text);
-		Tap(Find("FireBallButton")); // cancel
+		Tap("FireBallButton"); // cancel
 		Assert.Null(Find("FireBallPoster"));
-		TapMap(30, -17);
+		TapAt(new Vector3(30, 0, -17));
 		Assert.Null(Object.FindObjectOfType(typeof(FireBallSpell)));
 
-		Tap(Find("FireBallButton"));
+		Tap("FireBallButton");
 		resources.ChangeResources(0, -80); // spent meanwhile: the tap is refused
-		TapMap(30, -17);
+		TapAt(new Vector3(30, 0, -17));
 		Assert.Null(Object.FindObjectOfType(typeof(FireBallSpell)));
 		Assert.Null(Find("FireBallPoster"));
 
 		Energy(100);
-		Tap(Find("FireBallButton"));
-		TapMap(30, -17);
+		Tap("FireBallButton");
+		TapAt(new Vector3(30, 0, -17));
 		Assert.NotNull(Object.FindObjectOfType(typeof(FireBallSpell)));
 		Assert.True(Sounded("Meteor"));
 		Assert.Equal(50f, resources.energy, 0);
@@ -238,8 +215,8 @@ public class CombatTests
 		Troop a = Warrior(5, 8, 5, 8), b = Warrior(6, 9, 6, 9), far = Warrior(15, 8, 15, 8);
 		foreach (Troop t in new Troop[] { a, b, far }) t.damageable.ReceiveDamage(new Damage[] { Dmg(70, ArmyType.Wizard) });
 		ResourceManager resources = Energy(100);
-		Tap(Find("HealButton"));
-		TapMap(5.5f, 8.5f);
+		Tap("HealButton");
+		TapAt(new Vector3(5.5f, 0, 8.5f));
 		Host.Run(0.1f);
 		Assert.Equal(70f, Health(a));
 		Assert.Equal(70f, Health(b));
@@ -255,11 +232,11 @@ public class CombatTests
 		Play("Level02");
 		ResourceManager resources = Energy(100);
 		Weapon bow = Find("ArcherTurret").GetComponentInChildren<Weapon>();
-		Tap(Find("SlowTowerButton"));
-		Tap(Find("ArcherTurret"));
+		Tap("SlowTowerButton");
+		Tap("ArcherTurret");
 		Assert.Equal(3f, bow.rate);
 		Assert.Equal(60f, resources.energy, 0);
-		Tap(Find("ArcherTurret"));
+		Tap("ArcherTurret");
 		Assert.Equal(60f, resources.energy, 0);
 		Assert.Single(Find("ArcherTurret").GetComponentsInChildren<SlowDown>());
 		Host.Run(30f, 0.1f);
@@ -391,16 +368,7 @@ public class CombatTests
 		Assert.Empty(Host.errors);
 	}
 
-	// The rules, out of a level: a world with its audio manager, and units built as their prefabs are.
-	static void NewWorld()
-	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
-		GameObject audio = new GameObject("AudioManager");
-		audio.tag = "AudioManager";
-		audio.AddComponent<AudioManager>();
-	}
-
+	// The rules, out of a level (a new world with its audio manager): units built as their prefabs are.
 	static Damageable Unit(float health, ArmyType army, params DamageDefense[] defenses)
 	{
 		GameObject root = new GameObject("unit");
@@ -436,6 +404,7 @@ public class CombatTests
 	public void DamageTypesMeetTheirDefensesTheSameArmyIsSparedUnlessFriendlyFireAndDeathComesAtZero()
 	{
 		NewWorld();
+		AddAudioManager();
 		Damageable tower = Unit(1000, ArmyType.Wizard, Defense<DamageDefense>(DamageType.Normal, 40), Defense<DamageDefense>(DamageType.Everything, 10));
 		Assert.Equal(25f, Hit(tower, Dmg(50)));                             // 50 - 40% - 10%
 		Assert.Equal(45f, Hit(tower, Dmg(50, ArmyType.BadBoys, DamageType.Magic)));
@@ -476,6 +445,7 @@ public class CombatTests
 	public void TargetsArePriorityFirstThenTheSelectorsChoice()
 	{
 		NewWorld();
+		AddAudioManager();
 		Damageable a = Unit(100, ArmyType.BadBoys), b = Unit(40, ArmyType.BadBoys), c = Unit(70, ArmyType.BadBoys);
 		List<Damageable> all = new List<Damageable> { a, b, c };
 		GameObject go = new GameObject("selectors");
@@ -498,6 +468,7 @@ public class CombatTests
 	public void ForceByNumberAddsDamagePerTroopOfItsTypeAlive()
 	{
 		NewWorld();
+		AddAudioManager();
 		List<Weapon> weapons = new List<Weapon>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -538,6 +509,7 @@ public class CombatTests
 	public void AcidBurnsForItsTimeSlowingAndTimedDamageAreUndoneWhenTheyEnd()
 	{
 		NewWorld();
+		AddAudioManager();
 		Damageable troop = Unit(100, ArmyType.BadBoys);
 		KinematicAgent agent = troop.transform.parent.GetComponent<KinematicAgent>();
 		Weapon own = troop.transform.parent.GetComponent<Weapon>();
@@ -578,6 +550,7 @@ public class CombatTests
 	public void AttackAndDefenseBoostsLastTheirTimeAndAreaDamageStrikesOnceOrForItsDuration()
 	{
 		NewWorld();
+		AddAudioManager();
 		Damageable ally = Unit(100, ArmyType.BadBoys);
 		Weapon own = ally.transform.parent.GetComponent<Weapon>();
 		SpellWeapon<AttackBoost>(boost => { boost.timeOfEffect = 2; boost.boostPercentage = 1.5f; }).Attack(ally);

@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Gold and energy, barracks, troops, selection and orders (issue 8): J10-J18 and J40 played through the
 // scenes of example/, started as the player starts them, and the rules they rest on.
@@ -10,49 +10,12 @@ public class EconomyTests
 	// put out of the troops' way unless they are to fight it (its fall would end the level).
 	static void Play(bool towerInTheWay = false)
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
-		Scenes.RegisterAll();
-		Application.LoadLevel("Level02");
-		Host.Run(0.2f);
-		Tap(Find("SkipIntro"));
+		NewGame("Level02");
+		Tap("SkipIntro");
 		if (!towerInTheWay) Find("Tower").transform.position = new Vector3(8, 0, 10);
 	}
 
 	static ResourceManager Res { get { return ResourceManager.GetResourceManager(); } }
-
-	static GameObject Find(string name)
-	{
-		return Scenes.Find(name);
-	}
-
-	static T One<T>() where T : Object
-	{
-		return Object.FindObjectOfType(typeof(T)) as T;
-	}
-
-	// The player's touch on an object, a frame after it appeared (buttons read their state in Update).
-	static void Tap(GameObject go)
-	{
-		Assert.NotNull(go);
-		Host.Run(0.04f);
-		Host.Tap(go);
-		Host.Run(0.04f);
-	}
-
-	// The player's touch on the map at that point.
-	static void TapAt(Vector3 point)
-	{
-		Host.Run(0.04f);
-		Host.Tap(OnScreen(point));
-		Host.Run(0.04f);
-	}
-
-	static Vector2 OnScreen(Vector3 point)
-	{
-		Vector3 v = Camera.main.WorldToViewportPoint(point);
-		return new Vector2(v.x * Screen.width, v.y * Screen.height);
-	}
 
 	static void Near(float expected, float actual, float tolerance = 0.5f)
 	{
@@ -75,7 +38,7 @@ public class EconomyTests
 	// Tap the empty slot, then the barrack type twice.
 	static Barrack Build(GameObject barrackPrefab)
 	{
-		Tap(Find("EmptySlot"));
+		Tap("EmptySlot");
 		Tap(BuildButton(barrackPrefab));
 		Tap(BuildButton(barrackPrefab));
 		return One<Barrack>();
@@ -107,7 +70,7 @@ public class EconomyTests
 	public void J11_ATapOnTheSlotListsItsBarracksTheFirstTapShowsTheTooltipTheSecondBuilds()
 	{
 		Play();
-		Tap(Find("EmptySlot"));
+		Tap("EmptySlot");
 		Assert.NotNull(BuildButton(Scenes.barrackGround));
 		Assert.NotNull(BuildButton(Scenes.barrackPit));
 		Assert.Equal(2, One<UIBarrackSlotMenu>().barrackButtonsParent.transform.childCount);
@@ -142,7 +105,7 @@ public class EconomyTests
 		Barrack barrack = Build(Scenes.barrackGround);
 		Buy(barrack, TypeTroop.Warrior);
 		UIBarrackMenu menu = One<UIBarrackMenu>();
-		Tap(Find("Ground"));
+		Tap("Ground");
 		Host.Run(1f);
 		Assert.True(menu.springMenu.IsHidden);
 		Assert.Empty(Strip());
@@ -153,8 +116,8 @@ public class EconomyTests
 		Assert.Equal(3, Strip().Length);
 
 		float gold = Res.gold;
-		Tap(Find("SellBarrack"));
-		Tap(Find("SellBarrack"));
+		Tap("SellBarrack");
+		Tap("SellBarrack");
 		Host.Run(1f);
 		Near(gold + 50 + 25 + 2, Res.gold);
 		Assert.Null(One<Barrack>());
@@ -233,10 +196,10 @@ public class EconomyTests
 		Barrack barrack = Build(Scenes.barrackGround);
 		Buy(barrack, TypeTroop.Warrior);
 		Tap(Strip()[0].gameObject);
-		Assert.Equal("25", Find("SellPrice").GetComponent<UILabel>().text);
+		Assert.Equal("25", Text("SellPrice"));
 		float gold = Res.gold;
-		Tap(Find("Sell"));
-		Tap(Find("Sell"));
+		Tap("Sell");
+		Tap("Sell");
 		Near(gold + 25, Res.gold);
 		Assert.Equal(TypeTroop.None, barrack.troopsInConstruct[0].typeTroop);
 		Assert.Equal(new TypeTroop[] { TypeTroop.None, TypeTroop.None, TypeTroop.None }, System.Array.ConvertAll(Strip(), s => s.typeTroop));
@@ -248,7 +211,7 @@ public class EconomyTests
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
-		Tap(Find("RallyPoint"));
+		Tap("RallyPoint");
 		Assert.Equal(Localization.Localize("TIP_BARRACK_SET_RALLY_POINT"), Find("RallyPointPoster").GetComponentInChildren<UILabel>().text);
 		Vector3 point = new Vector3(-3, 0, 3);
 		TapAt(point);
@@ -260,8 +223,8 @@ public class EconomyTests
 		Host.Run(5f);
 		Near(point, troop.transform.position, 0.5f);
 
-		Tap(Find("RallyPoint"));
-		Tap(Find("RallyPoint"));
+		Tap("RallyPoint");
+		Tap("RallyPoint");
 		Assert.Null(Find("RallyPointPoster"));
 		TapAt(new Vector3(3, 0, 3));
 		Near(point, barrack.rallyPointPosition);
@@ -275,7 +238,7 @@ public class EconomyTests
 		Barrack barrack = Build(Scenes.barrackPit);
 		Troop warrior = Buy(barrack, TypeTroop.Warrior);
 		Troop archer = Buy(barrack, TypeTroop.Archer);
-		Tap(Find("Ground"));
+		Tap("Ground");
 		Host.Run(3f);
 		SetAttackPoint orders = One<SetAttackPoint>();
 		Host.Drag(OnScreen(warrior.transform.position), OnScreen(warrior.transform.position));
@@ -288,14 +251,14 @@ public class EconomyTests
 		Assert.Equal("Archer 1", Panel());
 		TapAt(new Vector3(-5, 0, 4));
 		Host.Run(3f);
-		Tap(Find("Deselect"));
+		Tap("Deselect");
 		Assert.Empty(orders.troops);
 		Assert.Equal("", Panel());
 
 		Host.Drag(OnScreen(warrior.transform.position), OnScreen(archer.transform.position));
 		Assert.Equal(2, orders.troops.Count);
-		Tap(Find("Deselect"));
-		Tap(Find("SelectAll"));
+		Tap("Deselect");
+		Tap("SelectAll");
 		Assert.Equal(2, orders.troops.Count);
 		Assert.Equal("Warrior 1, Archer 1", Panel());
 		Assert.Empty(Host.errors);
@@ -331,7 +294,7 @@ public class EconomyTests
 		Barrack barrack = Build(Scenes.barrackPit);
 		Troop warrior = Buy(barrack, TypeTroop.Warrior);
 		RangedTroop archer = (RangedTroop)Buy(barrack, TypeTroop.Archer);
-		Tap(Find("Ground"));
+		Tap("Ground");
 		Host.Run(3f);
 		Host.Drag(OnScreen(warrior.transform.position), OnScreen(warrior.transform.position));
 		Vector3 point = new Vector3(12, 0, 4);
@@ -351,7 +314,7 @@ public class EconomyTests
 		Assert.Same(tower, archer.conditionDeadTarget.damageable);
 		Near(tower.transform.position, PathEnd(archer));
 		Host.Run(0.5f);
-		Tap(Find("Stop"));
+		Tap("Stop");
 		Vector3 stopped = archer.transform.position;
 		Assert.True(archer.GetComponentInChildren<SteeringSeekPath>().hasArrived);
 		Host.Run(1f);
@@ -364,7 +327,7 @@ public class EconomyTests
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
-		Tap(Find("Ground"));
+		Tap("Ground");
 		Host.Run(1f);
 		Assert.Null(Find("Shortcut"));
 		Host.Drag(OnScreen(new Vector3(-6, 0, 2)), OnScreen(new Vector3(10, 0, 2)));
@@ -384,21 +347,20 @@ public class EconomyTests
 	[Fact]
 	public void J10_GoldStartsAsTheLevelSaysComesInOnceItBeginsAMoneyBarrackPaysAndTheHudFollows()
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
+		NewWorld();
 		Scenes.RegisterAll();
 		Application.LoadLevel("Level02");
 		Host.Run(1f);
 		Assert.Equal(400f, Res.gold);
-		Assert.Equal("400", Find("Gold").GetComponent<UILabel>().text);
-		Assert.Equal("0", Find("Energy").GetComponent<UILabel>().text);
+		Assert.Equal("400", Text("Gold"));
+		Assert.Equal("0", Text("Energy"));
 
-		Tap(Find("SkipIntro"));
+		Tap("SkipIntro");
 		Host.Run(5f);
 		Near(410.2f, Res.gold);
 		Near(5.1f, Res.energy, 0.2f);
-		Assert.Equal(Mathf.FloorToInt(Res.gold).ToString(), Find("Gold").GetComponent<UILabel>().text);
-		Assert.Equal("5", Find("Energy").GetComponent<UILabel>().text);
+		Assert.Equal(Mathf.FloorToInt(Res.gold).ToString(), Text("Gold"));
+		Assert.Equal("5", Text("Energy"));
 		Assert.Equal(Res.energy / 100f, Find("EnergyBar").GetComponent<UISlider>().sliderValue);
 
 		Barrack pit = Build(Scenes.barrackPit);
@@ -419,17 +381,16 @@ public class EconomyTests
 	[Fact]
 	public void NoIncomeBeforeTheLevelBeginsAndEnergyStopsAtMaxEnergy()
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
+		NewWorld();
 		Scenes.RegisterAll();
 		Application.LoadLevel("Level02");
 		Host.Run(3f);
 		Assert.Equal(400f, Res.gold);
 		Assert.Equal(0f, Res.energy);
-		Tap(Find("SkipIntro"));
+		Tap("SkipIntro");
 		Host.Run(105f, 0.1f);
 		Assert.Equal(100f, Res.energy);
-		Assert.Equal("100", Find("Energy").GetComponent<UILabel>().text);
+		Assert.Equal("100", Text("Energy"));
 		Assert.Equal(1f, Find("EnergyBar").GetComponent<UISlider>().sliderValue);
 		Near(610f, Res.gold, 1f);
 		Assert.Empty(Host.errors);
@@ -459,7 +420,7 @@ public class EconomyTests
 	{
 		Play();
 		Res.gold = 90;
-		Tap(Find("EmptySlot"));
+		Tap("EmptySlot");
 		Tap(BuildButton(Scenes.barrackGround));
 		Tap(BuildButton(Scenes.barrackGround));
 		Assert.Null(One<Barrack>());
@@ -475,8 +436,8 @@ public class EconomyTests
 		Buy(barrack, TypeTroop.Warrior);
 		Assert.Equal(50f + 25 + 25, new SummaryBarrack(barrack).sellCost);
 		float gold = Res.gold;
-		Tap(Find("SellBarrack"));
-		Tap(Find("SellBarrack"));
+		Tap("SellBarrack");
+		Tap("SellBarrack");
 		Near(gold + 100, Res.gold);
 		Assert.Empty(Host.errors);
 	}
@@ -495,8 +456,8 @@ public class EconomyTests
 		Assert.Equal(3, One<TroopManager>().troopsAlive.Count);
 
 		Tap(Strip()[2].gameObject);
-		Tap(Find("Sell"));
-		Tap(Find("Sell"));
+		Tap("Sell");
+		Tap("Sell");
 		Assert.Null(Find("FullTooltip"));
 		Res.gold = 40;
 		Tap(BuyButton(TypeTroop.Warrior));
@@ -545,15 +506,15 @@ public class EconomyTests
 
 		Barrack barrack = Build(Scenes.barrackGround);
 		Assert.False(orders.IsPointValid(barrack.gameObject, node, barrack.transform.position));
-		Tap(Find("RallyPoint"));
+		Tap("RallyPoint");
 		TapAt(new Vector3(-3, 0, 3));
-		Tap(Find("RallyPoint"));
+		Tap("RallyPoint");
 		TapAt(new Vector3(-4, 0, -6));
 		Near(new Vector3(-3, 0, 3), barrack.rallyPointPosition);
 		Assert.NotNull(Find("WrongRallyPoint"));
 
 		Troop troop = Buy(barrack, TypeTroop.Warrior);
-		Tap(Find("Ground"));
+		Tap("Ground");
 		Host.Run(4f);
 		Host.Drag(OnScreen(troop.transform.position), OnScreen(troop.transform.position));
 		TapAt(new Vector3(-4, 0, -6));

@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The helpers of issue 4 as the jobs use them: arrows and bolts (BallisticVelocity), troops gathering round a
 // target (AngleDir), UI and world objects made from prefabs (GameObjectUtils).
@@ -49,8 +49,7 @@ public class GameTypesTests
 	[Fact]
 	public void GameObjectUtilsPutsTheCopyUnderItsParent()
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
+		NewWorld();
 		GameObject parent = new GameObject("parent");
 		parent.transform.position = new Vector3(10f, 0f, 0f);
 		parent.transform.localScale = Vector3.one * 2f;

@@ -1,66 +1,12 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The settings (issue 11): store, language, audio, camera, fog of war and resolution test (J36-J39, J41,
 // J45) played through the scenes of example/, started as the player starts them, and their rules.
 public class SettingsTests
 {
 	const string Activity = "com.unity3d.player.UnityPlayer.currentActivity.";
-
-	// A new world on the scenes of example/ with its own saved data (or the given file, a new run), then a scene.
-	static string NewGame(string scene = "MainMenu", string prefs = null)
-	{
-		Host.Reset();
-		Host.playerPrefsPath = prefs ?? Path.GetTempFileName();
-		Scenes.RegisterAll();
-		Load(scene);
-		return Host.playerPrefsPath;
-	}
-
-	static void Load(string scene)
-	{
-		Application.LoadLevel(scene);
-		Host.Run(0.2f);
-	}
-
-	static GameObject Find(string name)
-	{
-		return Scenes.Find(name);
-	}
-
-	static void Tap(string name)
-	{
-		Tap(Find(name));
-	}
-
-	static void Tap(GameObject go)
-	{
-		Assert.NotNull(go);
-		Host.Run(0.04f);
-		Host.Tap(go);
-		Host.Run(0.04f);
-	}
-
-	static string Text(string name)
-	{
-		return Find(name).GetComponent<UILabel>().text;
-	}
-
-	static T One<T>() where T : Object
-	{
-		return Object.FindObjectOfType(typeof(T)) as T;
-	}
-
-	// In a level once the intro is skipped: build a barrack on the slot and buy a warrior.
-	static void SendAWarrior()
-	{
-		Tap("EmptySlot");
-		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
-		Tap(One<ActionAddTroop>().gameObject);
-		Tap(One<ActionAddTroop>().gameObject);
-	}
 
 	[Fact]
 	public void J36_BuyingTheLevelsAsksTheStoreWhichLeavesThemUnbought()
@@ -215,8 +161,7 @@ public class SettingsTests
 
 		Host.Run(50f, 0.5f);
 		Tap("FireBallButton");
-		Vector3 onSwitch = Camera.main.WorldToViewportPoint(Find("CameraSwitch").transform.position);
-		Host.Tap(new Vector2(onSwitch.x * Screen.width, onSwitch.y * Screen.height));
+		Host.Tap(OnScreen(Find("CameraSwitch").transform.position));
 		Assert.Equal(10f, Pan(rig));
 		Vector3 rest = rig.position;
 		for (int i = 0; i < 200 && rig.position == rest; i++) Host.Step(0.02f);
@@ -245,8 +190,7 @@ public class SettingsTests
 	[Fact]
 	public void DragClamp_TheMapStaysWithinItsRangeOnEachSideOfTheInitialPosition()
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
+		NewWorld();
 		GameObject rig = new GameObject("Rig");
 		GameObject camera = new GameObject("Camera");
 		camera.transform.parent = rig.transform;

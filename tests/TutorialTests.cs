@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The tutorial (issue 10): J31 its steps and J32 its hints and posters, played in the Tutorial scene of example/
 // from the main menu's Start, and the rules they rest on.
@@ -9,36 +9,11 @@ public class TutorialTests
 	// A new world on the scenes of example/ with its own saved data; Start tapped in the main menu.
 	static void StartTutorial(bool playedBefore = false)
 	{
-		Host.Reset();
-		Host.playerPrefsPath = Path.GetTempFileName();
+		NewWorld();
 		if (playedBefore) PlayerPrefs.SetString("TutorialPlayed", "true");
 		Scenes.RegisterAll();
-		Application.LoadLevel("MainMenu");
-		Host.Run(0.2f);
+		Load("MainMenu");
 		Tap("Start");
-	}
-
-	static GameObject Find(string name)
-	{
-		return Scenes.Find(name);
-	}
-
-	static void Tap(GameObject go)
-	{
-		Assert.NotNull(go);
-		Host.Run(0.04f);
-		Host.Tap(go);
-		Host.Run(0.04f);
-	}
-
-	static void Tap(string name)
-	{
-		Tap(Find(name));
-	}
-
-	static T One<T>() where T : Object
-	{
-		return Object.FindObjectOfType(typeof(T)) as T;
 	}
 
 	static GameObject[] HintButtons()
@@ -61,13 +36,6 @@ public class TutorialTests
 		Assert.NotNull(Find(poster));
 		Tap("ClosePoster");
 		Assert.Null(Find(poster));
-	}
-
-	static void Build()
-	{
-		Tap("EmptySlot");
-		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
 	}
 
 	static bool Available(TypeTroop type)
@@ -138,7 +106,7 @@ public class TutorialTests
 
 		Tap(hint);
 		Assert.NotNull(Find("PosterWelcome"));
-		Assert.Equal("Advice", Find("PosterKindLabel").GetComponent<UILabel>().text);
+		Assert.Equal("Advice", Text("PosterKindLabel"));
 		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[], s => s.clip.name == "PosterSound");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Null(Find("InGameGUI"));

@@ -1,19 +1,11 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // Out-of-game upgrades (issue 6): J33 buying with the stars won, J34 what was bought in play in a level.
 public class UpgradesTests
 {
-	static string NewWorld()
-	{
-		Host.Reset();
-		string prefs = Path.GetTempFileName();
-		Host.playerPrefsPath = prefs;
-		return prefs;
-	}
-
 	// Levels 0, 1... won with these stars, recorded as the end of a level and the main menu do.
 	static void WinLevels(params int[] stars)
 	{
@@ -83,8 +75,7 @@ public class UpgradesTests
 		save.updateManager = upgrades;
 		save.Act(save.gameObject);
 
-		Host.Reset();
-		Host.playerPrefsPath = prefs;
+		NewWorld(prefs);
 		Assert.Equal(1, MakeUpgrades().leftPoints);
 		Assert.Equal("Troops/ArcherElite", PlayerPrefs.GetString("Archer"));
 	}

@@ -1,0 +1,101 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// What the tests share (`using static Play;`): a new world, the scenes of example/ loaded as the game loads them,
+// the player's touches, and what the player sees.
+public static class Play
+{
+	// An empty world with its own saved data (or the given file, a new run); gives the file.
+	public static string NewWorld(string prefs = null)
+	{
+		Host.Reset();
+		Host.playerPrefsPath = prefs ?? Path.GetTempFileName();
+		return Host.playerPrefsPath;
+	}
+
+	// A new world on the scenes of example/ with its own saved data (or the given file, a new run), then a scene.
+	public static string NewGame(string scene = "MainMenu", string prefs = null)
+	{
+		NewWorld(prefs);
+		Scenes.RegisterAll();
+		Load(scene);
+		return Host.playerPrefsPath;
+	}
+
+	// The scene loaded, as Application.LoadLevel does at the end of the frame, and its first frames run.
+	public static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Host.Run(0.2f);
+	}
+
+	// The game's audio manager, which weapons and deaths play their sounds through.
+	public static void AddAudioManager()
+	{
+		GameObject audio = new GameObject("AudioManager");
+		audio.tag = "AudioManager";
+		audio.AddComponent<AudioManager>();
+	}
+
+	public static GameObject Find(string name)
+	{
+		return Scenes.Find(name);
+	}
+
+	public static T One<T>() where T : Object
+	{
+		return Object.FindObjectOfType(typeof(T)) as T;
+	}
+
+	// The text of that label.
+	public static string Text(string name)
+	{
+		return Find(name).GetComponent<UILabel>().text;
+	}
+
+	// The player's touch on an object, a frame after it appeared (buttons read their state in Update).
+	public static void Tap(GameObject go)
+	{
+		Assert.NotNull(go);
+		Host.Run(0.04f);
+		Host.Tap(go);
+		Host.Run(0.04f);
+	}
+
+	public static void Tap(string name)
+	{
+		Tap(Find(name));
+	}
+
+	// The player's touch on the map at that point.
+	public static void TapAt(Vector3 point)
+	{
+		Host.Run(0.04f);
+		Host.Tap(OnScreen(point));
+		Host.Run(0.04f);
+	}
+
+	// Where the main camera shows that point, in pixels.
+	public static Vector2 OnScreen(Vector3 point)
+	{
+		Vector3 v = Camera.main.WorldToViewportPoint(point);
+		return new Vector2(v.x * Screen.width, v.y * Screen.height);
+	}
+
+	// In a level that has begun: tap the empty slot, then the ground barrack's button twice (tooltip, build).
+	public static void Build()
+	{
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
+	}
+
+	// Build, then buy a warrior in the barrack's menu: it walks out towards the tower.
+	public static void SendAWarrior()
+	{
+		Build();
+		Tap(One<ActionAddTroop>().gameObject);
+		Tap(One<ActionAddTroop>().gameObject);
+	}
+}
