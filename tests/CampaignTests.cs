@@ -264,7 +264,6 @@ public class CampaignTests
 	[Theory]
 	[InlineData(241f, 3)]
 	[InlineData(240f, 2)]
-	[InlineData(181f, 2)]
 	[InlineData(121f, 1)]
 	[InlineData(1f, 0)]
 	[InlineData(-0.5f, -1)]

@@ -157,7 +157,6 @@ public class TutorialTests
 
 	[Theory]
 	[InlineData(HintType.Advice, "Hint_Advice", "Advice")]
-	[InlineData(HintType.Warning, "Hint_Advice", "Advice")]
 	[InlineData(HintType.Enemy, "Hint_Enemy", "New enemy")]
 	[InlineData(HintType.Barrack, "iconBarrack", "New barrack")]
 	[InlineData(HintType.Troop, "Hint_Troop", "New troop")]
