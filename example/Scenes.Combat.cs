@@ -229,10 +229,10 @@ public static partial class Scenes
 		return damageable;
 	}
 
+	// The top-level object of that name in the scene being built, or null.
 	static GameObject RootNamed(string name)
 	{
-		foreach (GameObject go in roots) if (go.name == name) return go;
-		return null;
+		return roots.Find(go => go.name == name);
 	}
 
 	// The hook of Level(id): the world-space camera of the health bars everywhere, the combat content after the tutorial.
@@ -245,8 +245,6 @@ public static partial class Scenes
 		HealthBar(tower, tower.GetComponent<Damageable>(), 2);
 		if (id == 0) return;
 
-		GameObject stm = RootNamed("SceneTouchManager");
-		if (stm.GetComponent<SetAttackPoint>() == null) stm.AddComponent<SetAttackPoint>();
 		GameObject combat = Obj("Combat", world, 0, 0);
 		GameObject ground = Obj("Terrain", combat, -100, -100, true);
 		ground.AddComponent<Terrain>().terrainData = new TerrainData { size = new Vector3(200, 50, 200) };

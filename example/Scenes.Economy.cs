@@ -4,8 +4,8 @@ using UnityEngine;
 // (J10-J18, J40), built out of the game's own classes with their inspector values.
 public static partial class Scenes
 {
-	// Layers: trigger ranges and the selection collider take no touch; enemies, walls, barrack shortcuts.
-	public const int NoTouchLayer = 2, EnemyLayer = 10, WallLayer = 11, ShortcutLayer = 12;
+	// Layers: enemies, walls, barrack shortcuts (the selection collider, like the range triggers, is on DetectorLayer).
+	public const int EnemyLayer = 10, WallLayer = 11, ShortcutLayer = 12;
 	public static GameObject troopArcher;
 	static GameObject selectedTroopSlot;
 
@@ -13,27 +13,21 @@ public static partial class Scenes
 	// troops panel, the rally point button, the shortcut camera, a wall that makes points behind it invalid.
 	static void Economy(GameObject hud, UIBarrackMenu barrackMenu, AdminTroopsPanel admin, GameObject tower, UICamera sceneCamera)
 	{
-		if (barrackGround.GetComponent<BarrackBusyWatch>() == null) EconomyPrefabs();
-		LevelManager lm = EconomyRoot("LevelManager").GetComponent<LevelManager>();
+		LevelManager lm = RootNamed("LevelManager").GetComponent<LevelManager>();
 		if (lm.troopTypesAvailable.Length > 0) lm.troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
-		EconomyRoot("TroopManager").GetComponent<TroopManager>().troopPrefabs.Add(troopArcher.GetComponent<Troop>());
+		RootNamed("TroopManager").GetComponent<TroopManager>().troopPrefabs.Add(troopArcher.GetComponent<Troop>());
 		tower.layer = EnemyLayer;
 		tower.AddComponent<DamageMonetizer>().damageable = tower.GetComponent<Damageable>();
 
-		sceneCamera.GetComponent<Camera>().cullingMask &= ~((1 << NoTouchLayer) | (1 << ShortcutLayer));
-		GameObject shortcutView = EconomyRoot("Camera2DWorld");
-		if (shortcutView == null)
-		{
-			shortcutView = Obj("Camera2DWorld", sceneCamera.gameObject, 0, 0, false, "Camera2DWorld");
-			shortcutView.AddComponent<Camera>().cullingMask = 0;
-		}
+		sceneCamera.GetComponent<Camera>().cullingMask &= ~((1 << DetectorLayer) | (1 << ShortcutLayer));
+		GameObject shortcutView = RootNamed("Camera2DWorld");
 		shortcutView.GetComponent<Camera>().cullingMask |= 1 << ShortcutLayer;
 		shortcutView.GetComponent<Camera>().depth = 0.5f;
 		shortcutView.AddComponent<UICamera>();
 
-		GameObject world = EconomyRoot("World");
+		GameObject world = RootNamed("World");
 		GameObject selection = Obj("SelectionCollider", world, 0, 0, true, "SelectionCollider");
-		selection.layer = NoTouchLayer;
+		selection.layer = DetectorLayer;
 		SphereCollider sweep = selection.AddComponent<SphereCollider>();
 		sweep.radius = 1.5f; sweep.isTrigger = true;
 		selection.AddComponent<UISelectionColliderTroops>();
@@ -42,10 +36,9 @@ public static partial class Scenes
 		wall.layer = WallLayer;
 		wall.AddComponent<BoxCollider>().size = new Vector3(8, 2, 0.5f);
 
-		GameObject touches = EconomyRoot("SceneTouchManager");
+		GameObject touches = RootNamed("SceneTouchManager");
 		touches.GetComponent<SceneTouchManager>().selectionCollider = selection;
-		SetAttackPoint orders = touches.GetComponent<SetAttackPoint>();
-		if (orders == null) orders = touches.AddComponent<SetAttackPoint>();
+		SetAttackPoint orders = touches.AddComponent<SetAttackPoint>();
 		orders.goodRallyPoint = Flag(world, "GoodRallyPoint");
 		orders.wrongRallyPoint = Flag(world, "WrongRallyPoint");
 		orders.layerMask = 1 << WallLayer;
@@ -84,11 +77,6 @@ public static partial class Scenes
 		sell.uimenu = barrackMenu.springMenu;
 	}
 
-	static GameObject EconomyRoot(string name)
-	{
-		return roots.Find(go => go.name == name);
-	}
-
 	// A flag that shows itself for its time where an order or a rally point was given.
 	static GameObject Flag(GameObject parent, string name)
 	{
@@ -110,14 +98,14 @@ public static partial class Scenes
 			SelectableWithDrag select = t.damageable.gameObject.AddComponent<SelectableWithDrag>();
 			select.troop = t; select.selectable = troop.GetComponent<Selectable>();
 			troop.AddComponent<SteeringCohesion>();
-			if (troop.GetComponent<ActionTriggererOnDeath>() != null) continue;
-			t.damageable.destroyOnDeath = false;
-			troop.AddComponent<Rigidbody>().isKinematic = true;
-			ActionTriggererOnDeath death = troop.AddComponent<ActionTriggererOnDeath>();
-			death.mDamageable = t.damageable;
-			death.action = troop.AddComponent<ActionDestroyTroop>();
-			if (t.attackRangeDetector != null) t.attackRangeDetector.gameObject.layer = NoTouchLayer;
 		}
+		// the archer's death (the warriors' is in their AI, TroopAI)
+		Troop archer = troopArcher.GetComponent<Troop>();
+		archer.damageable.destroyOnDeath = false;
+		troopArcher.AddComponent<Rigidbody>().isKinematic = true;
+		ActionTriggererOnDeath death = troopArcher.AddComponent<ActionTriggererOnDeath>();
+		death.mDamageable = archer.damageable;
+		death.action = troopArcher.AddComponent<ActionDestroyTroop>();
 		barrackPit.GetComponent<Barrack>().troopsAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
 		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit })
 		{
@@ -163,9 +151,7 @@ public static partial class Scenes
 		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
 		troop.weapon = go.AddComponent<Weapon>();
 		troop.weapon.audioWeapon = new AudioClip[0];
-		Damage damage = go.AddComponent<Damage>();
-		damage.amount = 20; damage.armyType = ArmyType.BadBoys;
-		troop.weapon.damages = new Damage[] { damage };
+		troop.weapon.damages = new Damage[] { Dmg(go, 20, ArmyType.BadBoys) };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;

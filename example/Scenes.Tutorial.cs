@@ -109,12 +109,7 @@ public static partial class Scenes
 		zone.nextSteps = new GameObject[] { hit.gameObject, death.gameObject };
 		tutorial.skipTutorialButtons = skips.ToArray();
 
-		GameObject buy = Host.CreatePrefab("TutorialTroopButton");
-		buy.layer = GuiLayer;
-		UIDoubleButton buyButton = Button<UIDoubleButton>(buy, null, 0, 0);
-		buyButton.conditions = buy.AddComponent<ConditionAddTroop>();
-		buyButton.actionOk = buy.AddComponent<ActionAddTroop>();
-		buy.AddComponent<TroopSlot>().sprite = buyButton.imageSprite;
+		GameObject buy = TroopButton("TutorialTroopButton");
 		GUIAttachSignToSlotButton buySign = buy.AddComponent<GUIAttachSignToSlotButton>();
 		buySign.prefabSign = sign;
 		buySign.relativePosition = new Vector3(0, 60, 0);

@@ -8,7 +8,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	public const int GuiLayer = 8;
-	public static GameObject barrackGround, barrackPit, troopWarrior, troopVeteran, emptyGroundSlot;
+	public static GameObject barrackGround, barrackPit, troopWarrior, troopVeteran;
 	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone, upgradeRoot, upgradeButton;
 	static List<GameObject> roots = new List<GameObject>();
 
@@ -238,7 +238,7 @@ public static partial class Scenes
 		barrackMenu.troopTooltip.labelPrice = Label(barrackMenu.troopTooltip.gameObject, "Price", 0, -40);
 		UIDoubleButton sell = Button<UIDoubleButton>(barrackMenu.springMenu.gameObject, "SellBarrack", 0, -150);
 		ActionGameSellBarrack sellAction = sell.gameObject.AddComponent<ActionGameSellBarrack>();
-		sellAction.parentBarrackMenu = barrackMenu; sellAction.emptyBarrackPrefab = emptyGroundSlot;
+		sellAction.parentBarrackMenu = barrackMenu;
 		sell.actionOk = sellAction;
 
 		GameObject adminGo = Obj("AdminTroops", hud, 0, -300, false, "UIAdminTroops");
@@ -362,11 +362,6 @@ public static partial class Scenes
 		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150);
 		barrackPit.AddComponent<MoneyBarrack>();
 
-		emptyGroundSlot = Host.CreatePrefab("EmptySlot");
-		emptyGroundSlot.AddComponent<BoxCollider>();
-		emptyGroundSlot.AddComponent<ClickReceiver>();
-		emptyGroundSlot.AddComponent<EmptyGroundSlot>();
-
 		moneyBanner = Host.CreatePrefab("MoneyBanner");
 		UIMoneyBanner banner = moneyBanner.AddComponent<UIMoneyBanner>();
 		banner.seconds = 1;
@@ -381,12 +376,7 @@ public static partial class Scenes
 		BarrackSlot barrackSlot = barrackButton.AddComponent<BarrackSlot>();
 		barrackSlot.sprite = barrackButton.GetComponent<UISprite>(); barrackSlot.doubleButton = build;
 
-		troopButton = Host.CreatePrefab("TroopButton");
-		troopButton.layer = GuiLayer;
-		UIDoubleButton buy = Button<UIDoubleButton>(troopButton, null, 0, 0);
-		buy.conditions = troopButton.AddComponent<ConditionAddTroop>();
-		buy.actionOk = troopButton.AddComponent<ActionAddTroop>();
-		troopButton.AddComponent<TroopSlot>().sprite = troopButton.GetComponent<UISprite>();
+		troopButton = TroopButton("TroopButton");
 
 		emptySlotButton = Host.CreatePrefab("EmptySlotButton");
 		emptySlotButton.layer = GuiLayer;
@@ -438,6 +428,19 @@ public static partial class Scenes
 		flagDone = Host.CreatePrefab("FlagConquered");
 		flagDone.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 		CombatPrefabs();
+		EconomyPrefabs();
+	}
+
+	// The barrack menu's button that buys a troop of its slot's type.
+	static GameObject TroopButton(string name)
+	{
+		GameObject go = Host.CreatePrefab(name);
+		go.layer = GuiLayer;
+		UIDoubleButton buy = Button<UIDoubleButton>(go, null, 0, 0);
+		buy.conditions = go.AddComponent<ConditionAddTroop>();
+		buy.actionOk = go.AddComponent<ActionAddTroop>();
+		go.AddComponent<TroopSlot>().sprite = buy.imageSprite;
+		return go;
 	}
 
 	// A warrior: walks its path, finds enemies in its range and strikes them with its weapon.
@@ -459,9 +462,7 @@ public static partial class Scenes
 		troop.weapon = troop.attacker.weapon = go.AddComponent<Weapon>();
 		troop.weapon.rate = 1;
 		troop.weapon.audioWeapon = new AudioClip[0];
-		Damage damage = go.AddComponent<Damage>();
-		damage.amount = damageAmount; damage.armyType = ArmyType.BadBoys;
-		troop.weapon.damages = new Damage[] { damage };
+		troop.weapon.damages = new Damage[] { Dmg(go, damageAmount, ArmyType.BadBoys) };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;

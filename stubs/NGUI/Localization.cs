@@ -80,9 +80,7 @@ public class Localization : MonoBehaviour
 		}
 		PlayerPrefs.SetString("Language", mLanguage);
 
-		Transform[] all = Object.FindObjectsOfType(typeof(Transform)) as Transform[];
-		if (all == null) return;
-		foreach (Transform t in all)
+		foreach (Transform t in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
 		{
 			if (t != null && t.parent == null)
 				t.gameObject.BroadcastMessage("OnLocalize", this, SendMessageOptions.DontRequireReceiver);

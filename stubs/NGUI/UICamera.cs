@@ -33,12 +33,8 @@ public class UICamera : MonoBehaviour
 	static List<UICamera> ActiveCameras()
 	{
 		List<UICamera> list = new List<UICamera>();
-		UICamera[] all = Object.FindObjectsOfType(typeof(UICamera)) as UICamera[];
-		if (all != null)
-		{
-			foreach (UICamera uc in all)
-				if (uc.enabled && uc.GetComponent<Camera>() != null) list.Add(uc);
-		}
+		foreach (UICamera uc in (UICamera[])Object.FindObjectsOfType(typeof(UICamera)))
+			if (uc.enabled && uc.GetComponent<Camera>() != null) list.Add(uc);
 		list.Sort((a, b) => b.GetComponent<Camera>().depth.CompareTo(a.GetComponent<Camera>().depth));
 		return list;
 	}

@@ -6,9 +6,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 	public bool ignoreTimeScale = true;
@@ -44,18 +41,7 @@ public abstract class UITweener : MonoBehaviour
 
 		mFactor += (duration > 0f ? delta / duration : 2f) * mDirection;
 
-		if (style == Style.Loop && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mFactor = Mathf.Clamp01(mFactor);
-			mDirection = -mDirection;
-		}
-
-		if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
+		if (mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
@@ -102,7 +88,6 @@ public abstract class UITweener : MonoBehaviour
 		tw.mFactor = 0f;
 		tw.mDirection = 1f;
 		tw.duration = duration;
-		tw.style = Style.Once;
 		tw.eventReceiver = null;
 		tw.callWhenFinished = null;
 		tw.enabled = true;

@@ -50,9 +50,7 @@ public class iTween : MonoBehaviour
 	// Stops and removes every running tween of the scene, without their oncomplete.
 	public static void Stop()
 	{
-		iTween[] all = FindObjectsOfType(typeof(iTween)) as iTween[];
-		if (all == null) return;
-		foreach (iTween tween in all)
+		foreach (iTween tween in (iTween[])FindObjectsOfType(typeof(iTween)))
 		{
 			tween.stopped = true;
 			Destroy(tween);

@@ -11,13 +11,9 @@ public class iTweenPath : MonoBehaviour
 
 	public static Vector3[] GetPath(string requestedName)
 	{
-		iTweenPath[] all = FindObjectsOfType(typeof(iTweenPath)) as iTweenPath[];
-		if (all != null)
-		{
-			foreach (iTweenPath p in all)
-				if (string.Equals(p.pathName, requestedName, System.StringComparison.OrdinalIgnoreCase))
-					return p.nodes.ToArray();
-		}
+		foreach (iTweenPath p in (iTweenPath[])FindObjectsOfType(typeof(iTweenPath)))
+			if (string.Equals(p.pathName, requestedName, System.StringComparison.OrdinalIgnoreCase))
+				return p.nodes.ToArray();
 		Debug.Log("iTweenPath: no path named " + requestedName);
 		return null;
 	}

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(methodName, className); }
 		public T Get<T>(string fieldName) { return Default<T>(fieldName, className); }
 		public T GetStatic<T>(string fieldName) { return Default<T>(fieldName, className); }
-		public void Set<T>(string fieldName, T val) { }
 		public override string ToString() { return "AndroidJavaObject " + className; }
 	}
 

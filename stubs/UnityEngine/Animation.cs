@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's legacy Animation: clips with a length, named states with speed and time, Play,
-// CrossFade, Stop, isPlaying (a non-looping state ends after its length in scaled time). Nothing is animated.
+// CrossFade, isPlaying (a non-looping state ends after its length in scaled time). Nothing is animated.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,14 +16,12 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		internal Animation owner;
 		internal bool playing;
 		double mTime;
 		double mStamp;	// Time.time when mTime was last folded
 		float mSpeed = 1f;
 
 		public AnimationClip clip;
-		public string name;
 		public WrapMode wrapMode;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
@@ -52,8 +50,7 @@ namespace UnityEngine
 			get
 			{
 				if (!playing) return false;
-				WrapMode w = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode;
-				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) return true;
+				if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever) return true;
 				Fold();
 				if (mSpeed >= 0f ? mTime >= length : mTime <= 0f) playing = false;
 				return playing;
@@ -73,7 +70,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 		[NonSerialized] Dictionary<string, AnimationState> mStates;
 		List<AnimationClip> mClips = new List<AnimationClip>();
 		List<string> mNames = new List<string>();
@@ -96,7 +92,7 @@ namespace UnityEngine
 		{
 			if (mStates.ContainsKey(name)) return;
 			AnimationState s = new AnimationState();
-			s.owner = this; s.clip = c; s.name = name; s.wrapMode = c.wrapMode;
+			s.clip = c; s.wrapMode = c.wrapMode;
 			mStates[name] = s;
 		}
 
@@ -137,16 +133,5 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void Stop()
-		{
-			foreach (AnimationState s in States.Values) { s.playing = false; s.time = 0f; }
-		}
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null) { s.playing = false; s.time = 0f; }
-		}
-		public void Sample() { }
 	}
 }

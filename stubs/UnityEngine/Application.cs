@@ -1,12 +1,7 @@
 // Stands in for the Unity engine's Application: LoadLevel by name or index at the end of the frame through the
-// scene builders registered with Host, loadedLevel, loadedLevelName, Quit (records Host.quitRequested), platform.
+// scene builders registered with Host, loadedLevel, loadedLevelName, Quit (records Host.quitRequested).
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
-	}
-
 	public static class Application
 	{
 		internal static int mLoadedLevel;
@@ -14,15 +9,6 @@ namespace UnityEngine
 
 		public static int loadedLevel { get { return mLoadedLevel; } }
 		public static string loadedLevelName { get { return mLoadedLevelName; } }
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-				if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
-			}
-		}
 
 		public static void LoadLevel(int index)
 		{

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public void Stop() { mPlaying = false; mPausedAt = -1; }
 		public void Pause() { if (mPlaying && mPausedAt < 0) mPausedAt = Time.mRealtime; }
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
 		// as Unity: a "One shot audio" object that goes after the clip (its length times timeScale in game time)
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{

@@ -13,13 +13,6 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
-		float mAspect = -1f;
-
-		public float aspect
-		{
-			get { return mAspect > 0f ? mAspect : (float)Screen.width / Mathf.Max(1, Screen.height); }
-			set { mAspect = value; }
-		}
 
 		public static Camera main
 		{
@@ -48,18 +41,14 @@ namespace UnityEngine
 			get
 			{
 				float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-				return new Vector2(h * aspect, h);
+				return new Vector2(h * ((float)Screen.width / Mathf.Max(1, Screen.height)), h);
 			}
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return ViewportPointToRay(ScreenToViewportPoint(position));
-		}
-		public Ray ViewportPointToRay(Vector3 position)
-		{
 			Vector2 h = HalfSize;
-			float x = (position.x * 2f - 1f) * h.x, y = (position.y * 2f - 1f) * h.y;
+			float x = (position.x / Screen.width * 2f - 1f) * h.x, y = (position.y / Screen.height * 2f - 1f) * h.y;
 			Transform t = transform;
 			if (orthographic)
 				return new Ray(t.position + t.rotation * new Vector3(x, y, nearClipPlane), t.forward);
@@ -87,6 +76,5 @@ namespace UnityEngine
 			Transform t = transform;
 			return t.position + t.rotation * new Vector3(x, y, position.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
 	}
 }

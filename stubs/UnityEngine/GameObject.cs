@@ -10,8 +10,8 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool isAsset;
-		internal bool keepOnLoad;	// DontDestroyOnLoad		// a prefab root made by Host.CreatePrefab: it and its children live outside the scene
+		internal bool isAsset;		// a prefab root made by Host.CreatePrefab: it and its children live outside the scene
+		internal bool keepOnLoad;	// DontDestroyOnLoad
 		Transform mTransform;
 		bool mActiveSelf = true;
 		public int layer;
@@ -73,12 +73,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component GetComponentInChildren(Type type)
+		public T GetComponentInChildren<T>()
 		{
 			List<Component> list = new List<Component>();
-			Collect(type, false, list, true);
-			return list.Count > 0 ? list[0] : null;
+			Collect(typeof(T), false, list, true);
+			return list.Count > 0 ? (T)(object)list[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -89,7 +88,6 @@ namespace UnityEngine
 			for (int i = 0; i < a.Length; i++) a[i] = (T)(object)list[i];
 			return a;
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> list = new List<Component>();
@@ -117,15 +115,9 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// ---- messages (any access level; a zero-parameter receiver is still called when a value is given)
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -133,7 +125,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
@@ -155,14 +146,14 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in World.objects)
-				if (go.mTag == tag && World.IsLive(go) && !go.mDestroyed) return go;
+				if (go.mTag == tag && World.IsLive(go)) return go;
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
 			foreach (GameObject go in World.objects)
-				if (go.mTag == tag && World.IsLive(go) && !go.mDestroyed) list.Add(go);
+				if (go.mTag == tag && World.IsLive(go)) list.Add(go);
 			return list.ToArray();
 		}
 	}

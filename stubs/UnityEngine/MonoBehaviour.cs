@@ -1,5 +1,5 @@
-// Stands in for the Unity engine's MonoBehaviour: coroutines (started and stopped by name too), Invoke/InvokeRepeating,
-// print; and the yield instructions WaitForSeconds (scaled time), WaitForEndOfFrame, WaitForFixedUpdate, Coroutine.
+// Stands in for the Unity engine's MonoBehaviour: coroutines (started and stopped by name too), InvokeRepeating,
+// CancelInvoke; and the yield instructions WaitForSeconds (scaled time), WaitForEndOfFrame, WaitForFixedUpdate, Coroutine.
 using System.Collections;
 
 namespace UnityEngine
@@ -31,12 +31,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { World.StopRoutines(this, methodName); }
 
-		public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { World.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 		public Vector3 point { get { return mPoint; } set { mPoint = value; } }
 		public Vector3 normal { get { return mNormal; } set { mNormal = value; } }
 		public float distance { get { return mDistance; } set { mDistance = value; } }
-		public Transform transform { get { return mCollider != null ? mCollider.transform : null; } }
-		public Rigidbody rigidbody { get { return mCollider != null ? mCollider.attachedRigidbody : null; } }
 	}
 
 	public struct LayerMask
@@ -126,19 +124,7 @@ namespace UnityEngine
 				return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
 			}
 		}
-		public override Bounds bounds
-		{
-			get
-			{
-				Quaternion q = transform.rotation;
-				Vector3 h = HalfExtents, ax = q * Vector3.right, ay = q * Vector3.up, az = q * Vector3.forward;
-				Vector3 e = new Vector3(
-					Mathf.Abs(ax.x) * h.x + Mathf.Abs(ay.x) * h.y + Mathf.Abs(az.x) * h.z,
-					Mathf.Abs(ax.y) * h.x + Mathf.Abs(ay.y) * h.y + Mathf.Abs(az.y) * h.z,
-					Mathf.Abs(ax.z) * h.x + Mathf.Abs(ay.z) * h.y + Mathf.Abs(az.z) * h.z);
-				return new Bounds(WorldCenter, e * 2f);
-			}
-		}
+		public override Bounds bounds { get { return Bounds.Turned(WorldCenter, HalfExtents, transform.rotation); } }
 		// the point of the box nearest to p (world space)
 		internal Vector3 ClosestPoint(Vector3 p)
 		{
@@ -196,9 +182,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float mass = 1f;
-		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public void AddTorque(Vector3 torque) { angularVelocity += torque / Mathf.Max(mass, 1E-06f) * Time.fixedDeltaTime; }
 	}
@@ -230,11 +214,7 @@ namespace UnityEngine
 		// the project's layer collision matrix: layer pairs whose colliders never touch
 		static HashSet<int> ignoredLayers = new HashSet<int>();
 		static int LayerKey(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-		{
-			if (ignore) ignoredLayers.Add(LayerKey(layer1, layer2)); else ignoredLayers.Remove(LayerKey(layer1, layer2));
-		}
+		public static void IgnoreLayerCollision(int layer1, int layer2) { ignoredLayers.Add(LayerKey(layer1, layer2)); }
 
 		static List<Collider> Colliders()
 		{
@@ -326,7 +306,6 @@ namespace UnityEngine
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -335,11 +314,6 @@ namespace UnityEngine
 			foreach (RaycastHit h in Cast(new Ray(origin, direction), distance, layerMask))
 				if (!found || h.distance < hitInfo.distance) { hitInfo = h; found = true; }
 			return found;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			RaycastHit h;
-			return Raycast(origin, direction, out h, distance, layerMask);
 		}
 		static List<RaycastHit> Cast(Ray ray, float distance, int layerMask)
 		{

@@ -36,7 +36,6 @@ namespace UnityEngine
 			color = source.color;
 			textures = new Dictionary<string, Texture>(source.textures);
 		}
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName)
 		{
@@ -76,15 +75,7 @@ namespace UnityEngine
 				Transform t = transform;
 				MeshFilter mf = GetComponent<MeshFilter>();
 				Bounds local = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
-				Vector3 c = t.TransformPoint(local.center);
-				Vector3 h = Vector3.Scale(local.extents, t.lossyScale);
-				Quaternion q = t.rotation;
-				Vector3 ax = q * Vector3.right, ay = q * Vector3.up, az = q * Vector3.forward;
-				Vector3 e = new Vector3(
-					Mathf.Abs(ax.x * h.x) + Mathf.Abs(ay.x * h.y) + Mathf.Abs(az.x * h.z),
-					Mathf.Abs(ax.y * h.x) + Mathf.Abs(ay.y * h.y) + Mathf.Abs(az.y * h.z),
-					Mathf.Abs(ax.z * h.x) + Mathf.Abs(ay.z * h.y) + Mathf.Abs(az.z * h.z));
-				return new Bounds(c, e * 2f);
+				return Bounds.Turned(t.TransformPoint(local.center), Vector3.Scale(local.extents, t.lossyScale), t.rotation);
 			}
 		}
 	}
@@ -95,14 +86,9 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public List<Vector3> positions = new List<Vector3>();
-		public void SetVertexCount(int count)
-		{
-			while (positions.Count < count) positions.Add(Vector3.zero);
-			if (positions.Count > count) positions.RemoveRange(count, positions.Count - count);
-		}
 		public void SetPosition(int index, Vector3 position)
 		{
-			if (index >= positions.Count) SetVertexCount(index + 1);
+			while (positions.Count <= index) positions.Add(Vector3.zero);
 			positions[index] = position;
 		}
 	}
@@ -174,28 +160,17 @@ namespace UnityEngine
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 		[NonSerialized] bool mPlaying;
-		[NonSerialized] float mTime;
 
 		public bool isPlaying { get { return mPlaying; } }
-		public void Play() { Play(true); }
-		public void Play(bool withChildren)
+		public void Play() { SetPlaying(true); }
+		public void Stop() { SetPlaying(false); }
+		// this one and those below it
+		void SetPlaying(bool value)
 		{
-			mPlaying = true;
-			if (withChildren) foreach (ParticleSystem p in Children()) p.mPlaying = true;
+			mPlaying = value;
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.mPlaying = value;
 		}
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren)
-		{
-			mPlaying = false;
-			if (withChildren) foreach (ParticleSystem p in Children()) p.mPlaying = false;
-		}
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren, bool restart)
-		{
-			mTime = restart ? t : mTime + t;
-			mPlaying = false;
-		}
-		ParticleSystem[] Children() { return GetComponentsInChildren<ParticleSystem>(true); }
+		public void Simulate(float t, bool withChildren, bool restart) { mPlaying = false; }
 	}
 
 	public class Light : Behaviour

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		string mText;
-		public TextAsset() { mText = ""; }
 		public TextAsset(string text) { mText = text; }
 		public string text { get { return mText; } }
 		public override string ToString() { return mText; }
@@ -39,12 +38,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object o = Load(path);
-			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
 		internal static void Reset()
 		{

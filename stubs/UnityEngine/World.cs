@@ -325,12 +325,6 @@ namespace UnityEngine
 			foreach (Invocation i in invokes)
 				if (i.owner == (object)owner && (name == null || i.name == name)) i.dead = true;
 		}
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			foreach (Invocation i in invokes)
-				if (i.owner == (object)owner && !i.dead && (name == null || i.name == name)) return true;
-			return false;
-		}
 		static void RunInvokes()
 		{
 			for (int n = 0; n < invokes.Count; n++)
