@@ -36,16 +36,23 @@ public static class Program
 		Barrack barrack = UnityEngine.Object.FindObjectOfType(typeof(Barrack)) as Barrack;
 		Say("Tapped again: barrack built: " + (barrack != null) + ", gold " + resources.gold);
 
-		GameObject buy = (UnityEngine.Object.FindObjectOfType(typeof(ActionAddTroop)) as ActionAddTroop).gameObject;
-		Tap(buy);
-		Tap(buy);
+		Tap(Scenes.Find("RallyPoint"));
+		Tap(Scenes.Find("Tower"));
+		Say("RallyPoint tapped, then the tower at the far end of the path: the barrack's rally point is now " + barrack.rallyPointPosition);
+
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject buy = (UnityEngine.Object.FindObjectOfType(typeof(ActionAddTroop)) as ActionAddTroop).gameObject;
+			Tap(buy);
+			Tap(buy);
+		}
 		Host.Run(0.1f);
-		Troop troop = UnityEngine.Object.FindObjectOfType(typeof(Troop)) as Troop;
-		Say("Troop bought: " + troop.typeTroop + " built: " + (troop != null) + ", gold " + resources.gold);
+		Say("Buy tapped for three warriors: " + (UnityEngine.Object.FindObjectsOfType(typeof(Troop)) as Troop[]).Length + " bought (the tutorial blocks the last slot for now), gold " + resources.gold);
 
 		Damageable tower = Scenes.Find("Tower").GetComponent<Damageable>();
-		for (int i = 0; i < 60 && tower != null; i++) Host.Run(0.5f);
-		Say("The " + troop.typeTroop + " walked to the tower and destroyed it: " + (tower == null));
+		float health = tower.health;
+		for (int i = 0; i < 120 && tower != null; i++) Host.Run(0.5f);
+		Say("The warriors walked the path past the turret to the tower (" + health + " health) and destroyed it: " + (tower == null) + ", clock " + Scenes.Find("Clock").GetComponent<UILabel>().text);
 		for (int i = 0; i < 60 && Scenes.Find("Victory") == null && Scenes.Find("Defeat") == null; i++) Host.Run(0.5f);
 		Say("Level end: " + (Scenes.Find("Victory") != null ? "victory" : "defeat") + " in " + Scenes.Find("Time").GetComponent<UILabel>().text
 			+ ", stars " + PlayerPrefs.GetInt("0", -1) + " (" + (UnityEngine.Object.FindObjectsOfType(typeof(TweenScale)) as TweenScale[]).Length + " shown)");

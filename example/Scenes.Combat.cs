@@ -235,15 +235,15 @@ public static partial class Scenes
 		return roots.Find(go => go.name == name);
 	}
 
-	// The hook of Level(id): the world-space camera of the health bars everywhere, the combat content after the tutorial.
+	// The hook of Level(id): the tower's health bar everywhere, the combat content after the tutorial.
 	static void Combat(int id, GameObject world, GameObject hud, GameObject tower)
 	{
-		GameObject cam2d = Root("Camera2DWorld", "Camera2DWorld");
-		cam2d.transform.position = new Vector3(0, 2000, 0);
-		cam2d.AddComponent<Camera>().orthographic = true;
-		cam2d.GetComponent<Camera>().cullingMask = 0;
 		HealthBar(tower, tower.GetComponent<Damageable>(), 2);
-		if (id == 0) return;
+		if (id == 0)
+		{
+			ArcherTurret(world, 30, -6); // by the path, near the tower
+			return;
+		}
 
 		GameObject combat = Obj("Combat", world, 0, 0);
 		GameObject ground = Obj("Terrain", combat, -100, -100, true);
@@ -288,11 +288,7 @@ public static partial class Scenes
 		barricade.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		barricade.gameObject.AddComponent<SpinOnHit>();
 
-		Turret archer = Turret<HealthiestTargetSelector>(combat, "ArcherTurret", -30, 0, 8);
-		RangedParabolicWeapon bow = Ranged<RangedParabolicWeapon>(archer, arrow);
-		ArcherTurret aim = archer.gameObject.AddComponent<ArcherTurret>();
-		aim.attacker = archer.attacker;
-		aim.lookAtPosition = bow.gameObject.AddComponent<LookAtPosition>();
+		ArcherTurret(combat, -30, 0);
 
 		Turret bolts = Turret<TargetSelector>(combat, "BoltThrower", -60, 0, 8);
 		BoltThrowerWeapon thrower = Ranged<BoltThrowerWeapon>(bolts, bolt);
@@ -347,6 +343,16 @@ public static partial class Scenes
 		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
 		HealthBar(go, damageable, 4.5f);
 		return turret;
+	}
+
+	// A turret that aims its bow at the healthiest troop in its range.
+	static void ArcherTurret(GameObject parent, float x, float z)
+	{
+		Turret archer = Turret<HealthiestTargetSelector>(parent, "ArcherTurret", x, z, 8);
+		RangedParabolicWeapon bow = Ranged<RangedParabolicWeapon>(archer, arrow);
+		ArcherTurret aim = archer.gameObject.AddComponent<ArcherTurret>();
+		aim.attacker = archer.attacker;
+		aim.lookAtPosition = bow.gameObject.AddComponent<LookAtPosition>();
 	}
 
 	static T Ranged<T>(Turret turret, GameObject projectile) where T : RangedParabolicWeapon

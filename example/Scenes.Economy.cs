@@ -20,8 +20,9 @@ public static partial class Scenes
 		tower.AddComponent<DamageMonetizer>().damageable = tower.GetComponent<Damageable>();
 
 		sceneCamera.GetComponent<Camera>().cullingMask &= ~((1 << DetectorLayer) | (1 << ShortcutLayer));
-		GameObject shortcutView = RootNamed("Camera2DWorld");
-		shortcutView.GetComponent<Camera>().cullingMask |= 1 << ShortcutLayer;
+		// the camera of the shortcuts and the health bars: the scene camera's view, drawing only the shortcuts
+		GameObject shortcutView = Obj("Camera2DWorld", sceneCamera.gameObject, 0, 0, false, "Camera2DWorld");
+		shortcutView.AddComponent<Camera>().cullingMask = 1 << ShortcutLayer;
 		shortcutView.GetComponent<Camera>().depth = 0.5f;
 		shortcutView.AddComponent<UICamera>();
 
@@ -91,6 +92,7 @@ public static partial class Scenes
 	static void EconomyPrefabs()
 	{
 		troopArcher = MakeArcher();
+		TroopAI(troopArcher);
 		moneyBanner.SetActive(false); // a new banner wakes once configured
 		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher })
 		{
@@ -99,13 +101,6 @@ public static partial class Scenes
 			select.troop = t; select.selectable = troop.GetComponent<Selectable>();
 			troop.AddComponent<SteeringCohesion>();
 		}
-		// the archer's death (the warriors' is in their AI, TroopAI)
-		Troop archer = troopArcher.GetComponent<Troop>();
-		archer.damageable.destroyOnDeath = false;
-		troopArcher.AddComponent<Rigidbody>().isKinematic = true;
-		ActionTriggererOnDeath death = troopArcher.AddComponent<ActionTriggererOnDeath>();
-		death.mDamageable = archer.damageable;
-		death.action = troopArcher.AddComponent<ActionDestroyTroop>();
 		barrackPit.GetComponent<Barrack>().troopsAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
 		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit })
 		{
@@ -135,13 +130,13 @@ public static partial class Scenes
 		keep.actionOk = only;
 	}
 
-	// An archer: a ranged troop that takes the enemy it is sent against as its target.
+	// An archer: a ranged troop that shoots arrows at the enemies in its range, the enemy it is sent against first.
 	static GameObject MakeArcher()
 	{
 		GameObject go = Host.CreatePrefab("Archer");
 		go.tag = "Troop";
 		GameObject body = Obj("Body", go, 0, 0);
-		GameObject ai = Obj("AI", go, 0, 0);
+		GameObject top = Obj("Bow", go, 0, 1);
 		RangedTroop troop = go.AddComponent<RangedTroop>();
 		troop.typeTroop = TypeTroop.Archer; troop.sprite = "Archer"; troop.constructionTime = 4;
 		troop.entityCost = Cost(go, 70, 35);
@@ -149,14 +144,22 @@ public static partial class Scenes
 		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
 		troop.movementAgent = go.AddComponent<KinematicAgent>();
 		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
-		troop.weapon = go.AddComponent<Weapon>();
-		troop.weapon.audioWeapon = new AudioClip[0];
-		troop.weapon.damages = new Damage[] { Dmg(go, 20, ArmyType.BadBoys) };
+		RangedParabolicWeapon bow = top.AddComponent<RangedParabolicWeapon>();
+		troop.weapon = bow;
+		bow.projectilePrefab = arrow; bow.firingPosition = top.transform; bow.armyType = ArmyType.BadBoys;
+		bow.range = bow.mRange = 8; bow.velocity = 12; bow.rate = 1.5f;
+		bow.audioWeapon = new AudioClip[0];
+		bow.damages = new Damage[] { Dmg(top, 20, ArmyType.BadBoys) };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;
+		Fighter(troop, 8);
+		bow.weaponCollider = troop.attackRangeDetector.collider;
+		GameObject ai = troop.attacker.GetComponentInChildren<ActionTriggerer>().gameObject;
 		troop.conditionEnemyInRange = ai.AddComponent<ConditionCheckEnemyInRange>();
 		troop.conditionDeadTarget = ai.AddComponent<ConditionToDead>();
+		troop.actionForceTarget = ai.AddComponent<ActionForceSetAttackerTarget>();
+		Trigger(ai, troop.conditionEnemyInRange, troop.actionForceTarget);
 		return go;
 	}
 }

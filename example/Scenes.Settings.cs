@@ -47,7 +47,7 @@ public static partial class Scenes
 		fog.gameObject.AddComponent<MeshFilter>().mesh = Grid(10);
 
 		ActionTriggererOnSwitch onSwitch = Obj("Lookout", world, 10, -10, true).AddComponent<ActionTriggererOnSwitch>();
-		onSwitch.hitSwitch = CameraSwitch(world, -10, 10);
+		onSwitch.hitSwitch = CameraSwitch(world, -10, -10);
 		ActionMovementCamera look = onSwitch.gameObject.AddComponent<ActionMovementCamera>();
 		look.targetTransform = onSwitch.transform;
 		onSwitch.action = look;

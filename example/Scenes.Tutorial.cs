@@ -95,7 +95,7 @@ public static partial class Scenes
 		GUINottificationHealth watch = hit.gameObject.AddComponent<GUINottificationHealth>();
 		watch.condition = (ConditionConfirmEvent)hit.condition;
 		watch.damageable = tower.GetComponent<Damageable>();
-		watch.health = 50;
+		watch.health = 750;
 		hit.finishAction = hit.gameObject.AddComponent<ActionDeactivateTutorial>();
 
 		GUIStepTutorial death = Step(tutorial, "StepDeath");

@@ -12,6 +12,15 @@ public static partial class Scenes
 	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone, upgradeRoot, upgradeButton;
 	static List<GameObject> roots = new List<GameObject>();
 
+	// Each level's path: its nodes from the barracks' slot past the level's combat content; at its far end the main
+	// tower, with the health that makes the level last. The camera ranges over them all.
+	static readonly Vector3[][] paths = {
+		new Vector3[] { Vector3.zero, new Vector3(10, 0, 0), new Vector3(20, 0, 0), new Vector3(30, 0, 0) },
+		new Vector3[] { Vector3.zero, new Vector3(-15, 0, 4), new Vector3(-30, 0, 4), new Vector3(-45, 0, 4), new Vector3(-60, 0, 4), new Vector3(-75, 0, 4) },
+		new Vector3[] { Vector3.zero, new Vector3(15, 0, 12), new Vector3(30, 0, 26), new Vector3(42, 0, 4), new Vector3(50, 0, 0), new Vector3(60, 0, 0) } };
+	static readonly Vector3[] towers = { new Vector3(36, 0, 0), new Vector3(-80, 0, 4), new Vector3(66, 0, 0) };
+	static readonly float[] towersHealth = { 1500, 3000, 4000 };
+
 	// Registers every scene the code loads by name (build index = order) and the prefabs.
 	public static void RegisterAll()
 	{
@@ -52,7 +61,9 @@ public static partial class Scenes
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_VETERAN", description = "UPGRADE_VETERAN_DESC", upgrade = new TroopUpgradeInfo { cost = 2, troopPrefab = "Troops/WarriorVeteran" } });
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_LOOT", description = "UPGRADE_LOOT_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "LootResources" } });
 		upgrades.troopsInfo.Add(warrior);
-		SceneCamera(Root("Map Camera"));
+		GameObject mapCamera = Root("Map Camera");
+		mapCamera.transform.position = new Vector3(0, 15, -12);
+		SceneCamera(mapCamera);
 
 		GameObject panel = Gui();
 		Clickable(panel, "Start", 0, 100).AddComponent<UIButtonStart>();
@@ -145,7 +156,7 @@ public static partial class Scenes
 		lm.idlevel = id;
 		lm.initialLevelsDataInfo = LevelsData();
 		lm.troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior };
-		lm.rangeCamera = new Vector2[] { new Vector2(20, 20), new Vector2(20, 20) };
+		lm.rangeCamera = new Vector2[] { new Vector2(90, 50), new Vector2(70, 50) };
 		lm.lossCondition = lmGo.AddComponent<ConditionLevelTimeOut>();
 		ConditionHealthObject victory = lmGo.AddComponent<ConditionHealthObject>();
 		lm.victoryCondition = victory;
@@ -161,9 +172,9 @@ public static partial class Scenes
 		GameObject graph = Root("Graph");
 		graph.AddComponent<Graph>();
 		AIGraphNode previous = null;
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < paths[id].Length; i++)
 		{
-			AIGraphNode node = Obj("Node" + i, graph, 10 * i, 0).AddComponent<AIGraphNode>();
+			AIGraphNode node = Obj("Node" + i, graph, paths[id][i].x, paths[id][i].z, true).AddComponent<AIGraphNode>();
 			if (previous != null) previous.neighbours = new AIGraphNode[] { node };
 			previous = node;
 		}
@@ -177,10 +188,11 @@ public static partial class Scenes
 		slot.AddComponent<ClickReceiver>();
 		EmptyGroundSlot groundSlot = slot.AddComponent<EmptyGroundSlot>();
 		groundSlot.barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit };
-		GameObject tower = Obj("Tower", world, 4, 0, true);
+		GameObject tower = Obj("Tower", world, towers[id].x, towers[id].z, true);
 		tower.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 		tower.AddComponent<ClickReceiver>();
 		victory.damageable = tower.AddComponent<Damageable>();
+		victory.damageable.mInitialHealth = towersHealth[id];
 		tower.AddComponent<Enemy>().damageable = victory.damageable;
 
 		GameObject panel = Gui();
@@ -288,8 +300,9 @@ public static partial class Scenes
 		rig.AddComponent<UIRoot>();
 		iTweenPath path = rig.AddComponent<iTweenPath>();
 		path.pathName = "path1";
-		path.nodes = new List<Vector3> { new Vector3(-20, 0, -20), new Vector3(-10, 0, -5), Vector3.zero };
+		path.nodes = new List<Vector3> { new Vector3(-20, 15, -32), new Vector3(-10, 15, -17), new Vector3(0, 15, -12) };
 		rig.transform.position = path.nodes[0];
+		lm.initialPosition = path.nodes[2];
 		MovementCamera intro = rig.AddComponent<MovementCamera>();
 		intro.skipIntroButton = skip.gameObject;
 		UIDragabbleCameraCustom drag = rig.AddComponent<UIDragabbleCameraCustom>();
@@ -315,11 +328,10 @@ public static partial class Scenes
 		Root("Localization").AddComponent<Localization>().startingLanguage = Languages.English.ToString();
 	}
 
-	// The 3D camera tagged MainCamera with its UICamera, looking down on the map.
+	// The 3D camera tagged MainCamera with its UICamera, looking down on the map from its parent's place.
 	static UICamera SceneCamera(GameObject parent)
 	{
 		GameObject go = Obj("Main Camera", parent, 0, 0, false, "MainCamera");
-		go.transform.localPosition = new Vector3(0, 15, -12);
 		go.transform.localRotation = Quaternion.Euler(50, 0, 0);
 		go.AddComponent<Camera>().cullingMask = ~(1 << GuiLayer);
 		return go.AddComponent<UICamera>();
@@ -451,23 +463,36 @@ public static partial class Scenes
 		Troop troop = go.AddComponent<Troop>();
 		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
 		GameObject body = Obj("Body", go, 0, 0);
-		GameObject range = Obj("Range", go, 0, 0);
-		GameObject ai = Obj("AI", go, 0, 0);
 		troop.entityCost = Cost(go, 50, 25);
 		troop.entityCost.deathCost = 10;
 		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
 		troop.movementAgent = go.AddComponent<KinematicAgent>();
 		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
-		troop.attacker = go.AddComponent<Attacker>();
-		troop.weapon = troop.attacker.weapon = go.AddComponent<Weapon>();
+		troop.weapon = go.AddComponent<Weapon>();
 		troop.weapon.rate = 1;
 		troop.weapon.audioWeapon = new AudioClip[0];
 		troop.weapon.damages = new Damage[] { Dmg(go, damageAmount, ArmyType.BadBoys) };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;
-		SphereCollider sight = range.AddComponent<SphereCollider>();
-		sight.radius = 4; sight.isTrigger = true;
+		Fighter(troop, 4);
+		LootResources loot = go.AddComponent<LootResources>();
+		loot.weapon = troop.weapon; loot.amountMoney = 0;
+		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
+		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
+		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
+		return go;
+	}
+
+	// The troop's attacker with its weapon, the range trigger that gives it enemies, and its AI (TroopAI adds the states).
+	static void Fighter(Troop troop, float sight)
+	{
+		GameObject range = Obj("Range", troop.gameObject, 0, 0);
+		GameObject ai = Obj("AI", troop.gameObject, 0, 0);
+		troop.attacker = troop.gameObject.AddComponent<Attacker>();
+		troop.attacker.weapon = troop.weapon;
+		SphereCollider sphere = range.AddComponent<SphereCollider>();
+		sphere.radius = sight; sphere.isTrigger = true;
 		troop.attackRangeDetector = range.AddComponent<AttackRangeDetector>();
 		troop.attackRangeDetector.attacker = troop.attacker;
 		ActionTriggerer attack = ai.AddComponent<ActionTriggerer>();
@@ -476,12 +501,6 @@ public static partial class Scenes
 		attack.condition = hasTarget;
 		attack.action = ai.AddComponent<ActionAttack>();
 		((ActionAttack)attack.action).attacker = troop.attacker;
-		LootResources loot = go.AddComponent<LootResources>();
-		loot.weapon = troop.weapon; loot.amountMoney = 0;
-		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
-		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
-		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
-		return go;
 	}
 
 	static GameObject MakeBarrack(string name, TypeBarrack type, float cost)

@@ -21,11 +21,11 @@ public class CampaignTests
 		return "<Level id=\"" + id + "\" score=\"" + score + "\" unlocked=\"True\" completed=\"" + completed + "\" bestTime=\"" + bestTime + "\"/>";
 	}
 
-	// In a level: skip the intro, build a barrack, buy a warrior, let it take the tower.
+	// In a level: skip the intro, build a barrack, buy two warriors, let them take the tower.
 	static void WinLevel()
 	{
 		Tap("SkipIntro");
-		SendAWarrior();
+		SendWarriors(2);
 		for (int i = 0; i < 100 && Find("Victory") == null; i++) Host.Run(0.5f);
 	}
 
@@ -176,7 +176,7 @@ public class CampaignTests
 		WinLevel();
 		Host.Run(1f);
 		Assert.Equal(3, Find("Stars").transform.childCount);
-		Assert.StartsWith("00:0", Text("Time"));
+		Assert.StartsWith("00:2", Text("Time"));
 		Assert.Null(Find("NotQuickEnough"));
 		Assert.Null(Find("InGameGUI"));
 		Assert.False(music.isPlaying);

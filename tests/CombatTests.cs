@@ -17,9 +17,9 @@ public class CombatTests
 	static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 
 	// A warrior out of the troop manager, put down and sent along its path as its barrack does.
-	static Troop Warrior(float x, float z, float toX, float toZ)
+	static Troop Warrior(float x, float z, float toX, float toZ, TypeTroop type = TypeTroop.Warrior)
 	{
-		Troop troop = TroopManager.Instance.ConstructTroop(TypeTroop.Warrior, null);
+		Troop troop = TroopManager.Instance.ConstructTroop(type, null);
 		troop.transform.position = new Vector3(x, 0, z);
 		troop.gameObject.SetActive(true);
 		troop.GetComponentInChildren<SteeringSeekPath>().path = new List<Vector3> { new Vector3(toX, 0, toZ) };
@@ -55,6 +55,13 @@ public class CombatTests
 		Assert.True(orbited);
 		Assert.True(faced);
 		Assert.Equal(8, (before - barricade.health) / 50f); // 4 s at one blow a second, two warriors
+
+		Troop archer = Warrior(-20, 13, -20, 13, TypeTroop.Archer); // 7 from the hut
+		Host.Run(0.3f);
+		Assert.Equal(Get<Damageable>("Hut"), archer.attacker.target);
+		Assert.NotNull(Object.FindObjectOfType(typeof(ParabolicProjectile)));
+		Host.Run(1f);
+		Assert.Equal(40f, Get<Damageable>("Hut").health); // an arrow of 20 each 1.5 s
 		Assert.Empty(Host.errors);
 	}
 
@@ -147,7 +154,7 @@ public class CombatTests
 		Assert.Null(Find("ArcherTurret"));
 
 		Damageable tower = Get<Damageable>("Tower");
-		tower.ReceiveDamage(new Damage[] { Dmg(200) });
+		tower.ReceiveDamage(new Damage[] { Dmg(tower.health) });
 		Host.Run(0.1f);
 		Assert.Null(Find("Tower"));
 		Assert.True(Sounded("Crumble"));

@@ -6,13 +6,11 @@ using static Play;
 // scenes of example/, started as the player starts them, and the rules they rest on.
 public class EconomyTests
 {
-	// A new world on the scenes of example/ in the second level (400 gold), the intro skipped; the tower
-	// put out of the troops' way unless they are to fight it (its fall would end the level).
-	static void Play(bool towerInTheWay = false)
+	// A new world on the scenes of example/ in the second level (400 gold), the intro skipped.
+	static void Play()
 	{
 		NewGame("Level02");
 		Tap("SkipIntro");
-		if (!towerInTheWay) Find("Tower").transform.position = new Vector3(8, 0, 10);
 	}
 
 	static ResourceManager Res { get { return ResourceManager.GetResourceManager(); } }
@@ -297,15 +295,15 @@ public class EconomyTests
 		Tap("Ground");
 		Host.Run(3f);
 		Host.Drag(OnScreen(warrior.transform.position), OnScreen(warrior.transform.position));
-		Vector3 point = new Vector3(12, 0, 4);
+		Vector3 point = new Vector3(-17, 0, 8);
 		TapAt(point);
 		foreach (Troop troop in new Troop[] { warrior, archer })
 		{
 			Near(point, PathEnd(troop));
-			Assert.Contains(new Vector3(10, 0, 0), troop.GetComponentInChildren<SteeringSeekPath>().mPath);
+			Assert.Contains(Find("Node1").transform.position, troop.GetComponentInChildren<SteeringSeekPath>().mPath);
 		}
 		Near(point, Find("GoodRallyPoint").transform.position);
-		Host.Run(6f);
+		Host.Run(8f);
 		Near(point, archer.transform.position, 0.5f);
 
 		Damageable tower = Find("Tower").GetComponent<Damageable>();
@@ -404,7 +402,7 @@ public class EconomyTests
 		Damage hit = new GameObject("Hit").AddComponent<Damage>();
 		hit.armyType = ArmyType.BadBoys;
 		float gold = Res.gold;
-		float[] amounts = { 10, 15, 40, 35 }, paid = { 0, 5, 15, 120 };
+		float[] amounts = { 300, 450, 1200, 1050 }, paid = { 0, 5, 15, 120 }; // of 3000, in stretches of 600
 		for (int i = 0; i < amounts.Length; i++)
 		{
 			hit.amount = amounts[i];

@@ -91,11 +91,17 @@ public static class Play
 			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
 	}
 
-	// Build, then buy a warrior in the barrack's menu: it walks out towards the tower.
-	public static void SendAWarrior()
+	// Build, set the barrack's rally point on the tower, then buy warriors in the barrack's menu: they walk the path to
+	// the tower at its far end.
+	public static void SendWarriors(int count = 1)
 	{
 		Build();
-		Tap(One<ActionAddTroop>().gameObject);
-		Tap(One<ActionAddTroop>().gameObject);
+		Tap("RallyPoint");
+		Tap("Tower");
+		for (int i = 0; i < count; i++)
+		{
+			Tap(One<ActionAddTroop>().gameObject);
+			Tap(One<ActionAddTroop>().gameObject);
+		}
 	}
 }

@@ -151,32 +151,27 @@ public class SettingsTests
 		NewGame("Level02");
 		Tap("SkipIntro");
 		Transform rig = GameObject.FindGameObjectWithTag("UIRoot").transform;
-		Assert.Equal(Vector3.zero, rig.position);
+		Assert.Equal(new Vector3(0, 15, -12), rig.position);
 		Host.Drag(new Vector2(300, 200), new Vector2(400, 250));
 		Host.Run(0.04f);
-		Assert.True(Vector3.Distance(new Vector3(-5, 0, -2.5f), rig.position) < 0.01f);
-		Host.Drag(new Vector2(300, 200), new Vector2(1000, 100));
-		Host.Run(0.04f);
-		Assert.True(Vector3.Distance(new Vector3(-20, 0, 2.5f), rig.position) < 0.01f);
+		Assert.True(Vector3.Distance(new Vector3(-5, 15, -14.5f), rig.position) < 0.01f);
 
 		Host.Run(50f, 0.5f);
 		Tap("FireBallButton");
 		Host.Tap(OnScreen(Find("CameraSwitch").transform.position));
 		Assert.Equal(10f, Pan(rig));
+		Vector3 lookout = Camera.main.WorldToViewportPoint(Find("Lookout").transform.position);
+		Assert.True(Vector2.Distance(new Vector2(0.5f, 0.5f), new Vector2(lookout.x, lookout.y)) < 0.05f, "the lookout at " + lookout);
 		Vector3 rest = rig.position;
 		for (int i = 0; i < 200 && rig.position == rest; i++) Host.Step(0.02f);
 		Assert.InRange(Vector3.Distance(rest, rig.position), 0.01f, 3f);
 		Host.Run(2f);
 		Assert.Equal(rest, rig.position);
 
-		// a hit on a door's switch (the door of the combat scenes, in whichever level holds it)
+		// a hit on the door's switch in the third level
+		Load("Level03");
+		Tap("SkipIntro");
 		Door door = One<Door>();
-		if (door == null)
-		{
-			Load("Level03");
-			Tap("SkipIntro");
-			door = One<Door>();
-		}
 		Damage blow = door.gameObject.AddComponent<Damage>();
 		blow.amount = 10;
 		blow.armyType = ArmyType.BadBoys;
@@ -237,7 +232,7 @@ public class SettingsTests
 		Assert.Equal(200, fog.mesh.triangles.Length / 3);
 		Assert.Equal(6, Covering(fog, 0, 8));
 		Assert.Equal(6, Covering(fog, 0, 0));
-		SendAWarrior();
+		SendWarriors();
 		Host.Run(10f);
 		foreach (GameObject troop in GameObject.FindGameObjectsWithTag("Troop"))
 			Assert.True(Vector3.Distance(troop.transform.position, new Vector3(0, 0, 8)) > 4);

@@ -25,7 +25,14 @@ public class TutorialTests
 	static void WaitForHint()
 	{
 		int shown = HintButtons().Length;
-		for (int i = 0; i < 50 && HintButtons().Length == shown; i++) Host.Run(0.1f);
+		for (int i = 0; i < 100 && HintButtons().Length == shown; i++) Host.Run(0.5f);
+	}
+
+	// A press on the troop selects it, a tap on the tower sends it along the path to the tower.
+	static void SendToTower(Troop troop)
+	{
+		Host.Drag(OnScreen(troop.transform.position), OnScreen(troop.transform.position));
+		Tap("Tower");
 	}
 
 	// Taps the newest hint button, checks its poster, closes it.
@@ -81,13 +88,25 @@ public class TutorialTests
 		WaitForHint();
 		Read("PosterTower");
 		Assert.NotNull(Find("StepDeath"));
+		Troop troop = One<Troop>();
+		Tap("Ground");
+		Host.Run(2f);
+		SendToTower(troop);
+		WaitForHint(); // alone at the tower, the warrior falls to the turret beside it
+		Assert.Equal("Hint_Troop", HintButtons()[1].GetComponent<UISprite>().spriteName);
+		Read("PosterDeath");
+		Assert.Null(Find("StepDeath"));
+		Assert.InRange(Find("Tower").GetComponent<Damageable>().health, 751, 1499);
+
+		Host.Run(6f); // its barrack trains it again
+		SendToTower(troop);
 		GUITutorial tutorial = One<GUITutorial>();
-		for (int i = 0; i < 50 && !tutorial.finishTutorial; i++)
+		for (int i = 0; i < 60 && !tutorial.finishTutorial; i++)
 		{
 			Assert.False(Available(TypeTroop.Archer));
-			Host.Run(0.1f);
+			Host.Run(0.5f);
 		}
-		Assert.InRange(Find("Tower").GetComponent<Damageable>().health, 1, 50);
+		Assert.InRange(Find("Tower").GetComponent<Damageable>().health, 1, 750);
 		Assert.Null(Find("StepTower"));
 		Assert.True(Available(TypeTroop.Archer));
 		Assert.NotNull(Find("InGameGUI"));
@@ -125,35 +144,6 @@ public class TutorialTests
 	}
 
 	// Rules
-
-	[Fact]
-	public void AStepWaitsForItsConditionThenItsNextStepsStart()
-	{
-		StartTutorial();
-		Tap("SkipIntro");
-		Host.Run(3f);
-		Assert.NotNull(Find("StepBuild"));
-		Assert.Null(Find("StepTroop"));
-		Build();
-		Read("PosterTroop");
-		Read("PosterSpell");
-		Host.Run(3f);
-		Assert.NotNull(Find("StepZone"));
-		Tap(One<ActionAddTroop>().gameObject);
-		Tap(One<ActionAddTroop>().gameObject);
-		WaitForHint();
-		Read("PosterTower");
-
-		Troop troop = One<Troop>();
-		Assert.NotNull(Find("StepDeath"));
-		Assert.Single(HintButtons());
-		troop.damageable.ForceDead();
-		Host.Run(0.1f);
-		Assert.Equal("Hint_Troop", HintButtons()[1].GetComponent<UISprite>().spriteName);
-		Read("PosterDeath");
-		Assert.Null(Find("StepDeath"));
-		Assert.Empty(Host.errors);
-	}
 
 	[Theory]
 	[InlineData(HintType.Advice, "Hint_Advice", "Advice")]
