@@ -266,7 +266,7 @@ public static partial class Scenes
 		else
 		{
 			Wizard(combat);
-			Doors(combat);
+			Doors(combat, hud);
 			Goblins(combat, hud);
 		}
 	}
@@ -495,7 +495,7 @@ public static partial class Scenes
 
 	// A door opened by its switch, broken or lock-picked, hiding a barrack slot; a bridge lowered by its switch;
 	// a totem whose fall reveals a hidden object.
-	static void Doors(GameObject combat)
+	static void Doors(GameObject combat, GameObject hud)
 	{
 		Damageable doorway = Enemy(combat, "Door", 40, -30, 300, new Vector3(4, 3, 1));
 		doorway.destroyOnDeath = false;
@@ -513,7 +513,9 @@ public static partial class Scenes
 		GameObject slot = Obj("HiddenSlot", combat, 40, -35, true);
 		slot.AddComponent<BoxCollider>();
 		slot.AddComponent<ClickReceiver>();
-		slot.AddComponent<EmptyGroundSlot>().barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground };
+		EmptyGroundSlot hidden = slot.AddComponent<EmptyGroundSlot>();
+		hidden.barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground };
+		hidden.constructMenu = hud.GetComponentsInChildren<UIBarrackSlotMenu>(true)[0];
 		slot.SetActive(false);
 		TriggerUnlockBarrackEmptySlotWithDoor unlock = door.AddComponent<TriggerUnlockBarrackEmptySlotWithDoor>();
 		unlock.door = gate; unlock.emptySlot = slot;

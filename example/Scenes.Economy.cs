@@ -22,6 +22,7 @@ public static partial class Scenes
 		sceneCamera.GetComponent<Camera>().cullingMask &= ~((1 << DetectorLayer) | (1 << ShortcutLayer));
 		// the camera of the shortcuts and the health bars: the scene camera's view, drawing only the shortcuts
 		GameObject shortcutView = Obj("Camera2DWorld", sceneCamera.gameObject, 0, 0, false, "Camera2DWorld");
+		shortcutView.transform.localRotation = Quaternion.identity;
 		shortcutView.AddComponent<Camera>().cullingMask = 1 << ShortcutLayer;
 		shortcutView.GetComponent<Camera>().depth = 0.5f;
 		shortcutView.AddComponent<UICamera>();

@@ -9,7 +9,7 @@ public static partial class Scenes
 {
 	public const int GuiLayer = 8;
 	public static GameObject barrackGround, barrackPit, troopWarrior, troopVeteran;
-	static GameObject moneyBanner, barrackButton, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone, upgradeRoot, upgradeButton;
+	static GameObject moneyBanner, barrackButton, troopIndicator, troopButton, emptySlotButton, troopSlotButton, star, flagNext, flagDone, upgradeRoot, upgradeButton;
 	static List<GameObject> roots = new List<GameObject>();
 
 	// Each level's path: its nodes from the barracks' slot past the level's combat content; at its far end the main
@@ -252,6 +252,7 @@ public static partial class Scenes
 		ActionGameSellBarrack sellAction = sell.gameObject.AddComponent<ActionGameSellBarrack>();
 		sellAction.parentBarrackMenu = barrackMenu;
 		sell.actionOk = sellAction;
+		Label(barrackMenu.springMenu.gameObject, "BarrackSellPrice", 80, -150).gameObject.AddComponent<UIUpdateBarrackSellCost>().barrackMenu = barrackMenu;
 
 		GameObject adminGo = Obj("AdminTroops", hud, 0, -300, false, "UIAdminTroops");
 		AdminTroopsPanel admin = adminGo.AddComponent<AdminTroopsPanel>();
@@ -370,9 +371,8 @@ public static partial class Scenes
 		troopVeteran = MakeWarrior("WarriorVeteran", 80);
 		Host.RegisterPrefab("Troops/WarriorVeteran", troopVeteran);
 
-		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100);
-		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150);
-		barrackPit.AddComponent<MoneyBarrack>();
+		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100, 0);
+		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150, 1);
 
 		moneyBanner = Host.CreatePrefab("MoneyBanner");
 		UIMoneyBanner banner = moneyBanner.AddComponent<UIMoneyBanner>();
@@ -388,6 +388,15 @@ public static partial class Scenes
 		BarrackSlot barrackSlot = barrackButton.AddComponent<BarrackSlot>();
 		barrackSlot.sprite = barrackButton.GetComponent<UISprite>(); barrackSlot.doubleButton = build;
 
+		// the icon of a bought troop, flying from its button into its slot of the strip
+		troopIndicator = Host.CreatePrefab("TroopConstructIndicator");
+		troopIndicator.layer = GuiLayer;
+		UITroopConstructIndicator fly = troopIndicator.AddComponent<UITroopConstructIndicator>();
+		fly.tweenPosition = troopIndicator.AddComponent<TweenPosition>();
+		fly.tweenPosition.duration = 0.5f;
+		fly.tweenPosition.enabled = false;
+		fly.troopSlot = troopIndicator.AddComponent<TroopSlot>();
+		fly.troopSlot.sprite = troopIndicator.AddComponent<UISprite>();
 		troopButton = TroopButton("TroopButton");
 
 		emptySlotButton = Host.CreatePrefab("EmptySlotButton");
@@ -451,6 +460,7 @@ public static partial class Scenes
 		UIDoubleButton buy = Button<UIDoubleButton>(go, null, 0, 0);
 		buy.conditions = go.AddComponent<ConditionAddTroop>();
 		buy.actionOk = go.AddComponent<ActionAddTroop>();
+		((ActionAddTroop)buy.actionOk).troopConstructionIndicatorPrefab = troopIndicator;
 		go.AddComponent<TroopSlot>().sprite = buy.imageSprite;
 		return go;
 	}
@@ -503,7 +513,8 @@ public static partial class Scenes
 		((ActionAttack)attack.action).attacker = troop.attacker;
 	}
 
-	static GameObject MakeBarrack(string name, TypeBarrack type, float cost)
+	// A barrack prefab registered under its name, its MoneyBarrack paying `income` gold and mana every 2 s.
+	static GameObject MakeBarrack(string name, TypeBarrack type, float cost, float income)
 	{
 		GameObject go = Host.CreatePrefab(name);
 		go.tag = Barrack.BARRACK_TAG;
@@ -513,6 +524,8 @@ public static partial class Scenes
 		barrack.m_maxPopulation = 3;
 		barrack.troopsAvailable = new TypeTroop[] { TypeTroop.Warrior };
 		Cost(go, cost, cost / 2);
+		MoneyBarrack money = go.AddComponent<MoneyBarrack>();
+		money.amountMoney = money.amountEnergy = income;
 		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
 		go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 		go.AddComponent<ClickReceiver>();

@@ -322,6 +322,8 @@ public class CombatTests
 		Assert.True(door.damageable.isDead && door.opennessDamageable.isDead);
 		Assert.NotNull(Find("HiddenSlot"));
 		Assert.NotNull(Find("Treasure"));
+		Tap("HiddenSlot");
+		Assert.Equal(1, One<UIBarrackSlotMenu>().barrackButtonsParent.transform.childCount); // the ground barrack's button
 		Host.Run(1f);
 		Assert.True(door.damageableCollider == null && door.movementCollider == null);
 		Assert.NotEqual(camera, Find("UI Root (3D)").transform.position); // the camera pans to the door, the game paused meanwhile

@@ -81,6 +81,10 @@ public class EconomyTests
 		Assert.Equal("0.5", tooltip.labelMana.text);
 		Assert.Equal("150", tooltip.labelPrice.text);
 		Assert.Null(One<Barrack>());
+		Tap(BuildButton(Scenes.barrackGround));
+		Assert.Equal(" 0 ", tooltip.labelGold.text); // the ground barrack brings in nothing
+		Assert.Equal(" 0 ", tooltip.labelMana.text);
+		Tap(BuildButton(Scenes.barrackPit));
 
 		float gold = Res.gold;
 		Tap(BuildButton(Scenes.barrackPit));
@@ -112,6 +116,7 @@ public class EconomyTests
 		Assert.False(menu.springMenu.IsHidden);
 		Assert.Same(barrack, menu.barrack);
 		Assert.Equal(3, Strip().Length);
+		Assert.Equal("75", Text("BarrackSellPrice")); // its own price and its warrior's
 
 		float gold = Res.gold;
 		Tap("SellBarrack");
@@ -124,7 +129,9 @@ public class EconomyTests
 		Near(new Vector3(0, 0, 5), slot.transform.position);
 		Assert.Equal(new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit }, slot.barrackTypesAvailable);
 		Tap(slot.gameObject);
-		Assert.NotNull(BuildButton(Scenes.barrackPit));
+		Tap(BuildButton(Scenes.barrackGround));
+		Tap(BuildButton(Scenes.barrackGround));
+		Assert.Equal("50", Text("BarrackSellPrice")); // the new barrack's own price
 		Assert.Empty(Host.errors);
 	}
 
@@ -150,7 +157,11 @@ public class EconomyTests
 		Assert.Equal(TypeTroop.Warrior, barrack.troopsInConstruct[0].typeTroop);
 		Assert.Equal(new TypeTroop[] { TypeTroop.Warrior, TypeTroop.None, TypeTroop.None }, System.Array.ConvertAll(Strip(), s => s.typeTroop));
 		Assert.Equal("Warrior", Strip()[0].sprite.spriteName);
-		Host.Run(2.5f);
+		UITroopConstructIndicator icon = One<UITroopConstructIndicator>();
+		Assert.Equal("Warrior", icon.troopSlot.sprite.spriteName);
+		Host.Run(0.6f);
+		Near(icon.tweenPosition.to, icon.transform.position); // flown from its button into the slot strip
+		Host.Run(1.9f);
 		Near(barrack.rallyPointPosition, troop.transform.position);
 		Assert.Empty(Host.errors);
 	}
@@ -333,7 +344,10 @@ public class EconomyTests
 		GameObject shortcut = Find("Shortcut");
 		Assert.NotNull(shortcut);
 		Assert.True(One<UIBarrackMenu>().springMenu.IsHidden);
-		Tap(shortcut);
+		Vector3 seen = Camera.main.WorldToViewportPoint(shortcut.transform.position); // the shortcuts' camera sees as the scene's
+		Near(1 - 35f / Screen.width, seen.x, 0.001f); // at the screen's right edge, towards the barrack
+		Host.Tap(new Vector2(seen.x * Screen.width, seen.y * Screen.height));
+		Host.Run(0.04f);
 		Assert.False(One<UIBarrackMenu>().springMenu.IsHidden);
 		Assert.Same(barrack, One<UIBarrackMenu>().barrack);
 		Host.Drag(OnScreen(new Vector3(6, 0, 2)), OnScreen(new Vector3(-10, 0, 2)));

@@ -10,11 +10,11 @@ public class UIUpdateBarrackSellCost : MonoBehaviour {
     // Use this for initialization
     void Start () {
         label = GetComponent<UILabel>();
-        summaryBarrack = new SummaryBarrack(barrackMenu.barrack);
     }
 	
     // Update is called once per frame
     void Update () {
+        if (barrackMenu.barrack != null) summaryBarrack = new SummaryBarrack(barrackMenu.barrack);
         label.text = summaryBarrack.sellCost.ToString();
     }
 }
