@@ -16,6 +16,7 @@ public class SpellDamage : Damage {
 		} else {
 			spellCopy = ISpell.AttachEffect(spell,damageable.gameObject);
 		}
+		ResetSpell();
 		spellCopy.ApplyEffect(damageable.gameObject);
 		return base.ApplyDamage(damageable);
 	}
