@@ -11,6 +11,7 @@ public static partial class Scenes
 	// projectiles, and range triggers off each other.
 	public const int DetectorLayer = 2, ProjectileLayer = 9;
 	public static GameObject arrow, bolt, multiarrow, meteor, comet, healSphere, turretWreck, fireExplosion;
+	public static GameObject iceShard, boostSphere;
 
 	static void CombatPrefabs()
 	{
@@ -19,6 +20,8 @@ public static partial class Scenes
 		Physics.IgnoreLayerCollision(DetectorLayer, DetectorLayer);
 		TroopAI(troopWarrior);
 		TroopAI(troopVeteran);
+		TorchSound(troopWarrior);
+		TorchSound(troopVeteran);
 		arrow = Projectile("Arrow");
 		bolt = Projectile("Bolt");
 		multiarrow = Host.CreatePrefab("Multiarrow");
@@ -46,6 +49,11 @@ public static partial class Scenes
 		cure.amount = 40; cure.armyType = ArmyType.Wizard;
 		heal.weapon = AreaWeapon(healSphere, 3, ArmyType.Wizard, 1, cure);
 		heal.mRange = 3;
+		boostSphere = BoostSphere();
+		iceShard = Projectile("IceShard");
+		IceShard shard = iceShard.AddComponent<IceShard>();
+		shard.explosionParticleSystem = Obj("IceBurst", iceShard, 0, 0).AddComponent<ParticleSystem>();
+		shard.explosionParticleSystem.startLifetime = 1;
 
 		fireExplosion = Host.CreatePrefab("TrapFireExplosion");
 		fireExplosion.layer = DetectorLayer;
@@ -114,6 +122,16 @@ public static partial class Scenes
 		death.action = Combined(ai, leave, stop, toPath, Activate(ai, walk, true), Activate(ai, fight, false), ai.AddComponent<ActionDestroyTroop>());
 	}
 
+	// The goblin's torch, heard while the troop has a target.
+	static void TorchSound(GameObject go)
+	{
+		GoblinTorchSound torch = go.AddComponent<GoblinTorchSound>();
+		torch.attackRangeDetector = go.GetComponent<Troop>().attackRangeDetector;
+		torch.audioSource = Obj("Torch", go, 0, 1).AddComponent<AudioSource>();
+		torch.audioSource.clip = AudioClip.Create("Torch", 44100, 1, 44100, false, false);
+		torch.audioSource.loop = true;
+	}
+
 	static ActionAdapterSteeringBehaviour Steer(GameObject go, ISteeringAlgorithm steering)
 	{
 		ActionAdapterSteeringBehaviour steer = go.AddComponent<ActionAdapterSteeringBehaviour>();
@@ -148,6 +166,36 @@ public static partial class Scenes
 		Damage damage = go.AddComponent<Damage>();
 		damage.amount = amount; damage.armyType = army; damage.type = type; damage.subType = sub;
 		return damage;
+	}
+
+	// A spell's template, kept on a prefab; a SpellDamage puts a copy of it on the unit it hits.
+	static T Template<T>(string name, float timeOfEffect) where T : ISpell
+	{
+		T spell = Host.CreatePrefab(name).AddComponent<T>();
+		spell.timeOfEffect = timeOfEffect;
+		return spell;
+	}
+
+	static T SpellDmg<T>(GameObject go, ArmyType army, ISpell spell) where T : SpellDamage
+	{
+		T damage = go.AddComponent<T>();
+		damage.armyType = army; damage.spell = spell;
+		return damage;
+	}
+
+	// The boost spell's sphere: the troops in it strike harder and take less damage for a while.
+	static GameObject BoostSphere()
+	{
+		GameObject go = Host.CreatePrefab("BoostSphere");
+		go.layer = DetectorLayer;
+		AreaDamageSpell boost = go.AddComponent<AreaDamageSpell>();
+		AttackBoost attack = Template<AttackBoost>("AttackBoost", 10);
+		attack.boostPercentage = 1.5f;
+		DefenseBoost defense = Template<DefenseBoost>("DefenseBoost", 10);
+		defense.defensePercentage = 50;
+		boost.weapon = AreaWeapon(go, 3, ArmyType.Wizard, 1, SpellDmg<SpellDamage>(go, ArmyType.Wizard, attack), SpellDmg<SpellDamage>(go, ArmyType.Wizard, defense));
+		boost.mRange = 3;
+		return go;
 	}
 
 	// A trigger sphere on the detector layer with the AreaRangeDetector of the army that does not count.
@@ -271,7 +319,8 @@ public static partial class Scenes
 		}
 	}
 
-	// A practice barricade with hit feedback; the turrets of every kind (one spawns fire); a barrel that explodes when burnt.
+	// A practice barricade with hit feedback; the turrets of every kind (one spawns fire); a barrel that explodes when burnt
+	// and a palisade its blast tears down.
 	static void Towers(GameObject combat)
 	{
 		Damageable barricade = Enemy(combat, "Barricade", 30, -20, 2000, new Vector3(2, 2, 2));
@@ -315,6 +364,7 @@ public static partial class Scenes
 		flames.attacker.weapon = nozzle.AddComponent<AreaWeapon>();
 		flames.attacker.weapon.rate = 0.5f; flames.attacker.weapon.audioWeapon = new AudioClip[0];
 		flames.attacker.weapon.damages = new Damage[] { Dmg(nozzle, 6, ArmyType.Wizard, DamageType.Elemental, DamageSubType.Fire) };
+		FlameTurretParts(flames);
 
 		Turret geyser = Turret<TargetSelector>(combat, "FireGeyser", -45, -10, 3);
 		InstantiateWeapon spawner = geyser.gameObject.AddComponent<InstantiateWeapon>();
@@ -330,6 +380,39 @@ public static partial class Scenes
 		GameObject blastRange = Obj("Blast", barrel.gameObject, 0, 0);
 		blast.weaponToDealDamage = AreaWeapon(blastRange, 5, ArmyType.Wizard, 1, Dmg(blastRange, 30, ArmyType.Wizard, DamageType.Demolition, DamageSubType.Explosive));
 		((AreaWeapon)blast.weaponToDealDamage).rangeDetector.ignoreTarget = barrel;
+		((AreaWeapon)blast.weaponToDealDamage).rangeDetector.allowFriendlyFire = true;
+
+		// a palisade within the barrel's blast, which spares no army; detonation multiplies it
+		Damageable palisade = Enemy(combat, "Palisade", -45, 15.5f, 150, new Vector3(4, 2, 1));
+		palisade.friendlyFire = true;
+		palisade.damageDefenses = new DamageDefense[] { palisade.gameObject.AddComponent<DamageDefenseDetonatable>() };
+		IceTurret(combat);
+	}
+
+	// The flame turret's head turns to its target, its gear with it; its flames shrink and its roar stops while
+	// nothing is in range.
+	static void FlameTurretParts(Turret flames)
+	{
+		GameObject head = Obj("Head", flames.gameObject, 0, 3);
+		FireTurretMovement turn = head.AddComponent<FireTurretMovement>();
+		turn.turret = flames; turn.body = head; turn.gear = Obj("Gear", flames.gameObject, 0, 2);
+		FireTurretWeaponAnimation blaze = head.AddComponent<FireTurretWeaponAnimation>();
+		blaze.weapon = (AreaWeapon)flames.attacker.weapon; blaze.modifier = 0.2f;
+		blaze.particleSystems = new ParticleSystem[] { Obj("FlameJet", head, 0, 0).AddComponent<ParticleSystem>() };
+		FireTurretWeaponSound roar = head.AddComponent<FireTurretWeaponSound>();
+		roar.areaRangeDetector = flames.rangeDetector;
+		roar.audioSource = head.AddComponent<AudioSource>();
+		roar.audioSource.clip = AudioClip.Create("Roar", 44100, 1, 44100, false, false);
+		roar.audioSource.loop = true;
+	}
+
+	// An ice turret: its shards slow the troops they hit down for IceDamage's time, by its share.
+	static void IceTurret(GameObject combat)
+	{
+		RangedParabolicWeapon bow = Ranged<RangedParabolicWeapon>(Turret<TargetSelector>(combat, "IceTurret", -80, -15, 8), iceShard);
+		IceDamage frost = SpellDmg<IceDamage>(bow.gameObject, ArmyType.Wizard, Template<SlowDown>("IceSpell", 30));
+		frost.slowPercentage = 0.6f; frost.slowTime = 3;
+		bow.damages = new Damage[] { Dmg(bow.gameObject, 5, ArmyType.Wizard), frost };
 	}
 
 	// An enemy turret: health, Enemy, range, attacker, a wreck left when it falls, selectable for the slow spell.
@@ -366,7 +449,7 @@ public static partial class Scenes
 		return weapon;
 	}
 
-	// The spell buttons: fireball (cancellable, with its poster), heal and slow tower.
+	// The spell buttons: fireball (cancellable, with its poster), heal, slow tower and boost.
 	static void Spells(GameObject hud)
 	{
 		UICancellableButton fire = Button<UICancellableButton>(hud, "FireBallButton", 300, -350);
@@ -391,6 +474,11 @@ public static partial class Scenes
 		ActionThrowSlowTowerSpell throwSlow = slow.gameObject.AddComponent<ActionThrowSlowTowerSpell>();
 		throwSlow.button = slow; throwSlow.layerMask = 1 << EnemyLayer; throwSlow.entityCost = SpellCost(slow, 40);
 		slow.actionOk = throwSlow;
+
+		UIOneClickButton boost = Button(hud, "BoostButton", 0, -350);
+		ActionThrowHealthSpell throwBoost = boost.gameObject.AddComponent<ActionThrowHealthSpell>();
+		throwBoost.button = boost; throwBoost.prefabHealthSphere = boostSphere; throwBoost.entityCost = SpellCost(boost, 50);
+		boost.actionOk = throwBoost;
 	}
 
 	static EntityCost SpellCost(UIOneClickButton button, float cost)
@@ -425,7 +513,9 @@ public static partial class Scenes
 		wizard.weaponMagicBeam.damages = new Damage[] { Dmg(go, 20, ArmyType.Wizard, DamageType.Magic) };
 		WizardCometWeapon comets = go.AddComponent<WizardCometWeapon>();
 		comets.cometPrefab = comet; comets.rate = 5; comets.audioWeapon = new AudioClip[0];
-		comets.damages = new Damage[] { Dmg(go, 25, ArmyType.Wizard, DamageType.Elemental, DamageSubType.Fire) };
+		TimeDamageSpell burn = Template<TimeDamageSpell>("BurnSpell", 3.5f);
+		burn.rate = 1; burn.damage.amount = 5;
+		comets.damages = new Damage[] { Dmg(go, 25, ArmyType.Wizard, DamageType.Elemental, DamageSubType.Fire), SpellDmg<SpellDamage>(go, ArmyType.Wizard, burn) };
 		wizard.cometWeapon = comets;
 
 		Animation animation = go.AddComponent<Animation>();

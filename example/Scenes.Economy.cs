@@ -122,6 +122,7 @@ public static partial class Scenes
 			shortcut.AddComponent<BoxCollider>();
 			shortcut.AddComponent<UISprite>().spriteName = "iconBarrack";
 			barrack.shortcutButton = shortcut.AddComponent<BarrackShortcutButton>();
+			PushOut(barrack);
 		}
 
 		selectedTroopSlot = Host.CreatePrefab("SelectedTroopSlot");
@@ -133,6 +134,16 @@ public static partial class Scenes
 		ActionSelectTroopsInTroopMenu only = selectedTroopSlot.AddComponent<ActionSelectTroopsInTroopMenu>();
 		only.troopSlot = slot; only.uiOneClickButton = keep;
 		keep.actionOk = only;
+	}
+
+	// A trigger over the barrack that pushes the units standing in it out towards its path node.
+	static void PushOut(Barrack barrack)
+	{
+		GameObject go = Obj("PushOut", barrack.gameObject, 0, 0);
+		go.layer = DetectorLayer;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(2, 2, 2); box.isTrigger = true;
+		go.AddComponent<PushOutOfBarrack>().barrack = barrack;
 	}
 
 	// An archer: a ranged troop that takes the enemy it is sent against as its target.

@@ -221,6 +221,8 @@ public static partial class Scenes
 		barrackTooltip.labelGold = Label(slotMenu.tooltip, "GoldPerSecond", -40, -20);
 		barrackTooltip.labelMana = Label(slotMenu.tooltip, "ManaPerSecond", 40, -20);
 		barrackTooltip.labelPrice = Label(slotMenu.tooltip, "Price", 0, -60);
+		UIPlaceTooltip place = slotMenu.tooltip.AddComponent<UIPlaceTooltip>();
+		place.positionTooltip = UIPlaceTooltip.PositionTooltip.Right; place.offset = 150;
 
 		GameObject menuGo = Obj("BarrackMenu", hud, 0, 0, false, "BarrackMenu");
 		UIBarrackMenu barrackMenu = menuGo.AddComponent<UIBarrackMenu>();

@@ -40,6 +40,7 @@ public class CombatTests
 		AttackingGroup group = barricade.GetComponent<Enemy>().attackingGroup;
 		Assert.Equal(2, group.troopsToValues.Count);
 		Assert.Equal(group, a.attackingGroup);
+		Assert.True(a.GetComponent<GoblinTorchSound>().audioSource.isPlaying);
 		bool fled = false, orbited = false, faced = false;
 		float before = barricade.health;
 		for (int i = 0; i < 200; i++)
@@ -93,6 +94,7 @@ public class CombatTests
 		Tap("Barrel");
 		Host.Run(1f);
 		Assert.Null(Find("Barrel"));
+		Assert.Null(Find("Palisade")); // 30 of explosive demolition, times six against it
 		Assert.Equal(70f, Health(near));
 		Assert.Empty(Host.errors);
 	}
@@ -115,6 +117,7 @@ public class CombatTests
 		Host.Run(2f);
 		Assert.Null(Find("Barricade"));
 		Assert.True(Sounded("Crash"));
+		Assert.False(a.GetComponent<GoblinTorchSound>().audioSource.isPlaying); // no target, no torch
 		Assert.True(mask.GetPixel(332, 204).a > 0);
 
 		a.damageable.ForceDead();
@@ -145,6 +148,20 @@ public class CombatTests
 		Assert.NotNull(Find("TurretWreck(Clone)"));
 		Host.Run(2f);
 		Assert.Null(Find("ArcherTurret"));
+
+		Transform head = Find("FlameTurret").GetComponentInChildren<FireTurretMovement>().transform;
+		ParticleSystem jet = Find("FlameJet").GetComponent<ParticleSystem>();
+		Assert.Equal(0.2f, jet.startSize); // nothing in range: small flames, no roar
+		Assert.False(head.GetComponent<AudioSource>().isPlaying);
+		Troop lit = Warrior(-34, -30, -34, -30);
+		Host.Run(1f);
+		Assert.True(Vector3.Dot(head.forward, -Vector3.right) > 0.99f);
+		Assert.Equal(1f, jet.startSize);
+		Assert.True(head.GetComponent<AudioSource>().isPlaying);
+		lit.damageable.ForceDead();
+		Host.Run(0.1f);
+		Assert.Equal(0.2f, jet.startSize);
+		Assert.False(head.GetComponent<AudioSource>().isPlaying);
 
 		Damageable tower = Get<Damageable>("Tower");
 		tower.ReceiveDamage(new Damage[] { Dmg(200) });
@@ -491,31 +508,12 @@ public class CombatTests
 		Assert.Equal(bonus - 4, weapons[0].damages[1].amount);
 	}
 
-	// A weapon whose blow carries the spell (a template kept on a prefab, as in the game's weapons).
-	static Weapon SpellWeapon<T>(System.Action<T> setup) where T : ISpell
-	{
-		T template = Host.CreatePrefab("spell").AddComponent<T>();
-		setup(template);
-		GameObject go = new GameObject("caster");
-		SpellDamage damage = go.AddComponent<SpellDamage>();
-		damage.spell = template;
-		Weapon weapon = go.AddComponent<Weapon>();
-		weapon.rate = 1; weapon.audioWeapon = new AudioClip[0];
-		weapon.damages = new Damage[] { damage };
-		return weapon;
-	}
-
 	[Fact]
-	public void AcidBurnsForItsTimeSlowingAndTimedDamageAreUndoneWhenTheyEnd()
+	public void J21_AcidBurnsForItsTimeTheIceTurretSlowsForIceDamagesTimeACometBurnsForItsTimeThenTheyAreUndone()
 	{
 		NewWorld();
 		AddAudioManager();
 		Damageable troop = Unit(100, ArmyType.BadBoys);
-		KinematicAgent agent = troop.transform.parent.GetComponent<KinematicAgent>();
-		Weapon own = troop.transform.parent.GetComponent<Weapon>();
-		ConditionWaitForSeconds wait = new GameObject("wait").AddComponent<ConditionWaitForSeconds>();
-		wait.transform.parent = troop.transform;
-
 		AcidShotDamage acid = new GameObject("acid").AddComponent<AcidShotDamage>();
 		acid.amount = 2; acid.time = 3; acid.rate = 0.5f; acid.armyType = ArmyType.Wizard;
 		Assert.Equal(2f, Hit(troop, acid));
@@ -526,44 +524,46 @@ public class CombatTests
 		Host.Run(1f);
 		Assert.Equal(health, troop.health);
 
-		Weapon ice = SpellWeapon<SlowDown>(slow => { slow.timeOfEffect = 2; slow.slowPercentage = 0.5f; });
-		ice.Attack(troop);
-		Assert.Equal(2f, agent.maxSpeed);
-		Assert.Equal(2f, own.rate);
-		Assert.Equal(2f, wait.secondsToWait);
-		Host.Run(2.2f);
-		Assert.Equal(4f, agent.maxSpeed);
-		Assert.Equal(1f, own.rate);
-		Assert.Equal(1f, wait.secondsToWait);
-		Assert.Null(troop.GetComponent<SlowDown>());
+		Play("Level02");
+		Troop slowed = Warrior(-80, -9, -80, -9);
+		float speed = slowed.movementAgent.maxSpeed;
+		Host.Run(0.5f); // a shard bursts on it: slowed to 60% for 3 s (IceDamage's values)
+		Assert.True(Find("IceBurst").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(0.6f * speed, slowed.movementAgent.maxSpeed, 3);
+		Assert.Equal(1 / 0.6f, slowed.weapon.rate, 3);
+		Get<Damageable>("IceTurret").ForceDead();
+		Host.Run(3f);
+		Assert.Equal(speed, slowed.movementAgent.maxSpeed, 3);
+		Assert.Equal(1f, slowed.weapon.rate, 3);
 
-		Weapon burn = SpellWeapon<TimeDamageSpell>(fire => { fire.timeOfEffect = 3.5f; fire.rate = 1; fire.damage.amount = 5; });
-		health = troop.health;
-		burn.Attack(troop);
-		Host.Run(4f); // 5 each second for 3.5 s
-		Assert.Equal(15f, health - troop.health);
-		Assert.Null(troop.GetComponent<TimeDamageSpell>());
+		Play("Level03");
+		Troop burnt = Warrior(-30, -30, -30, -30); // out of the wizard's reach but for its comets
+		Host.Run(3f);
+		Assert.Equal(75f, Health(burnt));
+		Host.Run(3.5f); // then 5 each second for 3.5 s
+		Assert.Equal(60f, Health(burnt));
+		Assert.Null(burnt.damageable.GetComponent<TimeDamageSpell>());
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
-	public void AttackAndDefenseBoostsLastTheirTimeAndAreaDamageStrikesOnceOrForItsDuration()
+	public void J28_TheBoostSpellMakesTheTroopsInItsSphereStrikeHarderAndTakeLessForItsTimeAndAreaDamageStrikesOnceOrForItsDuration()
 	{
+		Play("Level02");
+		Troop boosted = Warrior(15, -10, 15, -10);
+		ResourceManager resources = Energy(100);
+		Tap("BoostButton");
+		TapAt(new Vector3(15, 0, -10));
+		Assert.Equal(50f, resources.energy, 0);
+		Assert.Equal(75f, boosted.weapon.damages[0].amount);
+		Assert.Equal(10f, Hit(boosted.damageable, Dmg(20, ArmyType.Wizard)));
+		Host.Run(10f);
+		Assert.Equal(50f, boosted.weapon.damages[0].amount);
+		Assert.Equal(20f, Hit(boosted.damageable, Dmg(20, ArmyType.Wizard)));
+		Assert.Empty(Host.errors);
+
 		NewWorld();
 		AddAudioManager();
-		Damageable ally = Unit(100, ArmyType.BadBoys);
-		Weapon own = ally.transform.parent.GetComponent<Weapon>();
-		SpellWeapon<AttackBoost>(boost => { boost.timeOfEffect = 2; boost.boostPercentage = 1.5f; }).Attack(ally);
-		Assert.Equal(15f, own.damages[0].amount);
-		SpellWeapon<DefenseBoost>(boost => { boost.timeOfEffect = 3; boost.defensePercentage = 20; }).Attack(ally);
-		Assert.Equal(8f, Hit(ally, Dmg(10, ArmyType.Wizard)));
-		Host.Run(2.2f);
-		Assert.Equal(10f, own.damages[0].amount);
-		Assert.Single(ally.damageDefenses);
-		Host.Run(1f);
-		Assert.Empty(ally.damageDefenses);
-		Assert.Equal(10f, Hit(ally, Dmg(10, ArmyType.Wizard)));
-
 		foreach (bool oneShot in new bool[] { true, false })
 		{
 			Damageable target = Unit(100, ArmyType.BadBoys);

@@ -82,6 +82,7 @@ public class EconomyTests
 		Assert.Equal("0.5", tooltip.labelGold.text);
 		Assert.Equal("0.5", tooltip.labelMana.text);
 		Assert.Equal("150", tooltip.labelPrice.text);
+		Near(BuildButton(Scenes.barrackPit).transform.position + new Vector3(150, 0, 0), tooltip.transform.position); // beside its button
 		Assert.Null(One<Barrack>());
 
 		float gold = Res.gold;
@@ -154,6 +155,11 @@ public class EconomyTests
 		Assert.Equal("Warrior", Strip()[0].sprite.spriteName);
 		Host.Run(2.5f);
 		Near(barrack.rallyPointPosition, troop.transform.position);
+
+		troop.transform.position = barrack.transform.position; // one standing in the barrack is pushed out towards its node
+		troop.GetComponentInChildren<SteeringSeekPath>().path = null;
+		Host.Run(1f);
+		Near(barrack.transform.position + (barrack.closestNodePosition - barrack.transform.position).normalized, troop.transform.position);
 		Assert.Empty(Host.errors);
 	}
 
