@@ -80,6 +80,7 @@ public class EconomyTests
 		Assert.Equal("0.5", tooltip.labelGold.text);
 		Assert.Equal("0.5", tooltip.labelMana.text);
 		Assert.Equal("150", tooltip.labelPrice.text);
+		Near(BuildButton(Scenes.barrackPit).transform.position + new Vector3(150, 0, 0), tooltip.transform.position); // beside its button
 		Assert.Null(One<Barrack>());
 		Tap(BuildButton(Scenes.barrackGround));
 		Assert.Equal(" 0 ", tooltip.labelGold.text); // the ground barrack brings in nothing
@@ -163,6 +164,11 @@ public class EconomyTests
 		Near(icon.tweenPosition.to, icon.transform.position); // flown from its button into the slot strip
 		Host.Run(1.9f);
 		Near(barrack.rallyPointPosition, troop.transform.position);
+
+		troop.transform.position = barrack.transform.position; // one standing in the barrack is pushed out towards its node
+		troop.GetComponentInChildren<SteeringSeekPath>().path = null;
+		Host.Run(1f);
+		Near(barrack.transform.position + (barrack.closestNodePosition - barrack.transform.position).normalized, troop.transform.position);
 		Assert.Empty(Host.errors);
 	}
 
