@@ -46,6 +46,7 @@ public static partial class Scenes
 		cure.amount = 40; cure.armyType = ArmyType.Wizard;
 		heal.weapon = AreaWeapon(healSphere, 3, ArmyType.Wizard, 1, cure);
 		heal.mRange = 3;
+		Skill<HealSpellUpdater>(healSphere, "HealSpell");
 
 		fireExplosion = Host.CreatePrefab("TrapFireExplosion");
 		fireExplosion.layer = DetectorLayer;

@@ -92,7 +92,7 @@ public static partial class Scenes
 	{
 		troopArcher = MakeArcher();
 		moneyBanner.SetActive(false); // a new banner wakes once configured
-		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher })
+		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher, troopSpectre, troopThief })
 		{
 			Troop t = troop.GetComponent<Troop>();
 			SelectableWithDrag select = t.damageable.gameObject.AddComponent<SelectableWithDrag>();
@@ -107,7 +107,7 @@ public static partial class Scenes
 		death.mDamageable = archer.damageable;
 		death.action = troopArcher.AddComponent<ActionDestroyTroop>();
 		barrackPit.GetComponent<Barrack>().troopsAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
-		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit })
+		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit, barrackCrypt })
 		{
 			Barrack barrack = go.GetComponent<Barrack>();
 			GameObject busy = Obj("BusyIcon", go, 0, 3);

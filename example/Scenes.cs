@@ -48,10 +48,21 @@ public static partial class Scenes
 		gm.initialLevelsDataInfo = LevelsData();
 		gm.shouldLoadDataOnAwake = true;
 		UpgradesManager upgrades = Root("UpgradesManager").AddComponent<UpgradesManager>();
-		TroopInfo warrior = new TroopInfo { name = "TROOP_WARRIOR", description = "TROOP_WARRIOR_DESC", typeTroop = TypeTroop.Warrior, maxChildrenInSameRow = 2 };
+		TroopInfo warrior = new TroopInfo { name = "TROOP_WARRIOR", description = "TROOP_WARRIOR_DESC", typeTroop = TypeTroop.Warrior, maxChildrenInSameRow = 3 };
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_VETERAN", description = "UPGRADE_VETERAN_DESC", upgrade = new TroopUpgradeInfo { cost = 2, troopPrefab = "Troops/WarriorVeteran" } });
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_LOOT", description = "UPGRADE_LOOT_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "LootResources" } });
+		warrior.children.Add(new TroopInfo { name = "UPGRADE_FORCE", description = "UPGRADE_FORCE_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "ForceByNumber" } });
 		upgrades.troopsInfo.Add(warrior);
+		TroopInfo archer = new TroopInfo { name = "TROOP_ARCHER", description = "TROOP_ARCHER_DESC", typeTroop = TypeTroop.Archer };
+		archer.children.Add(new TroopInfo { name = "UPGRADE_ACID", description = "UPGRADE_ACID_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "AcidShot" } });
+		upgrades.troopsInfo.Add(archer);
+		TroopInfo spectre = new TroopInfo { name = "TROOP_SPECTRE", description = "TROOP_SPECTRE_DESC", typeTroop = TypeTroop.Spectre, maxChildrenInSameRow = 2 };
+		spectre.children.Add(new TroopInfo { name = "UPGRADE_AURA", description = "UPGRADE_AURA_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "SpectralAura" } });
+		spectre.children.Add(new TroopInfo { name = "UPGRADE_DEFENSES_DOWN", description = "UPGRADE_DEFENSES_DOWN_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "DefensesDown" } });
+		upgrades.troopsInfo.Add(spectre);
+		TroopInfo spells = new TroopInfo { name = "SPELLS", description = "SPELLS_DESC" };
+		spells.children.Add(new TroopInfo { name = "UPGRADE_HEAL", description = "UPGRADE_HEAL_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "HealSpell" } });
+		upgrades.troopsInfo.Add(spells);
 		SceneCamera(Root("Map Camera"));
 
 		GameObject panel = Gui();
@@ -300,6 +311,7 @@ public static partial class Scenes
 		if (id == 0) Tutorial(lm, hud, pauseAnchor, slot, tower, intro, barrackMenu);
 		Combat(id, world, hud, tower);
 		Economy(hud, barrackMenu, admin, tower, drag.cameraScene);
+		Troops(id, groundSlot);
 		Wake();
 	}
 
@@ -357,6 +369,7 @@ public static partial class Scenes
 		troopWarrior = MakeWarrior("Warrior", 50);
 		troopVeteran = MakeWarrior("WarriorVeteran", 80);
 		Host.RegisterPrefab("Troops/WarriorVeteran", troopVeteran);
+		TroopPrefabs();
 
 		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100);
 		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150);
@@ -443,13 +456,27 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A warrior: walks its path, finds enemies in its range and strikes them with its weapon.
+	// A warrior: a troop that loots what it hits and, once bought, hits harder the more warriors are alive.
 	static GameObject MakeWarrior(string name, float damageAmount)
+	{
+		GameObject go = MakeTroop<Weapon, Damage>(name, TypeTroop.Warrior, damageAmount);
+		Troop troop = go.GetComponent<Troop>();
+		LootResources loot = go.AddComponent<LootResources>();
+		loot.weapon = troop.weapon; loot.amountMoney = 0;
+		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
+		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
+		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
+		Skill<ForceByNumberUpdater>(go, "ForceByNumber");
+		return go;
+	}
+
+	// A troop of that type: walks its path, finds enemies in its range and strikes them with its weapon W dealing a D.
+	static GameObject MakeTroop<W, D>(string name, TypeTroop type, float damageAmount) where W : Weapon where D : Damage
 	{
 		GameObject go = Host.CreatePrefab(name);
 		go.tag = "Troop";
 		Troop troop = go.AddComponent<Troop>();
-		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
+		troop.typeTroop = type; troop.sprite = type.ToString(); troop.constructionTime = 3;
 		GameObject body = Obj("Body", go, 0, 0);
 		GameObject range = Obj("Range", go, 0, 0);
 		GameObject ai = Obj("AI", go, 0, 0);
@@ -459,10 +486,12 @@ public static partial class Scenes
 		troop.movementAgent = go.AddComponent<KinematicAgent>();
 		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
 		troop.attacker = go.AddComponent<Attacker>();
-		troop.weapon = troop.attacker.weapon = go.AddComponent<Weapon>();
+		troop.weapon = troop.attacker.weapon = go.AddComponent<W>();
 		troop.weapon.rate = 1;
 		troop.weapon.audioWeapon = new AudioClip[0];
-		troop.weapon.damages = new Damage[] { Dmg(go, damageAmount, ArmyType.BadBoys) };
+		D damage = go.AddComponent<D>();
+		damage.amount = damageAmount; damage.armyType = ArmyType.BadBoys;
+		troop.weapon.damages = new Damage[] { damage };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;
@@ -476,11 +505,6 @@ public static partial class Scenes
 		attack.condition = hasTarget;
 		attack.action = ai.AddComponent<ActionAttack>();
 		((ActionAttack)attack.action).attacker = troop.attacker;
-		LootResources loot = go.AddComponent<LootResources>();
-		loot.weapon = troop.weapon; loot.amountMoney = 0;
-		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
-		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
-		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
 		return go;
 	}
 

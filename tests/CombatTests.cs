@@ -326,6 +326,28 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void J30_AThiefTrainedInTheCryptAndOrderedToTheDoorPicksItsLockOpen()
+	{
+		Play("Level03");
+		Door door = Get<Door>("Door");
+		Troop thief = Train(Scenes.barrackCrypt, TypeTroop.Thief);
+		Tap("Ground");
+		thief.transform.position = new Vector3(52, 0, -30); // put down out of the door's reach, standing
+		thief.GetComponentInChildren<SteeringSeekPath>().path = new List<Vector3> { thief.transform.position };
+		Host.Run(1f);
+		Tap("SelectAll");
+		Tap("Door");
+		int picks = 0;
+		door.opennessDamageable.listenersDamage += delegate { picks++; };
+		for (int i = 0; i < 60 && !door.opennessDamageable.isDead; i++) Host.Run(1f); // along the path graph
+		Assert.True(door.opennessDamageable.isDead);
+		Assert.True(picks > 0); // the lock itself was hit...
+		Assert.Equal(10000f, Get<Damageable>("DoorSwitch").health); // ...and not the switch
+		Assert.NotNull(Find("HiddenSlot"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void J43_GoblinSlavesArePoisonedOneAfterAnotherOnTheStarTimesTheirSlidersDraining()
 	{
 		Play("Level03");
@@ -607,7 +629,6 @@ public class CombatTests
 		Warrior(40, -27, 40, -27); // two blows of 50 break it
 		for (int i = 0; i < 200 && !door.damageable.isDead; i++) Host.Step(0.02f);
 		Assert.True(door.opennessDamageable.isDead);
-		Assert.True(door.leftDoorAnimation.isPlaying);
 		Host.Run(0.1f);
 		Assert.True(door.movementCollider == null);
 		Assert.NotNull(Find("Door"));

@@ -73,7 +73,8 @@ public class EconomyTests
 		Tap("EmptySlot");
 		Assert.NotNull(BuildButton(Scenes.barrackGround));
 		Assert.NotNull(BuildButton(Scenes.barrackPit));
-		Assert.Equal(2, One<UIBarrackSlotMenu>().barrackButtonsParent.transform.childCount);
+		Assert.NotNull(BuildButton(Scenes.barrackCrypt));
+		Assert.Equal(3, One<UIBarrackSlotMenu>().barrackButtonsParent.transform.childCount);
 
 		Tap(BuildButton(Scenes.barrackPit));
 		UIBarrackTooltip tooltip = One<UIBarrackTooltip>();
@@ -124,7 +125,7 @@ public class EconomyTests
 		Assert.True(menu.springMenu.IsHidden);
 		EmptyGroundSlot slot = One<EmptyGroundSlot>();
 		Near(new Vector3(0, 0, 5), slot.transform.position);
-		Assert.Equal(new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit }, slot.barrackTypesAvailable);
+		Assert.Equal(new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit, TypeBarrack.Crypt }, slot.barrackTypesAvailable);
 		Tap(slot.gameObject);
 		Assert.NotNull(BuildButton(Scenes.barrackPit));
 		Assert.Empty(Host.errors);

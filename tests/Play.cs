@@ -91,6 +91,17 @@ public static class Play
 			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
 	}
 
+	// In a level that has begun: build that barrack on the empty slot, then buy a troop of that type in its menu (two taps each).
+	public static Troop Train(GameObject barrackPrefab, TypeTroop type)
+	{
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == barrackPrefab) { Tap(b.gameObject); Tap(b.gameObject); }
+		foreach (ActionAddTroop a in Object.FindObjectsOfType(typeof(ActionAddTroop)) as ActionAddTroop[])
+			if (a.typeTroop == type) { Tap(a.gameObject); Tap(a.gameObject); }
+		return System.Array.Find(One<Barrack>().troopsAlive, t => t != null && t.typeTroop == type);
+	}
+
 	// Build, then buy a warrior in the barrack's menu: it walks out towards the tower.
 	public static void SendAWarrior()
 	{
