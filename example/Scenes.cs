@@ -456,7 +456,7 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A warrior: a troop that loots what it hits and, once bought, hits harder the more warriors are alive.
+	// A warrior: a troop with the skills bought for it: it loots what it hits and hits harder for each warrior alive.
 	static GameObject MakeWarrior(string name, float damageAmount)
 	{
 		GameObject go = MakeTroop<Weapon, Damage>(name, TypeTroop.Warrior, damageAmount);

@@ -102,6 +102,20 @@ public static class Play
 		return System.Array.Find(One<Barrack>().troopsAlive, t => t != null && t.typeTroop == type);
 	}
 
+	// The troop put down at (x, z), standing there; a new one out of the troop manager for a type (as a barrack does).
+	public static Troop Stand(Troop troop, float x, float z)
+	{
+		troop.transform.position = new Vector3(x, 0, z);
+		troop.gameObject.SetActive(true);
+		troop.GetComponentInChildren<SteeringSeekPath>().path = new System.Collections.Generic.List<Vector3> { troop.transform.position };
+		return troop;
+	}
+
+	public static Troop Stand(TypeTroop type, float x, float z)
+	{
+		return Stand(TroopManager.Instance.ConstructTroop(type, null), x, z);
+	}
+
 	// Build, then buy a warrior in the barrack's menu: it walks out towards the tower.
 	public static void SendAWarrior()
 	{

@@ -140,4 +140,61 @@ public class UpgradesTests
 		Host.Step(0.02f);
 		Assert.Equal(30f, heal.amount);
 	}
+
+	// Skills bought in MainMenu's tree with taps (two each), kept by Back; then, in Level02, each as its updater says.
+	[Fact]
+	public void J34_SkillsBoughtInTheMainMenuTreeChangeTheNextLevel()
+	{
+		NewGame("MainMenu");
+		WinLevels(3, 3);
+		Tap("Upgrades");
+		UIUpgradeButton[] skills = System.Array.FindAll(Object.FindObjectsOfType(typeof(UIUpgradeButton)) as UIUpgradeButton[],
+			b => b.troopUpgradeInfo != null && b.troopUpgradeInfo.skill != "");
+		Assert.Equal(6, skills.Length);
+		string[] buy = { "ForceByNumber", "SpectralAura", "DefensesDown", "HealSpell" };
+		foreach (UIUpgradeButton skill in skills)
+		{
+			Tap(skill.gameObject);
+			Assert.NotEqual(skill.troopInfo.name, Text("UpgradeName")); // shown from the language table
+			Assert.NotEqual(skill.troopInfo.description, Text("UpgradeDescription"));
+			if (System.Array.IndexOf(buy, skill.troopUpgradeInfo.skill) >= 0) Tap(skill.gameObject);
+		}
+		Assert.Equal(0, UpgradesManager.instance.leftPoints);
+		Tap("Back");
+		Load("Level02");
+		Tap("SkipIntro");
+
+		Troop spectre = Train(Scenes.barrackCrypt, TypeTroop.Spectre);
+		Tap("Ground");
+		System.Collections.Generic.List<float> blows = new System.Collections.Generic.List<float>();
+		Damageable barricade = Find("Barricade").GetComponent<Damageable>();
+		barricade.listenersDamage += (d, amount) => blows.Add(amount);
+		Troop a = Stand(TypeTroop.Warrior, 26, -20), b = Stand(TypeTroop.Warrior, 26, -21.5f);
+		Host.Run(3f);
+		Assert.NotEmpty(blows);
+		Assert.All(blows, amount => Assert.Equal(51f, amount)); // two warriors alive: 50 + 1 each
+
+		Damage hurt = new GameObject("Hurt").AddComponent<Damage>();
+		hurt.amount = 40; hurt.armyType = ArmyType.Wizard;
+		a.damageable.ReceiveDamage(new Damage[] { hurt, hurt });
+		ResourceManager resources = ResourceManager.GetResourceManager();
+		resources.ChangeResources(0, 100 - resources.energy);
+		Tap("HealButton");
+		TapAt(a.transform.position);
+		Host.Run(0.1f);
+		Assert.Equal(70f, a.damageable.health); // 20, healed 40 and 10 more
+
+		spectre.damageable.ReceiveDamage(new Damage[] { hurt });
+		Assert.Equal(70f, spectre.damageable.health); // the aura's defence takes a quarter
+		Turret turret = Find("ArcherTurret").GetComponent<Turret>();
+		DamageDefense armour = turret.gameObject.AddComponent<DamageDefense>();
+		armour.defensePercentage = 50;
+		turret.damageable.damageDefenses = new DamageDefense[] { armour };
+		Stand(TypeTroop.Warrior, -27, -2);
+		Stand(spectre, -27, 2);
+		Host.Run(2f);
+		Assert.Same(spectre.damageable, turret.target); // first, though the warrior is healthier
+		Assert.True(armour.defensePercentage < 50); // each spectre hit wears it down
+		Assert.Empty(Host.errors);
+	}
 }
