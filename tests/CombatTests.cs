@@ -332,8 +332,7 @@ public class CombatTests
 		Door door = Get<Door>("Door");
 		Troop thief = Train(Scenes.barrackCrypt, TypeTroop.Thief);
 		Tap("Ground");
-		thief.transform.position = new Vector3(52, 0, -30); // put down out of the door's reach, standing
-		thief.GetComponentInChildren<SteeringSeekPath>().path = new List<Vector3> { thief.transform.position };
+		Stand(thief, 52, -30); // out of the door's reach
 		Host.Run(1f);
 		Tap("SelectAll");
 		Tap("Door");
