@@ -52,6 +52,7 @@ public static partial class Scenes
 		IceShard shard = iceShard.AddComponent<IceShard>();
 		shard.explosionParticleSystem = Obj("IceBurst", iceShard, 0, 0).AddComponent<ParticleSystem>();
 		shard.explosionParticleSystem.startLifetime = 1;
+		Skill<HealSpellUpdater>(healSphere, "HealSpell");
 
 		fireExplosion = Host.CreatePrefab("TrapFireExplosion");
 		fireExplosion.layer = DetectorLayer;
@@ -583,8 +584,8 @@ public static partial class Scenes
 		return hit;
 	}
 
-	// A door opened by its switch, broken or lock-picked, hiding a barrack slot; a bridge lowered by its switch;
-	// a totem whose fall reveals a hidden object.
+	// A door opened by its switch, broken or lock-picked, hiding a barrack slot; a bridge lowered by its switch, opening the
+	// path's node on it; a totem whose fall reveals a hidden object.
 	static void Doors(GameObject combat, GameObject hud)
 	{
 		Damageable doorway = Enemy(combat, "Door", 40, -30, 300, new Vector3(4, 3, 1));
@@ -612,8 +613,7 @@ public static partial class Scenes
 
 		GameObject bridgeGo = Obj("Bridge", combat, 50, 0, true);
 		Bridge bridge = bridgeGo.AddComponent<Bridge>();
-		GameObject graph = RootNamed("Graph");
-		bridge.nodesToActivate = new AIGraphNode[] { Obj("BridgeNode", graph, 50, 0, true).AddComponent<AIGraphNode>() };
+		bridge.nodesToActivate = System.Array.FindAll(RootNamed("Graph").GetComponentsInChildren<AIGraphNode>(true), n => n.position == bridgeGo.transform.position);
 		bridge.objectsToRemove = new GameObject[] { Obj("Blocker", bridgeGo, 0, 0) };
 		bridge.dustParticles = new ParticleSystem[] { bridgeGo.AddComponent<ParticleSystem>() };
 		AnimateOnSwitch lower = bridgeGo.AddComponent<AnimateOnSwitch>();

@@ -95,7 +95,7 @@ public static partial class Scenes
 		troopArcher = MakeArcher();
 		TroopAI(troopArcher);
 		moneyBanner.SetActive(false); // a new banner wakes once configured
-		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher })
+		foreach (GameObject troop in new GameObject[] { troopWarrior, troopVeteran, troopArcher, troopSpectre, troopThief })
 		{
 			Troop t = troop.GetComponent<Troop>();
 			SelectableWithDrag select = t.damageable.gameObject.AddComponent<SelectableWithDrag>();
@@ -103,7 +103,7 @@ public static partial class Scenes
 			troop.AddComponent<SteeringCohesion>();
 		}
 		barrackPit.GetComponent<Barrack>().troopsAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
-		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit })
+		foreach (GameObject go in new GameObject[] { barrackGround, barrackPit, barrackCrypt })
 		{
 			Barrack barrack = go.GetComponent<Barrack>();
 			GameObject busy = Obj("BusyIcon", go, 0, 3);
@@ -162,6 +162,7 @@ public static partial class Scenes
 		bow.range = bow.mRange = 8; bow.velocity = 12; bow.rate = 1.5f;
 		bow.audioWeapon = new AudioClip[0];
 		bow.damages = new Damage[] { Dmg(top, 20, ArmyType.BadBoys) };
+		Skill<AcidShotUpdater>(go, "AcidShot").weapon = bow;
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;

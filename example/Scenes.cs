@@ -17,7 +17,7 @@ public static partial class Scenes
 	static readonly Vector3[][] paths = {
 		new Vector3[] { Vector3.zero, new Vector3(10, 0, 0), new Vector3(20, 0, 0), new Vector3(30, 0, 0) },
 		new Vector3[] { Vector3.zero, new Vector3(-15, 0, 4), new Vector3(-30, 0, 4), new Vector3(-45, 0, 4), new Vector3(-60, 0, 4), new Vector3(-75, 0, 4) },
-		new Vector3[] { Vector3.zero, new Vector3(15, 0, 12), new Vector3(30, 0, 26), new Vector3(42, 0, 4), new Vector3(50, 0, 0), new Vector3(60, 0, 0) } };
+		new Vector3[] { Vector3.zero, new Vector3(15, 0, 12), new Vector3(30, 0, 26), new Vector3(40, 0, -22), new Vector3(44, 0, 2), new Vector3(50, 0, 0), new Vector3(60, 0, 0) } };
 	static readonly Vector3[] towers = { new Vector3(36, 0, 0), new Vector3(-80, 0, 4), new Vector3(66, 0, 0) };
 	static readonly float[] towersHealth = { 1500, 3000, 4000 };
 
@@ -57,10 +57,21 @@ public static partial class Scenes
 		gm.initialLevelsDataInfo = LevelsData();
 		gm.shouldLoadDataOnAwake = true;
 		UpgradesManager upgrades = Root("UpgradesManager").AddComponent<UpgradesManager>();
-		TroopInfo warrior = new TroopInfo { name = "TROOP_WARRIOR", description = "TROOP_WARRIOR_DESC", typeTroop = TypeTroop.Warrior, maxChildrenInSameRow = 2 };
+		TroopInfo warrior = new TroopInfo { name = "TROOP_WARRIOR", description = "TROOP_WARRIOR_DESC", typeTroop = TypeTroop.Warrior, maxChildrenInSameRow = 3 };
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_VETERAN", description = "UPGRADE_VETERAN_DESC", upgrade = new TroopUpgradeInfo { cost = 2, troopPrefab = "Troops/WarriorVeteran" } });
 		warrior.children.Add(new TroopInfo { name = "UPGRADE_LOOT", description = "UPGRADE_LOOT_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "LootResources" } });
+		warrior.children.Add(new TroopInfo { name = "UPGRADE_FORCE", description = "UPGRADE_FORCE_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "ForceByNumber" } });
 		upgrades.troopsInfo.Add(warrior);
+		TroopInfo archer = new TroopInfo { name = "TROOP_ARCHER", description = "TROOP_ARCHER_DESC", typeTroop = TypeTroop.Archer };
+		archer.children.Add(new TroopInfo { name = "UPGRADE_ACID", description = "UPGRADE_ACID_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "AcidShot" } });
+		upgrades.troopsInfo.Add(archer);
+		TroopInfo spectre = new TroopInfo { name = "TROOP_SPECTRE", description = "TROOP_SPECTRE_DESC", typeTroop = TypeTroop.Spectre, maxChildrenInSameRow = 2 };
+		spectre.children.Add(new TroopInfo { name = "UPGRADE_AURA", description = "UPGRADE_AURA_DESC", upgrade = new TroopUpgradeInfo { cost = 2, skill = "SpectralAura" } });
+		spectre.children.Add(new TroopInfo { name = "UPGRADE_DEFENSES_DOWN", description = "UPGRADE_DEFENSES_DOWN_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "DefensesDown" } });
+		upgrades.troopsInfo.Add(spectre);
+		TroopInfo spells = new TroopInfo { name = "SPELLS", description = "SPELLS_DESC" };
+		spells.children.Add(new TroopInfo { name = "UPGRADE_HEAL", description = "UPGRADE_HEAL_DESC", upgrade = new TroopUpgradeInfo { cost = 1, skill = "HealSpell" } });
+		upgrades.troopsInfo.Add(spells);
 		GameObject mapCamera = Root("Map Camera");
 		mapCamera.transform.position = new Vector3(0, 15, -12);
 		SceneCamera(mapCamera);
@@ -316,6 +327,7 @@ public static partial class Scenes
 		if (id == 0) Tutorial(lm, hud, pauseAnchor, slot, tower, intro, barrackMenu);
 		Combat(id, world, hud, tower);
 		Economy(hud, barrackMenu, admin, tower, drag.cameraScene);
+		Troops(id, groundSlot);
 		Wake();
 	}
 
@@ -372,6 +384,7 @@ public static partial class Scenes
 		troopWarrior = MakeWarrior("Warrior", 50);
 		troopVeteran = MakeWarrior("WarriorVeteran", 80);
 		Host.RegisterPrefab("Troops/WarriorVeteran", troopVeteran);
+		TroopPrefabs();
 
 		barrackGround = MakeBarrack("BarrackGround", TypeBarrack.Ground, 100, 0);
 		barrackPit = MakeBarrack("BarrackPit", TypeBarrack.Pit, 150, 1);
@@ -467,32 +480,41 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A warrior: walks its path, finds enemies in its range and strikes them with its weapon.
+	// A warrior: a troop with the skills bought for it: it loots what it hits and hits harder for each warrior alive.
 	static GameObject MakeWarrior(string name, float damageAmount)
+	{
+		GameObject go = MakeTroop<Weapon, Damage>(name, TypeTroop.Warrior, damageAmount);
+		Troop troop = go.GetComponent<Troop>();
+		LootResources loot = go.AddComponent<LootResources>();
+		loot.weapon = troop.weapon; loot.amountMoney = 0;
+		Skill<LootResourcesUpdater>(go, "LootResources").lootResources = loot;
+		Skill<ForceByNumberUpdater>(go, "ForceByNumber");
+		return go;
+	}
+
+	// A troop of that type: walks its path, finds enemies in its range and strikes them with its weapon W dealing a D.
+	static GameObject MakeTroop<W, D>(string name, TypeTroop type, float damageAmount) where W : Weapon where D : Damage
 	{
 		GameObject go = Host.CreatePrefab(name);
 		go.tag = "Troop";
 		Troop troop = go.AddComponent<Troop>();
-		troop.typeTroop = TypeTroop.Warrior; troop.sprite = "Warrior"; troop.constructionTime = 3;
+		troop.typeTroop = type; troop.sprite = type.ToString(); troop.constructionTime = 3;
 		GameObject body = Obj("Body", go, 0, 0);
 		troop.entityCost = Cost(go, 50, 25);
 		troop.entityCost.deathCost = 10;
 		go.AddComponent<Selectable>().objectsToReplace = new GameObject[0];
 		troop.movementAgent = go.AddComponent<KinematicAgent>();
 		troop.movementAgent.steeringAlgorithm = go.AddComponent<SteeringSeekPath>();
-		troop.weapon = go.AddComponent<Weapon>();
+		troop.weapon = go.AddComponent<W>();
 		troop.weapon.rate = 1;
 		troop.weapon.audioWeapon = new AudioClip[0];
-		troop.weapon.damages = new Damage[] { Dmg(go, damageAmount, ArmyType.BadBoys) };
+		D damage = go.AddComponent<D>();
+		damage.amount = damageAmount; damage.armyType = ArmyType.BadBoys;
+		troop.weapon.damages = new Damage[] { damage };
 		body.AddComponent<SphereCollider>().radius = 0.5f;
 		troop.damageable = body.AddComponent<Damageable>();
 		troop.damageable.entityArmy = ArmyType.BadBoys;
 		Fighter(troop, 4);
-		LootResources loot = go.AddComponent<LootResources>();
-		loot.weapon = troop.weapon; loot.amountMoney = 0;
-		LootResourcesUpdater lootSkill = go.AddComponent<LootResourcesUpdater>();
-		lootSkill.lootResources = loot; lootSkill.internalName = "LootResources";
-		lootSkill.upgradesDataInfo = Resources.Load("Skills") as TextAsset;
 		return go;
 	}
 

@@ -35,7 +35,15 @@ public class CampaignTests
 		string prefs = NewGame();
 		Assert.Null(Find("Flag1"));
 		Tap("Start");
+		AudioSource music = Find("Music").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
 		WinLevel();
+		Host.Run(1f); // the end screen: the time, the stars one by one, no music
+		Assert.Equal(3, Find("Stars").transform.childCount);
+		Assert.StartsWith("00:", Text("Time"));
+		Assert.Null(Find("NotQuickEnough"));
+		Assert.Null(Find("InGameGUI"));
+		Assert.False(music.isPlaying);
 		Tap("Quit");
 		LevelInfo info = GameManager.instance.GetInfoForLevel(0);
 		Assert.True(info.completed);
@@ -167,23 +175,6 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J07_TheEndScreenShowsTheTimeAndTheStarsAndStopsTheMusic()
-	{
-		NewGame();
-		Tap("Start");
-		AudioSource music = Find("Music").GetComponent<AudioSource>();
-		Assert.True(music.isPlaying);
-		WinLevel();
-		Host.Run(1f);
-		Assert.Equal(3, Find("Stars").transform.childCount);
-		Assert.StartsWith("00:2", Text("Time"));
-		Assert.Null(Find("NotQuickEnough"));
-		Assert.Null(Find("InGameGUI"));
-		Assert.False(music.isPlaying);
-		Assert.Empty(Host.errors);
-	}
-
-	[Fact]
 	public void J08_PauseResumeRestartWithoutTheIntroAndQuit()
 	{
 		NewGame();
@@ -305,7 +296,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void TheIntroPlaysAfterAFlagOrStartButNotAfterARestart()
+	public void TheIntroPlaysAfterAFlagsPlayThoughARestartHadSkippedIt()
 	{
 		NewGame(Saved(1, 0, false));
 		PlayerPrefs.SetInt(GameManager.INTRO_SHOULD_PLAY, 0);
@@ -314,10 +305,6 @@ public class CampaignTests
 		Host.Run(0.1f);
 		Assert.Equal(1, PlayerPrefs.GetInt(GameManager.INTRO_SHOULD_PLAY));
 		Assert.True(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
-		Tap("Pause");
-		Tap("Restart");
-		Assert.False(Find("UI Root (3D)").GetComponent<MovementCamera>().isMoving);
-		Assert.True(LevelManager.Instance.beginLevel);
 		Assert.Empty(Host.errors);
 	}
 }

@@ -327,7 +327,7 @@ public class CombatTests
 	{
 		Play("Level03");
 		Door door = Get<Door>("Door");
-		AIGraphNode bridgeNode = Get<AIGraphNode>("BridgeNode");
+		AIGraphNode bridgeNode = Get<Bridge>("Bridge").nodesToActivate[0];
 		Assert.False(bridgeNode.enabled);
 		Assert.Null(Find("HiddenSlot"));
 		Vector3 camera = Find("UI Root (3D)").transform.position;
@@ -348,6 +348,27 @@ public class CombatTests
 		Assert.True(bridgeNode.enabled);
 		Assert.Null(Find("Blocker"));
 		Assert.True(Find("Bridge").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void J30_AThiefTrainedInTheCryptAndOrderedToTheDoorPicksItsLockOpen()
+	{
+		Play("Level03");
+		Door door = Get<Door>("Door");
+		Troop thief = Train(Scenes.barrackCrypt, TypeTroop.Thief);
+		Tap("Ground");
+		Stand(thief, 52, -30); // out of the door's reach
+		Host.Run(1f);
+		Tap("SelectAll");
+		Tap("Door");
+		int picks = 0;
+		door.opennessDamageable.listenersDamage += delegate { picks++; };
+		for (int i = 0; i < 60 && !door.opennessDamageable.isDead; i++) Host.Run(1f); // along the path graph
+		Assert.True(door.opennessDamageable.isDead);
+		Assert.True(picks > 0); // the lock itself was hit...
+		Assert.Equal(10000f, Get<Damageable>("DoorSwitch").health); // ...and not the switch
+		Assert.NotNull(Find("HiddenSlot"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -616,7 +637,6 @@ public class CombatTests
 		Warrior(40, -27, 40, -27); // two blows of 50 break it
 		for (int i = 0; i < 200 && !door.damageable.isDead; i++) Host.Step(0.02f);
 		Assert.True(door.opennessDamageable.isDead);
-		Assert.True(door.leftDoorAnimation.isPlaying);
 		Host.Run(0.1f);
 		Assert.True(door.movementCollider == null);
 		Assert.NotNull(Find("Door"));

@@ -91,6 +91,31 @@ public static class Play
 			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
 	}
 
+	// In a level that has begun: build that barrack on the empty slot, then buy a troop of that type in its menu (two taps each).
+	public static Troop Train(GameObject barrackPrefab, TypeTroop type)
+	{
+		Tap("EmptySlot");
+		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
+			if (b.barrack == barrackPrefab) { Tap(b.gameObject); Tap(b.gameObject); }
+		foreach (ActionAddTroop a in Object.FindObjectsOfType(typeof(ActionAddTroop)) as ActionAddTroop[])
+			if (a.typeTroop == type) { Tap(a.gameObject); Tap(a.gameObject); }
+		return System.Array.Find(One<Barrack>().troopsAlive, t => t != null && t.typeTroop == type);
+	}
+
+	// The troop put down at (x, z), standing there; a new one out of the troop manager for a type (as a barrack does).
+	public static Troop Stand(Troop troop, float x, float z)
+	{
+		troop.transform.position = new Vector3(x, 0, z);
+		troop.gameObject.SetActive(true);
+		troop.GetComponentInChildren<SteeringSeekPath>().path = new System.Collections.Generic.List<Vector3> { troop.transform.position };
+		return troop;
+	}
+
+	public static Troop Stand(TypeTroop type, float x, float z)
+	{
+		return Stand(TroopManager.Instance.ConstructTroop(type, null), x, z);
+	}
+
 	// Build, set the barrack's rally point on the tower, then buy warriors in the barrack's menu: they walk the path to
 	// the tower at its far end.
 	public static void SendWarriors(int count = 1)
