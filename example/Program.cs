@@ -3,10 +3,10 @@ using UnityEngine;
 
 // The start. Unity would load the first scene and run the frames; here the host's part is done
 // by hand: the scenes are registered, MainMenu is loaded and frames run while the player's touches
-// are handed to NGUI. With no arguments it plays one short session and tells what the game did.
+// are handed to NGUI. It plays one short session and tells what the game did.
 public static class Program
 {
-	public static void Main(string[] args)
+	public static void Main()
 	{
 		Scenes.RegisterAll();
 		Application.LoadLevel("MainMenu");

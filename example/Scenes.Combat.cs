@@ -531,9 +531,9 @@ public static partial class Scenes
 		ActionPlayAnimationClip play = go.AddComponent<ActionPlayAnimationClip>();
 		play.animation = animation; play.clip = cast;
 		go.AddComponent<ActionTriggererOnEnable>().action = play;
-		ClipEvent.Add(go, animation, "Cast", 1f, "CastSpell");
-		ClipEvent.Add(go, animation, "Cast", 2f, "ThrowRay");
-		for (int i = 0; i < 3; i++) ClipEvent.Add(go, animation, "Cast", 3f + 0.1f * i, "CastRandomComet");
+		cast.AddEvent(new AnimationEvent { time = 1f, functionName = "CastSpell" });
+		cast.AddEvent(new AnimationEvent { time = 2f, functionName = "ThrowRay" });
+		for (int i = 0; i < 3; i++) cast.AddEvent(new AnimationEvent { time = 3f + 0.1f * i, functionName = "CastRandomComet" });
 	}
 
 	// Stakes that spring at troops; a fire trap making its path node costly until its switch is hit; a hut that
@@ -619,7 +619,7 @@ public static partial class Scenes
 		AnimateOnSwitch lower = bridgeGo.AddComponent<AnimateOnSwitch>();
 		lower.animationToPlay = Opening(bridgeGo);
 		lower.switchObject = SwitchAt(combat, "BridgeSwitch", 45, 5);
-		ClipEvent.Add(bridgeGo, lower.animationToPlay, "Open", 1f, "OnBridgeLowered");
+		lower.animationToPlay.clip.AddEvent(new AnimationEvent { time = 1f, functionName = "OnBridgeLowered" });
 
 		Damageable totem = Enemy(combat, "Totem", 60, -30, 50, Vector3.one);
 		ActionActivateObjectOnDestroyOther reveal = totem.gameObject.AddComponent<ActionActivateObjectOnDestroyOther>();
@@ -653,32 +653,5 @@ public static partial class Scenes
 			poison.damageable = damageable;
 			poison.enabled = false;
 		}
-	}
-}
-
-// Stands in for an animation clip's event: Unity calls the event's function on the animated object when the playing
-// clip passes the event's time (each loop); the Animation stand-in has no events, so this does it.
-public class ClipEvent : MonoBehaviour
-{
-	public Animation clipOwner;
-	public string clip, function;
-	public float time;
-	int sent;
-	float last;
-
-	public static void Add(GameObject go, Animation animation, string clip, float time, string function)
-	{
-		ClipEvent e = go.AddComponent<ClipEvent>();
-		e.clipOwner = animation; e.clip = clip; e.time = time; e.function = function;
-	}
-
-	void Update()
-	{
-		AnimationState state = clipOwner[clip];
-		float t = state.time;
-		if (t < last) sent = 0;
-		last = t;
-		int passes = t < time ? 0 : state.wrapMode == WrapMode.Loop ? 1 + (int)((t - time) / state.length) : 1;
-		for (; sent < passes; sent++) SendMessage(function);
 	}
 }

@@ -13,9 +13,6 @@ public static partial class Scenes
 	// troops panel, the rally point button, the shortcut camera, a wall that makes points behind it invalid.
 	static void Economy(GameObject hud, UIBarrackMenu barrackMenu, AdminTroopsPanel admin, GameObject tower, UICamera sceneCamera)
 	{
-		LevelManager lm = RootNamed("LevelManager").GetComponent<LevelManager>();
-		if (lm.troopTypesAvailable.Length > 0) lm.troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer };
-		RootNamed("TroopManager").GetComponent<TroopManager>().troopPrefabs.Add(troopArcher.GetComponent<Troop>());
 		tower.layer = EnemyLayer;
 		tower.AddComponent<DamageMonetizer>().damageable = tower.GetComponent<Damageable>();
 

@@ -22,15 +22,6 @@ public static partial class Scenes
 		barrackCrypt.GetComponent<Barrack>().troopsAvailable = new TypeTroop[] { TypeTroop.Spectre, TypeTroop.Thief };
 	}
 
-	// After the tutorial: the level's slot offers the crypt too, and its troops are the level's.
-	static void Troops(int id, EmptyGroundSlot slot)
-	{
-		if (id == 0) return;
-		slot.barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit, TypeBarrack.Crypt };
-		RootNamed("LevelManager").GetComponent<LevelManager>().troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer, TypeTroop.Spectre, TypeTroop.Thief };
-		RootNamed("TroopManager").GetComponent<TroopManager>().troopPrefabs.AddRange(new Troop[] { troopSpectre.GetComponent<Troop>(), troopThief.GetComponent<Troop>() });
-	}
-
 	// A skill's updater: once its skill is bought (PlayerPrefs), it reads the skill's values in Skills.xml.
 	static T Skill<T>(GameObject go, string internalName) where T : SkillUpdater
 	{

@@ -6,12 +6,11 @@ using UnityEngine;
 // A poster opens from its hint button; its Close finishes the step that showed the hint.
 public static partial class Scenes
 {
-	static void Tutorial(LevelManager lm, GameObject hud, GameObject pauseAnchor, GameObject slot, GameObject tower, MovementCamera intro, UIBarrackMenu barrackMenu)
+	static void Tutorial(GameObject hud, GameObject pauseAnchor, GameObject slot, GameObject tower, MovementCamera intro, UIBarrackMenu barrackMenu)
 	{
 		AudioClip warn = AudioClip.Create("HintWarn", 22050, 1, 44100, false, false);
 		GameObject sign = Host.CreatePrefab("Sign");
 		sign.AddComponent<UISprite>().spriteName = "arrow";
-		lm.troopTypesAvailable = new TypeTroop[0];
 
 		GameObject root = Obj("Tutorial", hud.transform.parent.gameObject, 0, 0, false, "GUITutorial");
 		GUITutorial tutorial = root.AddComponent<GUITutorial>();

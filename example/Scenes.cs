@@ -166,7 +166,8 @@ public static partial class Scenes
 		res.amountGoldForTime = 2;
 		lm.idlevel = id;
 		lm.initialLevelsDataInfo = LevelsData();
-		lm.troopTypesAvailable = new TypeTroop[] { TypeTroop.Warrior };
+		// the tutorial makes its troops available step by step
+		lm.troopTypesAvailable = id == 0 ? new TypeTroop[0] : new TypeTroop[] { TypeTroop.Warrior, TypeTroop.Archer, TypeTroop.Spectre, TypeTroop.Thief };
 		lm.rangeCamera = new Vector2[] { new Vector2(90, 50), new Vector2(70, 50) };
 		lm.lossCondition = lmGo.AddComponent<ConditionLevelTimeOut>();
 		ConditionHealthObject victory = lmGo.AddComponent<ConditionHealthObject>();
@@ -174,7 +175,8 @@ public static partial class Scenes
 
 		Root("SceneTouchManager", "SceneTouchManager").AddComponent<SceneTouchManager>();
 		TroopManager tm = Root("TroopManager", "TroopManager").AddComponent<TroopManager>();
-		tm.troopPrefabs = new List<Troop> { troopWarrior.GetComponent<Troop>() };
+		tm.troopPrefabs = new List<Troop>();
+		foreach (GameObject troop in new GameObject[] { troopWarrior, troopArcher, troopSpectre, troopThief }) tm.troopPrefabs.Add(troop.GetComponent<Troop>());
 		tm.troopsPool = new List<Troop>();
 		tm.troopsAlive = new List<Troop>();
 		tm.typesTroops = new TypeTroop[] { TypeTroop.Warrior };
@@ -198,7 +200,7 @@ public static partial class Scenes
 		slot.AddComponent<BoxCollider>();
 		slot.AddComponent<ClickReceiver>();
 		EmptyGroundSlot groundSlot = slot.AddComponent<EmptyGroundSlot>();
-		groundSlot.barrackTypesAvailable = new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit };
+		groundSlot.barrackTypesAvailable = id == 0 ? new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit } : new TypeBarrack[] { TypeBarrack.Ground, TypeBarrack.Pit, TypeBarrack.Crypt };
 		GameObject tower = Obj("Tower", world, towers[id].x, towers[id].z, true);
 		tower.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 		tower.AddComponent<ClickReceiver>();
@@ -324,10 +326,9 @@ public static partial class Scenes
 		drag.parentCameraScene = rig;
 		lm.draggableCamera = drag;
 		SettingsLevel(id, hud, pauseMenu, ground, drag);
-		if (id == 0) Tutorial(lm, hud, pauseAnchor, slot, tower, intro, barrackMenu);
+		if (id == 0) Tutorial(hud, pauseAnchor, slot, tower, intro, barrackMenu);
 		Combat(id, world, hud, tower);
 		Economy(hud, barrackMenu, admin, tower, drag.cameraScene);
-		Troops(id, groundSlot);
 		Wake();
 	}
 

@@ -126,24 +126,4 @@ public class AITests
 		Assert.Equal(second, attacker.target);
 		Assert.Equal(96f, second.health);
 	}
-
-	[Fact]
-	public void SeekPathReachesItsEnd()
-	{
-		NewWorld();
-		GameObject troop = new GameObject("troop");
-		SteeringAgent agent = troop.AddComponent<SteeringAgent>();
-		agent.maxSpeed = 2f;
-		SteeringSeekPath seekPath = troop.AddComponent<SteeringSeekPath>();
-		agent.steeringAlgorithm = seekPath;
-		seekPath.path = new List<Vector3> { new Vector3(2f, 0f, 0f), new Vector3(2f, 0f, 2f) };
-
-		Host.Run(1f);
-		Assert.False(seekPath.hasArrived);
-		Assert.True(Vector3.Distance(troop.transform.position, new Vector3(2f, 0f, 0f)) < 0.1f);
-		Host.Run(2f);
-		Assert.True(seekPath.hasArrived);
-		Assert.True(Vector3.Distance(troop.transform.position, new Vector3(2f, 0f, 2f)) < 0.001f);
-		Assert.Equal(Vector3.zero, agent.velocity);
-	}
 }

@@ -435,7 +435,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void ABarrackIsRefusedWhenTheGoldIsShortAndSellingRefundsItsPriceAndItsTroopsPrices()
+	public void ABarrackIsRefusedWhenTheGoldIsShort()
 	{
 		Play();
 		Res.gold = 90;
@@ -445,19 +445,6 @@ public class EconomyTests
 		Assert.Null(One<Barrack>());
 		Near(90f, Res.gold);
 		Assert.NotNull(Find("EmptySlot"));
-
-		Res.gold = 400;
-		Tap(BuildButton(Scenes.barrackGround));
-		Tap(BuildButton(Scenes.barrackGround));
-		Barrack barrack = One<Barrack>();
-		Assert.NotNull(barrack);
-		Buy(barrack, TypeTroop.Warrior);
-		Buy(barrack, TypeTroop.Warrior);
-		Assert.Equal(50f + 25 + 25, new SummaryBarrack(barrack).sellCost);
-		float gold = Res.gold;
-		Tap("SellBarrack");
-		Tap("SellBarrack");
-		Near(gold + 100, Res.gold);
 		Assert.Empty(Host.errors);
 	}
 

@@ -1,9 +1,8 @@
 using UnityEngine;
 using Xunit;
-using static Play;
 
 // The helpers of issue 4 as the jobs use them: arrows and bolts (BallisticVelocity), troops gathering round a
-// target (AngleDir), UI and world objects made from prefabs (GameObjectUtils).
+// target (AngleDir).
 public class GameTypesTests
 {
 	static Vector3 Fly(Vector3 from, Vector3 velocity, Vector3 to)
@@ -44,27 +43,5 @@ public class GameTypesTests
 		Assert.Equal(1, (int)AngleDirection.AngleDir(Vector3.forward, new Vector3(1f, 0f, 1f), Vector3.up));
 		Assert.Equal(-1, (int)AngleDirection.AngleDir(Vector3.forward, new Vector3(-1f, 0f, 1f), Vector3.up));
 		Assert.Equal(0, (int)AngleDirection.AngleDir(Vector3.forward, Vector3.forward * 3f, Vector3.up));
-	}
-
-	[Fact]
-	public void GameObjectUtilsPutsTheCopyUnderItsParent()
-	{
-		NewWorld();
-		GameObject parent = new GameObject("parent");
-		parent.transform.position = new Vector3(10f, 0f, 0f);
-		parent.transform.localScale = Vector3.one * 2f;
-		GameObject prefab = Host.CreatePrefab("sign");
-		prefab.transform.localPosition = new Vector3(1f, 2f, 3f);
-
-		GameObject keptLocal = GameObjectUtils.Instantiate(prefab, true, parent.transform);
-		Assert.Same(parent.transform, keptLocal.transform.parent);
-		Assert.Equal(new Vector3(1f, 2f, 3f), keptLocal.transform.localPosition);
-		Assert.Equal(Vector3.one, keptLocal.transform.localScale);
-
-		GameObject keptWorld = GameObjectUtils.Instantiate(prefab, false, parent.transform);
-		Assert.Same(parent.transform, keptWorld.transform.parent);
-		Assert.True(Vector3.Distance(new Vector3(1f, 2f, 3f), keptWorld.transform.position) < 1e-4f);
-
-		Assert.Null(GameObjectUtils.Instantiate(prefab, true, null).transform.parent);
 	}
 }

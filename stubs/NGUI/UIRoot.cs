@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
+	public enum Scaling { PixelPerfect, FixedSizeOnMobiles }
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 720;

@@ -1,17 +1,27 @@
-// Stands in for the Unity engine's legacy Animation: clips with a length, named states with speed and time, Play,
-// CrossFade, isPlaying (a non-looping state ends after its length in scaled time). Nothing is animated.
+// Stands in for the Unity engine's legacy Animation: clips with a length and events, named states with speed and time,
+// Play, CrossFade, isPlaying (a non-looping state ends after its length in scaled time). Nothing is animated, but a
+// clip's events are sent to the animated object when its state's time passes them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+	}
 
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
 		public WrapMode wrapMode;
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
+
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}
 
 	public sealed class AnimationState
@@ -54,6 +64,22 @@ namespace UnityEngine
 				Fold();
 				if (mSpeed >= 0f ? mTime >= length : mTime <= 0f) playing = false;
 				return playing;
+			}
+		}
+		// each event's function, sent to the object once its time is passed (once a loop for a looping state)
+		List<int> sent = new List<int>();
+		float last;
+		internal void SendEvents(GameObject go)
+		{
+			float t = time;
+			if (t < last) sent.Clear();
+			last = t;
+			for (int i = 0; clip != null && i < clip.events.Count; i++)
+			{
+				AnimationEvent e = clip.events[i];
+				if (sent.Count <= i) sent.Add(0);
+				int passes = t < e.time ? 0 : wrapMode == WrapMode.Loop ? 1 + (int)((t - e.time) / length) : 1;
+				for (; sent[i] < passes; sent[i]++) go.SendMessage(e.functionName);
 			}
 		}
 		// an already playing state is not rewound
@@ -133,5 +159,11 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }
+
+		// called by the frame loop after Update
+		internal void SendEvents()
+		{
+			foreach (AnimationState s in new List<AnimationState>(States.Values)) s.SendEvents(gameObject);
+		}
 	}
 }

@@ -64,12 +64,7 @@ namespace UnityEngine
 			while (Time.mRealtime < end) World.Step(deltaTime);
 		}
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.mWidth = width;
-			Screen.mHeight = height;
-		}
-		// Input.GetKeyDown/GetKey answer true for this key during the next frame
+		// Input.GetKeyDown answers true for this key during the next frame
 		public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
 
 		public static void Tap(Vector2 screenPoint) { if (tapHandler != null) tapHandler(screenPoint); else NoCamera(); }

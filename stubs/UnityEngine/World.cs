@@ -611,6 +611,7 @@ namespace UnityEngine
 				MonoBehaviour mb = behaviours[i];
 				if (Runnable(mb) && mb.started) Call(Callbacks.For(mb.GetType()).Update, mb, null);
 			}
+			foreach (Animation a in SceneComponents<Animation>()) if (a.enabled) a.SendEvents();
 			RunInvokes();
 			RunRoutines(Routine.Next);
 			n = behaviours.Count;

@@ -57,7 +57,11 @@ public class GUIManagerHints : MonoBehaviour
             hintButtons[j].transform.localPosition += new Vector3(0, -offsetHint.y);
         }
         hintObjects.Remove(hint);
-        if (i > 0) { Destroy(hintButtons[i - 1]); hintButtons.RemoveAt(i - 1); }
+        if (i > 0)
+        {
+            Destroy(hintButtons[i - 1]);
+            hintButtons.RemoveAt(i - 1);
+        }
         // two sides had to be updated (hintObjects and hintButtons)
         // but this one is necessary after a level is finished and the
         // hint may still be in hintObjects, but hintButtons will be null

@@ -1,10 +1,5 @@
 using UnityEngine;
 
 public enum EnemyType {
-	Any,
-	Tower,
-	Turret,
-	Wizard,
-	Trap,
-	Door
+	Any
 }

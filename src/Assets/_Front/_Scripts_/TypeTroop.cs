@@ -5,7 +5,6 @@ public enum TypeTroop {
 	None = 0,
 	Warrior = 1,
 	Archer = 2,
-	Siege = 3,
 	Thief = 4,
 	Spectre = 5
 }
