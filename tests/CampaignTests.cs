@@ -48,7 +48,7 @@ public class CampaignTests
 		LevelInfo info = GameManager.instance.GetInfoForLevel(0);
 		Assert.True(info.completed);
 		Assert.Equal(3, info.score);
-		Assert.InRange(info.bestTime, 0.1f, 60f);
+		Assert.InRange(info.bestTime, 20f, 60f); // the tower stands at the far end of the path, and lasts
 		Assert.NotNull(Find("Flag1"));
 
 		NewWorld(prefs);
