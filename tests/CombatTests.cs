@@ -19,11 +19,7 @@ public class CombatTests
 	// A warrior out of the troop manager, put down and sent along its path as its barrack does.
 	static Troop Warrior(float x, float z, float toX, float toZ, TypeTroop type = TypeTroop.Warrior)
 	{
-		Troop troop = TroopManager.Instance.ConstructTroop(type, null);
-		troop.transform.position = new Vector3(x, 0, z);
-		troop.gameObject.SetActive(true);
-		troop.GetComponentInChildren<SteeringSeekPath>().path = new List<Vector3> { new Vector3(toX, 0, toZ) };
-		return troop;
+		return Send(TroopManager.Instance.ConstructTroop(type, null), x, z, toX, toZ);
 	}
 
 	static float Health(Troop troop) { return troop.damageable.health; }
@@ -356,7 +352,7 @@ public class CombatTests
 	{
 		Play("Level03");
 		Door door = Get<Door>("Door");
-		Troop thief = Train(Scenes.barrackCrypt, TypeTroop.Thief);
+		Troop thief = Buy(Build(Scenes.barrackCrypt), TypeTroop.Thief);
 		Tap("Ground");
 		Stand(thief, 52, -30); // out of the door's reach
 		Host.Run(1f);

@@ -25,40 +25,6 @@ public class EconomyTests
 		Assert.True((expected - actual).magnitude <= tolerance, "expected " + expected + ", got " + actual);
 	}
 
-	// The build button of that barrack type in the slot menu.
-	static GameObject BuildButton(GameObject barrackPrefab)
-	{
-		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == barrackPrefab) return b.gameObject;
-		return null;
-	}
-
-	// Tap the empty slot, then the barrack type twice.
-	static Barrack Build(GameObject barrackPrefab)
-	{
-		Tap("EmptySlot");
-		Tap(BuildButton(barrackPrefab));
-		Tap(BuildButton(barrackPrefab));
-		return One<Barrack>();
-	}
-
-	static GameObject BuyButton(TypeTroop type)
-	{
-		foreach (ActionAddTroop a in Object.FindObjectsOfType(typeof(ActionAddTroop)) as ActionAddTroop[])
-			if (a.typeTroop == type) return a.gameObject;
-		return null;
-	}
-
-	// Tap the troop type twice in the open barrack menu; the troop built, or null.
-	static Troop Buy(Barrack barrack, TypeTroop type)
-	{
-		Tap(BuyButton(type));
-		Tap(BuyButton(type));
-		foreach (Troop troop in barrack.troopsAlive)
-			if (troop != null && troop.typeTroop == type) return troop;
-		return null;
-	}
-
 	static TroopSlot[] Strip()
 	{
 		return One<AdminTroopsPanel>().panel.GetComponentsInChildren<TroopSlot>();

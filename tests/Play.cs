@@ -83,32 +83,53 @@ public static class Play
 		return new Vector2(v.x * Screen.width, v.y * Screen.height);
 	}
 
-	// In a level that has begun: tap the empty slot, then the ground barrack's button twice (tooltip, build).
-	public static void Build()
+	// The build button of that barrack type in the slot menu.
+	public static GameObject BuildButton(GameObject barrackPrefab)
 	{
-		Tap("EmptySlot");
 		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == Scenes.barrackGround) { Tap(b.gameObject); Tap(b.gameObject); }
+			if (b.barrack == barrackPrefab) return b.gameObject;
+		return null;
 	}
 
-	// In a level that has begun: build that barrack on the empty slot, then buy a troop of that type in its menu (two taps each).
-	public static Troop Train(GameObject barrackPrefab, TypeTroop type)
+	// In a level that has begun: tap the empty slot, then that barrack type's button twice (tooltip, build).
+	public static Barrack Build(GameObject barrackPrefab)
 	{
 		Tap("EmptySlot");
-		foreach (ActionGameConstructBarrack b in Object.FindObjectsOfType(typeof(ActionGameConstructBarrack)) as ActionGameConstructBarrack[])
-			if (b.barrack == barrackPrefab) { Tap(b.gameObject); Tap(b.gameObject); }
+		Tap(BuildButton(barrackPrefab));
+		Tap(BuildButton(barrackPrefab));
+		return One<Barrack>();
+	}
+
+	public static GameObject BuyButton(TypeTroop type)
+	{
 		foreach (ActionAddTroop a in Object.FindObjectsOfType(typeof(ActionAddTroop)) as ActionAddTroop[])
-			if (a.typeTroop == type) { Tap(a.gameObject); Tap(a.gameObject); }
-		return System.Array.Find(One<Barrack>().troopsAlive, t => t != null && t.typeTroop == type);
+			if (a.typeTroop == type) return a.gameObject;
+		return null;
+	}
+
+	// Tap the troop type twice in the open barrack menu; the troop built, or null.
+	public static Troop Buy(Barrack barrack, TypeTroop type)
+	{
+		Tap(BuyButton(type));
+		Tap(BuyButton(type));
+		foreach (Troop troop in barrack.troopsAlive)
+			if (troop != null && troop.typeTroop == type) return troop;
+		return null;
+	}
+
+	// The troop put down at (x, z) and sent straight to (toX, toZ).
+	public static Troop Send(Troop troop, float x, float z, float toX, float toZ)
+	{
+		troop.transform.position = new Vector3(x, 0, z);
+		troop.gameObject.SetActive(true);
+		troop.GetComponentInChildren<SteeringSeekPath>().path = new System.Collections.Generic.List<Vector3> { new Vector3(toX, 0, toZ) };
+		return troop;
 	}
 
 	// The troop put down at (x, z), standing there; a new one out of the troop manager for a type (as a barrack does).
 	public static Troop Stand(Troop troop, float x, float z)
 	{
-		troop.transform.position = new Vector3(x, 0, z);
-		troop.gameObject.SetActive(true);
-		troop.GetComponentInChildren<SteeringSeekPath>().path = new System.Collections.Generic.List<Vector3> { troop.transform.position };
-		return troop;
+		return Send(troop, x, z, x, z);
 	}
 
 	public static Troop Stand(TypeTroop type, float x, float z)
@@ -120,13 +141,9 @@ public static class Play
 	// the tower at its far end.
 	public static void SendWarriors(int count = 1)
 	{
-		Build();
+		Barrack barrack = Build(Scenes.barrackGround);
 		Tap("RallyPoint");
 		Tap("Tower");
-		for (int i = 0; i < count; i++)
-		{
-			Tap(One<ActionAddTroop>().gameObject);
-			Tap(One<ActionAddTroop>().gameObject);
-		}
+		for (int i = 0; i < count; i++) Buy(barrack, TypeTroop.Warrior);
 	}
 }

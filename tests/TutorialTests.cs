@@ -64,7 +64,7 @@ public class TutorialTests
 		Assert.True(Find("ConstructMenuSign").transform.GetChild(0).gameObject.activeSelf);
 
 		float gold = ResourceManager.GetResourceManager().gold;
-		Build();
+		Build(Scenes.barrackGround);
 		Barrack barrack = One<Barrack>();
 		Assert.Null(Find("StepBuild"));
 		Assert.NotNull(Find("StepTroop"));
@@ -165,7 +165,7 @@ public class TutorialTests
 	{
 		StartTutorial();
 		Tap("SkipIntro");
-		Build();
+		Build(Scenes.barrackGround);
 		GameObject[] hints = HintButtons();
 		Assert.Equal(2, hints.Length);
 		Vector3 first = hints[0].transform.localPosition;
@@ -202,7 +202,7 @@ public class TutorialTests
 		Assert.True(Available(TypeTroop.Warrior));
 		Assert.True(Available(TypeTroop.Archer));
 		Tap("SkipIntro");
-		Build();
+		Build(Scenes.barrackGround);
 		Assert.Equal(3, One<Barrack>().troopsInConstruct.Count);
 		Assert.Empty(Host.errors);
 	}

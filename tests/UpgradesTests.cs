@@ -163,7 +163,7 @@ public class UpgradesTests
 		Load("Level02");
 		Tap("SkipIntro");
 
-		Troop spectre = Train(Scenes.barrackCrypt, TypeTroop.Spectre);
+		Troop spectre = Buy(Build(Scenes.barrackCrypt), TypeTroop.Spectre);
 		Tap("Ground");
 		System.Collections.Generic.List<float> blows = new System.Collections.Generic.List<float>();
 		Damageable barricade = Find("Barricade").GetComponent<Damageable>();
