@@ -77,12 +77,14 @@ public static partial class Scenes
 		SceneCamera(mapCamera);
 
 		GameObject panel = Gui();
-		Clickable(panel, "Start", 0, 100).AddComponent<UIButtonStart>();
-		Clickable(panel, "Exit", 0, -100).AddComponent<UIButtonExit>();
-		UIOneClickButton erase = Button(panel, "EraseData", 400, -300);
+		// the main menu's buttons and level panel, hidden while the upgrade tree lies over them
+		GameObject main = Obj("MainButtons", panel, 0, 0);
+		Clickable(main, "Start", 0, 100).AddComponent<UIButtonStart>();
+		Clickable(main, "Exit", 0, -100).AddComponent<UIButtonExit>();
+		UIOneClickButton erase = Button(main, "EraseData", 400, -300);
 		erase.actionOk = Combined(erase.gameObject, erase.gameObject.AddComponent<ActionDeleteAllData>(), erase.gameObject.AddComponent<ActionResetLevelFlags>());
 
-		GameObject info = Obj("LevelPanel", panel, 300, 0);
+		GameObject info = Obj("LevelPanel", main, 300, 0);
 		info.SetActive(false);
 		UILabel levelName = Label(info, "Name", 0, 150), description = Label(info, "Description", 0, 100);
 		levelName.gameObject.AddComponent<UILocalize>();
@@ -110,7 +112,7 @@ public static partial class Scenes
 		GameObject upgradeMenu = Obj("UpgradeMenu", panel, 0, 0);
 		upgradeMenu.SetActive(false);
 		UIOneClickButton openUpgrades = Button(panel, "Upgrades", -400, -300);
-		openUpgrades.actionOk = Activate(openUpgrades.gameObject, upgradeMenu, true);
+		openUpgrades.actionOk = Combined(openUpgrades.gameObject, Activate(openUpgrades.gameObject, upgradeMenu, true), Activate(openUpgrades.gameObject, main, false));
 		BuildUpgradeMenu tree = Obj("Tree", upgradeMenu, -200, -200).AddComponent<BuildUpgradeMenu>();
 		tree.troopSlotPrefab = upgradeRoot; tree.upgradeButtonPrefab = upgradeButton;
 		UILabel points = Label(upgradeMenu, "Points", 0, 300);
@@ -127,7 +129,7 @@ public static partial class Scenes
 		UIOneClickButton back = Button(upgradeMenu, "Back", 100, -300);
 		ActionSaveData save = back.gameObject.AddComponent<ActionSaveData>();
 		save.updateManager = upgrades;
-		back.actionOk = Combined(back.gameObject, save, Activate(back.gameObject, upgradeMenu, false));
+		back.actionOk = Combined(back.gameObject, save, Activate(back.gameObject, upgradeMenu, false), Activate(back.gameObject, main, true));
 		ShowUpgradeWarningOnLevelComplete warning = Obj("UpgradeWarning", panel, 0, 200).AddComponent<ShowUpgradeWarningOnLevelComplete>();
 		warning.warningPanel = Obj("Warning", warning.gameObject, 0, 0);
 		warning.warningPanel.SetActive(false);

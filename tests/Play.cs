@@ -76,6 +76,21 @@ public static class Play
 		Host.Run(0.04f);
 	}
 
+	// The player's touch at the pixel where the object is seen (by the first camera that draws its layer).
+	public static void TapSeen(GameObject go)
+	{
+		Host.Run(0.04f);
+		Host.Tap(Seen(go));
+		Host.Run(0.04f);
+	}
+
+	public static Vector2 Seen(GameObject go)
+	{
+		Camera camera = System.Array.Find(Object.FindObjectsOfType(typeof(Camera)) as Camera[], c => (c.cullingMask & (1 << go.layer)) != 0);
+		Vector3 v = camera.WorldToViewportPoint(go.transform.position);
+		return new Vector2(v.x * Screen.width, v.y * Screen.height);
+	}
+
 	// Where the main camera shows that point, in pixels.
 	public static Vector2 OnScreen(Vector3 point)
 	{

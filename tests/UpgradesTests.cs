@@ -148,18 +148,23 @@ public class UpgradesTests
 		NewGame("MainMenu");
 		WinLevels(3, 3, 3);
 		Tap("Upgrades");
-		UIUpgradeButton[] skills = System.Array.FindAll(Object.FindObjectsOfType(typeof(UIUpgradeButton)) as UIUpgradeButton[],
-			b => b.troopUpgradeInfo != null && b.troopUpgradeInfo.skill != "");
-		Assert.Equal(6, skills.Length);
-		foreach (UIUpgradeButton skill in skills)
+		Assert.Null(Find("Exit")); // the tree lies where the main menu's buttons were
+		Assert.Null(Find("Play"));
+		UIUpgradeButton[] nodes = Object.FindObjectsOfType(typeof(UIUpgradeButton)) as UIUpgradeButton[];
+		Assert.Equal(11, nodes.Length);
+		foreach (UIUpgradeButton node in nodes)
 		{
-			Tap(skill.gameObject);
-			Assert.NotEqual(skill.troopInfo.name, Text("UpgradeName")); // shown from the language table
-			Assert.NotEqual(skill.troopInfo.description, Text("UpgradeDescription"));
-			Tap(skill.gameObject);
+			TapSeen(node.gameObject); // a touch where the player sees the node
+			Assert.Equal(Localization.Localize(node.troopInfo.name), Text("UpgradeName"));
+			Assert.Equal(Localization.Localize(node.troopInfo.description), Text("UpgradeDescription"));
+			Assert.NotEqual(node.troopInfo.name, Text("UpgradeName")); // shown from the language table
+			if (node.troopUpgradeInfo != null && node.troopUpgradeInfo.skill != "") TapSeen(node.gameObject); // a skill, bought
 		}
 		Assert.Equal(0, UpgradesManager.instance.leftPoints);
+		Assert.False(Host.quitRequested);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Tap("Back");
+		Assert.NotNull(Find("Exit"));
 		Load("Level02");
 		Tap("SkipIntro");
 
