@@ -237,7 +237,8 @@ public static partial class Scenes
 		slotMenu.gameObject.SetActive(false);
 		groundSlot.constructMenu = slotMenu;
 		slotMenu.barrackButtonPrefab = barrackButton;
-		slotMenu.barrackButtonsParent = Obj("Buttons", slotMenu.gameObject, 0, 0);
+		slotMenu.barrackButtonsParent = Obj("Buttons", slotMenu.gameObject, -100, 0);
+		slotMenu.barrackButtonsParent.AddComponent<UIGrid>().cellWidth = 100;
 		slotMenu.tooltip = Obj("Tooltip", slotMenu.gameObject, 0, 120);
 		slotMenu.tooltip.SetActive(false);
 		slotMenu.tooltipLabel = Label(slotMenu.tooltip, "Cost", 0, -40);
@@ -249,7 +250,7 @@ public static partial class Scenes
 		barrackTooltip.labelMana = Label(slotMenu.tooltip, "ManaPerSecond", 40, -20);
 		barrackTooltip.labelPrice = Label(slotMenu.tooltip, "Price", 0, -60);
 		UIPlaceTooltip place = slotMenu.tooltip.AddComponent<UIPlaceTooltip>();
-		place.positionTooltip = UIPlaceTooltip.PositionTooltip.Right; place.offset = 150;
+		place.positionTooltip = UIPlaceTooltip.PositionTooltip.Up; place.offset = 120;
 
 		GameObject menuGo = Obj("BarrackMenu", hud, 0, 0, false, "BarrackMenu");
 		UIBarrackMenu barrackMenu = menuGo.AddComponent<UIBarrackMenu>();

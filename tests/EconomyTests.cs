@@ -40,22 +40,31 @@ public class EconomyTests
 		Assert.NotNull(BuildButton(Scenes.barrackCrypt));
 		Assert.Equal(3, One<UIBarrackSlotMenu>().barrackButtonsParent.transform.childCount);
 
-		Tap(BuildButton(Scenes.barrackPit));
-		UIBarrackTooltip tooltip = One<UIBarrackTooltip>();
-		Assert.Equal("Pit", tooltip.labelName.text);
+		UIBarrackTooltip tooltip = null;
+		foreach (GameObject type in new GameObject[] { Scenes.barrackGround, Scenes.barrackCrypt, Scenes.barrackPit })
+		{
+			GameObject button = BuildButton(type);
+			TapSeen(button); // at the pixel where the player sees it
+			tooltip = One<UIBarrackTooltip>();
+			Assert.Equal(type.GetComponent<Barrack>().typeBarrack.ToString(), tooltip.labelName.text);
+			Near(button.transform.position + new Vector3(0, 120, 0), tooltip.transform.position); // over its button
+		}
 		Assert.Equal("3", tooltip.labelPopulation.text);
 		Assert.Equal("0.5", tooltip.labelGold.text);
 		Assert.Equal("0.5", tooltip.labelMana.text);
 		Assert.Equal("150", tooltip.labelPrice.text);
-		Near(BuildButton(Scenes.barrackPit).transform.position + new Vector3(150, 0, 0), tooltip.transform.position); // beside its button
 		Assert.Null(One<Barrack>());
 		Tap(BuildButton(Scenes.barrackGround));
 		Assert.Equal(" 0 ", tooltip.labelGold.text); // the ground barrack brings in nothing
 		Assert.Equal(" 0 ", tooltip.labelMana.text);
-		Tap(BuildButton(Scenes.barrackPit));
 
+		Tap("Ground");
+		Assert.Null(Find("BarrackSlotMenu"));
+		Tap("EmptySlot"); // opened again, the buttons side by side again
+		Near(BuildButton(Scenes.barrackPit).transform.position + new Vector3(100, 0, 0), BuildButton(Scenes.barrackCrypt).transform.position);
+		TapSeen(BuildButton(Scenes.barrackPit));
 		float gold = Res.gold;
-		Tap(BuildButton(Scenes.barrackPit));
+		TapSeen(BuildButton(Scenes.barrackPit));
 		Barrack barrack = One<Barrack>();
 		Assert.Equal(TypeBarrack.Pit, barrack.typeBarrack);
 		Near(gold - 150, Res.gold);
