@@ -251,11 +251,11 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A health bar above the unit: hidden until hurt, its sprite shifting from green to red.
+	// A health bar above the unit, drawn by Camera2DWorld: hidden until hurt, its sprite shifting from green to red.
 	static void HealthBar(GameObject unit, Damageable damageable, float height)
 	{
 		GameObject go = Obj("HealthBar", unit, 0, height);
-		go.layer = GuiLayer;
+		go.layer = ShortcutLayer;
 		go.AddComponent<UISlider>();
 		UIHealthBar bar = go.AddComponent<UIHealthBar>();
 		bar.damageable = damageable; bar.activateOnlyOnChange = true;

@@ -17,7 +17,7 @@ public static partial class Scenes
 		tower.AddComponent<DamageMonetizer>().damageable = tower.GetComponent<Damageable>();
 
 		sceneCamera.GetComponent<Camera>().cullingMask &= ~((1 << DetectorLayer) | (1 << ShortcutLayer));
-		// the camera of the shortcuts and the health bars: the scene camera's view, drawing only the shortcuts
+		// the camera of the shortcuts and the health bars: the scene camera's view, drawing only their layer
 		GameObject shortcutView = Obj("Camera2DWorld", sceneCamera.gameObject, 0, 0, false, "Camera2DWorld");
 		shortcutView.transform.localRotation = Quaternion.identity;
 		shortcutView.AddComponent<Camera>().cullingMask = 1 << ShortcutLayer;

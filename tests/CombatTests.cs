@@ -403,12 +403,26 @@ public class CombatTests
 		Assert.Equal(0.4f, color.r, 3);
 		Assert.Equal(0.6f, color.g, 3);
 		Assert.Equal(-1f, Vector3.Dot(bar.transform.forward, Camera.main.transform.forward), 3);
+		SeenOver(bar, troop.transform);
 		Damageable turret = Get<Damageable>("ArcherTurret");
 		UIHealthBar towerBar = turret.GetComponentsInChildren<UIHealthBar>(true)[0];
 		turret.ReceiveDamage(new Damage[] { Dmg(150) });
 		Host.Run(0.1f);
 		Assert.Equal(0.25f, towerBar.GetComponent<UISlider>().sliderValue, 3);
+		Host.Drag(new Vector2(200, 600), new Vector2(800, 600)); // the map panned to the turret
+		Host.Run(0.1f);
+		SeenOver(towerBar, turret.transform);
 		Assert.Empty(Host.errors);
+	}
+
+	// The bar in the view of the camera that draws its layer, over its owner there.
+	static void SeenOver(UIHealthBar bar, Transform owner)
+	{
+		Camera camera = Drawing(bar.gameObject);
+		Vector3 seen = camera.WorldToViewportPoint(bar.transform.position), under = camera.WorldToViewportPoint(owner.position);
+		Assert.True(seen.x > 0 && seen.x < 1 && seen.y > 0 && seen.y < 1 && seen.z > 0, "the bar at " + seen);
+		Assert.Equal(under.x, seen.x, 1);
+		Assert.True(seen.y > under.y);
 	}
 
 	// The rules, out of a level (a new world with its audio manager): units built as their prefabs are.

@@ -86,9 +86,14 @@ public static class Play
 
 	public static Vector2 Seen(GameObject go)
 	{
-		Camera camera = System.Array.Find(Object.FindObjectsOfType(typeof(Camera)) as Camera[], c => (c.cullingMask & (1 << go.layer)) != 0);
-		Vector3 v = camera.WorldToViewportPoint(go.transform.position);
+		Vector3 v = Drawing(go).WorldToViewportPoint(go.transform.position);
 		return new Vector2(v.x * Screen.width, v.y * Screen.height);
+	}
+
+	// The first camera that draws the object's layer.
+	public static Camera Drawing(GameObject go)
+	{
+		return System.Array.Find(Object.FindObjectsOfType(typeof(Camera)) as Camera[], c => (c.cullingMask & (1 << go.layer)) != 0);
 	}
 
 	// Where the main camera shows that point, in pixels.
