@@ -412,12 +412,15 @@ public static partial class Scenes
 		bow.damages = new Damage[] { Dmg(bow.gameObject, 5, ArmyType.Wizard), frost };
 	}
 
-	// An enemy turret: health, Enemy, range, attacker, a wreck left when it falls, selectable for the slow spell.
+	// An enemy turret: health, armour against plain blows, Enemy, range, attacker, a wreck left when it falls, selectable for
+	// the slow spell.
 	static Turret Turret<T>(GameObject parent, string name, float x, float z, float range) where T : TargetSelector
 	{
 		Damageable damageable = Enemy(parent, name, x, z, 200, new Vector3(2, 4, 2));
 		GameObject go = damageable.gameObject;
 		damageable.destroyOnDeath = false;
+		damageable.damageDefenses = new DamageDefense[] { go.AddComponent<DamageDefense>() };
+		damageable.damageDefenses[0].defensePercentage = 20;
 		Turret turret = go.AddComponent<Turret>();
 		turret.targetSelector = go.AddComponent<T>();
 		turret.damageable = damageable;

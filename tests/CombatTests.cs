@@ -408,7 +408,7 @@ public class CombatTests
 		UIHealthBar towerBar = turret.GetComponentsInChildren<UIHealthBar>(true)[0];
 		turret.ReceiveDamage(new Damage[] { Dmg(150) });
 		Host.Run(0.1f);
-		Assert.Equal(0.25f, towerBar.GetComponent<UISlider>().sliderValue, 3);
+		Assert.Equal(0.4f, towerBar.GetComponent<UISlider>().sliderValue, 3); // its armour takes a fifth
 		Host.Drag(new Vector2(200, 600), new Vector2(800, 600)); // the map panned to the turret
 		Host.Run(0.1f);
 		SeenOver(towerBar, turret.transform);

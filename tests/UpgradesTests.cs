@@ -191,14 +191,13 @@ public class UpgradesTests
 		spectre.damageable.ReceiveDamage(new Damage[] { hurt });
 		Assert.Equal(70f, spectre.damageable.health); // the aura's defence takes a quarter
 		Turret turret = Find("ArcherTurret").GetComponent<Turret>();
-		DamageDefense armour = turret.gameObject.AddComponent<DamageDefense>();
-		armour.defensePercentage = 50;
-		turret.damageable.damageDefenses = new DamageDefense[] { armour };
+		DamageDefense armour = turret.damageable.damageDefenses[0];
+		float defence = armour.defensePercentage;
 		Stand(TypeTroop.Warrior, -27, -2);
 		Stand(spectre, -27, 2);
 		Host.Run(2f);
 		Assert.Same(spectre.damageable, turret.target); // first, though the warrior is healthier
-		Assert.True(armour.defensePercentage < 50); // each spectre hit wears it down
+		Assert.True(armour.defensePercentage < defence); // each spectre hit wears it down
 
 		Stand(TypeTroop.Archer, -20, 13);
 		Host.Run(1.3f);
