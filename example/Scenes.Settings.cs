@@ -42,8 +42,10 @@ public static partial class Scenes
 
 		if (id != 1) return;
 		GameObject world = ground.transform.parent.gameObject;
-		FogOfWar fog = Obj("FogOfWar", world, 0, 0, true).AddComponent<FogOfWar>();
-		fog.transform.localScale = new Vector3(4, 1, 4);
+		// over the ground the camera ranges over (x -90 to 70, z -50 to 50), a vertex every 16 by 10 units
+		FogOfWar fog = Obj("FogOfWar", world, -10, 0, true).AddComponent<FogOfWar>();
+		fog.transform.localScale = new Vector3(16, 1, 10);
+		fog.range = 8;
 		fog.gameObject.AddComponent<MeshFilter>().mesh = Grid(10);
 
 		ActionTriggererOnSwitch onSwitch = Obj("Lookout", world, 10, -10, true).AddComponent<ActionTriggererOnSwitch>();

@@ -157,6 +157,16 @@ public static class Play
 		return Stand(TroopManager.Instance.ConstructTroop(type, null), x, z);
 	}
 
+	// When every troop stands idle (after a fight a troop stands where its target fell), all are ordered on to the tower.
+	public static void OrderOnWhenIdle()
+	{
+		Troop[] troops = Object.FindObjectsOfType(typeof(Troop)) as Troop[];
+		if (troops.Length == 0 || !System.Array.TrueForAll(troops, t => t.attacker.target == null && t.GetComponentInChildren<SteeringSeekPath>().hasArrived)) return;
+		if (Find("SelectAll") == null) Tap("Ground"); // the barrack's menu, which hides it, closed
+		Tap("SelectAll");
+		Tap("Tower");
+	}
+
 	// Build, set the barrack's rally point on the tower, then buy warriors in the barrack's menu: they walk the path to
 	// the tower at its far end.
 	public static void SendWarriors(int count = 1)

@@ -229,26 +229,36 @@ public class SettingsTests
 		NewGame("Level02");
 		Tap("SkipIntro");
 		MeshFilter fog = Find("FogOfWar").GetComponent<MeshFilter>();
-		Assert.Equal(200, fog.mesh.triangles.Length / 3);
-		Assert.Equal(6, Covering(fog, 0, 8));
-		Assert.Equal(6, Covering(fog, 0, 0));
-		SendWarriors();
-		Host.Run(10f);
+		Assert.True(Fogged(fog, 0, 2)); // by the slot
+		Assert.True(Fogged(fog, -78, 4)); // by the tower at the level's far end
+		SendWarriors(3);
+		for (int i = 0; i < 120 && Fogged(fog, -78, 4); i++)
+		{
+			Host.Run(0.5f);
+			OrderOnWhenIdle();
+		}
+		Assert.False(Fogged(fog, -78, 4));
 		foreach (GameObject troop in GameObject.FindGameObjectsWithTag("Troop"))
-			Assert.True(Vector3.Distance(troop.transform.position, new Vector3(0, 0, 8)) > 4);
-		Assert.Equal(0, Covering(fog, 0, 8));
-		Assert.Equal(0, Covering(fog, 0, 0));
-		Assert.Equal(6, Covering(fog, 12, 12));
+			Assert.True(troop.transform.position.x < -50); // far from the slot
+		Assert.False(Fogged(fog, 0, 2)); // cleared for good
+		Assert.True(Fogged(fog, -26, 40)); // off the path
 		Assert.Empty(Host.errors);
 	}
 
-	// How many fog triangles use the vertex at that map point (the grid has one every 4 units).
-	static int Covering(MeshFilter fog, float x, float z)
+	// Whether a fog triangle lies over that map point, its vertices placed as FogOfWar places them (position + vertex x scale).
+	static bool Fogged(MeshFilter fog, float x, float z)
 	{
-		int vertex = ((int)z / 4 + 5) * 11 + (int)x / 4 + 5;
-		int count = 0;
-		foreach (int t in fog.mesh.triangles) if (t == vertex) count++;
-		return count;
+		Vector3 at = fog.transform.position, scale = fog.transform.localScale;
+		Vector3[] v = fog.mesh.vertices; // seen from the point
+		for (int i = 0; i < v.Length; i++) v[i] = new Vector3(at.x + v[i].x * scale.x - x, 0, at.z + v[i].z * scale.z - z);
+		System.Func<int, int, float> turn = (a, b) => v[a].x * v[b].z - v[a].z * v[b].x;
+		int[] triangles = fog.mesh.triangles;
+		for (int t = 0; t < triangles.Length; t += 3)
+		{
+			float ab = turn(triangles[t], triangles[t + 1]), bc = turn(triangles[t + 1], triangles[t + 2]), ca = turn(triangles[t + 2], triangles[t]);
+			if ((ab >= 0 && bc >= 0 && ca >= 0) || (ab <= 0 && bc <= 0 && ca <= 0)) return true;
+		}
+		return false;
 	}
 
 	[Fact]
