@@ -16,13 +16,14 @@ namespace UnityEngine
 		public static List<string> errors = new List<string>();	// every Debug.LogError and logged exception since Reset
 
 		// empty world: every scene object (OnDisable/OnDestroy) and asset goes; scenes, prefabs, coroutines, invokes,
-		// touch handlers, keys forgotten; Time back to 0, timeScale 1; screen 1024x768. PlayerPrefs are kept.
+		// touch handlers, keys forgotten; Time back to 0, timeScale 1; Random from a fixed seed; screen 1024x768. PlayerPrefs are kept.
 		public static void Reset()
 		{
 			World.Reset();
 			Resources.Reset();
 			Physics.Reset();
 			Time.Reset();
+			Random.Reset();
 			Input.Reset();
 			AndroidJavaObject.calls.Clear();
 			Application.mLoadedLevel = 0;

@@ -39,6 +39,9 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
+		// the host's new world draws the same numbers each time
+		internal static void Reset() { rng = new System.Random(0); }
+
 		// float version: min and max inclusive
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		// int version: max exclusive (returns min when max <= min)
