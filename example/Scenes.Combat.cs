@@ -576,9 +576,10 @@ public static partial class Scenes
 		hut.gameObject.AddComponent<Traps>().traps = new GameObject[] { fireExplosion };
 	}
 
+	// A switch that the first blow turns; further blows break it, so the troops that struck it walk on.
 	static HitSwitch SwitchAt(GameObject parent, string name, float x, float z)
 	{
-		Damageable damageable = Enemy(parent, name, x, z, 10000, Vector3.one);
+		Damageable damageable = Enemy(parent, name, x, z, 100, Vector3.one);
 		HitSwitch hit = damageable.gameObject.AddComponent<HitSwitch>();
 		hit.damageable = damageable;
 		hit.behavioursToRemove = new MonoBehaviour[] { damageable.GetComponent<Enemy>() };

@@ -19,7 +19,7 @@ public static partial class Scenes
 		new Vector3[] { Vector3.zero, new Vector3(-15, 0, 4), new Vector3(-30, 0, 4), new Vector3(-45, 0, 4), new Vector3(-60, 0, 4), new Vector3(-75, 0, 4) },
 		new Vector3[] { Vector3.zero, new Vector3(15, 0, 12), new Vector3(30, 0, 26), new Vector3(40, 0, -22), new Vector3(44, 0, 2), new Vector3(50, 0, 0), new Vector3(60, 0, 0) } };
 	static readonly Vector3[] towers = { new Vector3(36, 0, 0), new Vector3(-80, 0, 4), new Vector3(66, 0, 0) };
-	static readonly float[] towersHealth = { 1500, 3000, 4000 };
+	static readonly float[] towersHealth = { 1500, 3000, 3000 };
 
 	// Registers every scene the code loads by name (build index = order) and the prefabs.
 	public static void RegisterAll()

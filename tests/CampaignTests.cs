@@ -225,7 +225,22 @@ public class CampaignTests
 	[Fact]
 	public void J42_TheEndingCountsTheStarsAndShowsTheFullOrPartialTextOnce()
 	{
-		NewGame(Saved(0, 3, true) + Saved(1, 3, true) + Saved(2, 3, true));
+		// the last level won by play with three stars: three warriors sent at once, ordered on after each fight
+		NewGame(Saved(0, 3, true) + Saved(1, 3, true));
+		Assert.Null(Find("EndOfGame"));
+		Tap("Flag2");
+		Tap("Play");
+		Host.Run(0.2f);
+		Tap("SkipIntro");
+		SendWarriors(3);
+		for (int i = 0; i < 240 && Find("Victory") == null; i++)
+		{
+			Host.Run(0.5f);
+			OrderOnWhenIdle();
+		}
+		Assert.NotNull(Find("Victory"));
+		Tap("Quit");
+		Assert.Equal(3, GameManager.instance.GetInfoForLevel(2).score);
 		Assert.Equal(Localization.Localize("ENDING_DESC_FULL"), Text("Message"));
 		Assert.Equal("/9", Text("Total"));
 		Host.Run(2.5f);

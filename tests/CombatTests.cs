@@ -363,7 +363,7 @@ public class CombatTests
 		for (int i = 0; i < 60 && !door.opennessDamageable.isDead; i++) Host.Run(1f); // along the path graph
 		Assert.True(door.opennessDamageable.isDead);
 		Assert.True(picks > 0); // the lock itself was hit...
-		Assert.Equal(10000f, Get<Damageable>("DoorSwitch").health); // ...and not the switch
+		Assert.Equal(100f, Get<Damageable>("DoorSwitch").health); // ...and not the switch
 		Assert.NotNull(Find("HiddenSlot"));
 		Assert.Empty(Host.errors);
 	}

@@ -157,11 +157,11 @@ public static class Play
 		return Stand(TroopManager.Instance.ConstructTroop(type, null), x, z);
 	}
 
-	// When every troop stands idle (after a fight a troop stands where its target fell), all are ordered on to the tower.
+	// When a troop stands idle (after a fight a troop stands where its target fell), all are ordered on to the tower.
 	public static void OrderOnWhenIdle()
 	{
 		Troop[] troops = Object.FindObjectsOfType(typeof(Troop)) as Troop[];
-		if (troops.Length == 0 || !System.Array.TrueForAll(troops, t => t.attacker.target == null && t.GetComponentInChildren<SteeringSeekPath>().hasArrived)) return;
+		if (Find("Tower") == null || !System.Array.Exists(troops, t => t.attacker.target == null && t.GetComponentInChildren<SteeringSeekPath>().hasArrived)) return;
 		if (Find("SelectAll") == null) Tap("Ground"); // the barrack's menu, which hides it, closed
 		Tap("SelectAll");
 		Tap("Tower");
