@@ -86,8 +86,7 @@ public static class Play
 
 	public static Vector2 Seen(GameObject go)
 	{
-		Vector3 v = Drawing(go).WorldToViewportPoint(go.transform.position);
-		return new Vector2(v.x * Screen.width, v.y * Screen.height);
+		return OnScreen(go.transform.position, Drawing(go));
 	}
 
 	// The first camera that draws the object's layer.
@@ -96,10 +95,10 @@ public static class Play
 		return System.Array.Find(Object.FindObjectsOfType(typeof(Camera)) as Camera[], c => (c.cullingMask & (1 << go.layer)) != 0);
 	}
 
-	// Where the main camera shows that point, in pixels.
-	public static Vector2 OnScreen(Vector3 point)
+	// Where the camera (the main one unless given) shows that point, in pixels.
+	public static Vector2 OnScreen(Vector3 point, Camera camera = null)
 	{
-		Vector3 v = Camera.main.WorldToViewportPoint(point);
+		Vector3 v = (camera != null ? camera : Camera.main).WorldToViewportPoint(point);
 		return new Vector2(v.x * Screen.width, v.y * Screen.height);
 	}
 
