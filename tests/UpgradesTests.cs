@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -199,9 +200,13 @@ public class UpgradesTests
 		Assert.Same(spectre.damageable, turret.target); // first, though the warrior is healthier
 		Assert.True(armour.defensePercentage < defence); // each spectre hit wears it down
 
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES"); // a device that writes 0,5
 		Stand(TypeTroop.Archer, -20, 13);
 		Host.Run(1.3f);
+		CultureInfo.CurrentCulture = culture;
 		Assert.NotNull(Find("Hut").GetComponent<DamageForTime>()); // its arrow's acid burns on
+		Assert.Equal(0.5f, Find("Hut").GetComponent<DamageForTime>().rate); // each half second, as the skills file says
 		Assert.Empty(Host.errors);
 	}
 }

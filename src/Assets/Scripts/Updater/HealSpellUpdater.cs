@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class HealSpellUpdater : SkillUpdater {
@@ -33,7 +34,7 @@ public class HealSpellUpdater : SkillUpdater {
 			}
 			string val = xml.GetAttribute("amount");
 			if (!string.IsNullOrEmpty(val)) {
-				amount = float.Parse(val);
+				amount = float.Parse(val, CultureInfo.InvariantCulture);
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class LootResourcesUpdater : SkillUpdater {
@@ -39,12 +40,12 @@ public class LootResourcesUpdater : SkillUpdater {
 			}
 			string val = xml.GetAttribute("money");
 			if (!string.IsNullOrEmpty(val)) {
-				amountMoney = float.Parse(val);
+				amountMoney = float.Parse(val, CultureInfo.InvariantCulture);
 			}
 			
 			val = xml.GetAttribute("energy");
 			if (!string.IsNullOrEmpty(val)) {
-				amountEnergy = float.Parse(val);
+				amountEnergy = float.Parse(val, CultureInfo.InvariantCulture);
 			}
 			
 			val = xml.GetAttribute("targetType");

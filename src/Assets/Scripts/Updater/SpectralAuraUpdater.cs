@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -44,7 +45,7 @@ public class SpectralAuraUpdater : SkillUpdater {
 			}
 			string val = xml.GetAttribute("amount");
 			if (!string.IsNullOrEmpty(val)) {
-				defenseAmount = float.Parse(val);
+				defenseAmount = float.Parse(val, CultureInfo.InvariantCulture);
 			}
 			
 			val = xml.GetAttribute("defenseType");

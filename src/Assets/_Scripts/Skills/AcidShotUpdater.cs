@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -43,19 +44,19 @@ public class AcidShotUpdater : SkillUpdater {
 
             string value = xmlElement.GetAttribute("time");
             if (value != null && value != "") {
-                amountTime = float.Parse(value);
+                amountTime = float.Parse(value, CultureInfo.InvariantCulture);
             }
 
             value = xmlElement.GetAttribute("rate");
             if (value != null && value != "")
             {
-                rate = float.Parse(value);
+                rate = float.Parse(value, CultureInfo.InvariantCulture);
             }
 
             value = xmlElement.GetAttribute("amount");
             if (value != null && value != "")
             {
-                amountDamage = float.Parse(value);
+                amountDamage = float.Parse(value, CultureInfo.InvariantCulture);
             }
         }
     }

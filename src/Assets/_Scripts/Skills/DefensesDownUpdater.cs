@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -31,7 +32,7 @@ public class DefensesDownUpdater : SkillUpdater {
             
             string value = xmlElement.GetAttribute("percentageDown");
             if (value != null && value != "") {
-                percentageDefenseDown = float.Parse(value);
+                percentageDefenseDown = float.Parse(value, CultureInfo.InvariantCulture);
             }
         }
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -39,7 +40,7 @@ public class ForceByNumberUpdater : SkillUpdater {
 
             string value = xmlElement.GetAttribute("damagePerUnit");
             if (value != null && value != "") {
-                damagePerUnit = float.Parse(value);
+                damagePerUnit = float.Parse(value, CultureInfo.InvariantCulture);
             }
 
             value = xmlElement.GetAttribute("troopType");
