@@ -123,8 +123,11 @@ public class CombatTests
 		Assert.False(a.GetComponent<GoblinTorchSound>().audioSource.isPlaying); // no target, no torch
 		Assert.True(mask.GetPixel(332, 204).a > 0);
 
+		GameObject rock = new GameObject("Rock"); // hit feedback on a decor object with no health of its own
+		rock.AddComponent<BuryOnHit>();
 		a.damageable.ForceDead();
 		Host.Run(0.1f);
+		Assert.NotNull(rock.GetComponent<SpringPosition>());
 		Assert.False(a.gameObject.activeSelf);
 		Assert.Contains(a, TroopManager.Instance.troopsPool);
 		Assert.Same(a, TroopManager.Instance.ConstructTroop(TypeTroop.Warrior, null));

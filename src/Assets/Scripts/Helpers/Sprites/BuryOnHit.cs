@@ -33,7 +33,7 @@ public class BuryOnHit : MonoBehaviour {
 			damageable.listeners += OnEntityDead;
 		}
 		// Reset our position by a portion of its life
-		if (damageable.initialHealth == 0) {
+		if (damageable == null || damageable.initialHealth == 0) {
 			impulseAmount = 0;
 		} else {
 			impulseAmount=totalDisplacement/damageable.initialHealth;
@@ -85,12 +85,11 @@ public class BuryOnHit : MonoBehaviour {
 	
 	void OnEntityDamaged(Damageable damageable_, float amount) {
 		if (shouldShake && amount > minimumDamage) {
-			currentShakeDuration = shakeDuration;
+			currentShakeDuration = 1;
 	        currentShakeAmount = Mathf.Min(maxShakeAmount,currentShakeAmount + shakeAmount* amount);
 	        enabled = true;
 		}
 		float impulse = impulseAmount * amount;
-		targetPosition = spring.target;
 		if (useLocalY) {
 			targetPosition -= gameObject.transform.up*impulse;
 		} else {
@@ -101,7 +100,6 @@ public class BuryOnHit : MonoBehaviour {
 	}
 	
 	void OnEntityDead(Damageable damageable_) {
-		targetPosition = spring.target;
 		if (useLocalY) {
 			targetPosition -= gameObject.transform.up*displacementOnDeath;
 		} else {
