@@ -277,8 +277,11 @@ public class CombatTests
 		Assert.Equal(85f, Health(close));
 		Assert.Equal(100f, Health(far));
 		Assert.True(Find("Spell").GetComponent<ParticleSystem>().isPlaying);
-		Host.Run(1f); // ThrowRay at 2 s: the beam on the healthiest in its range
+		Host.Run(0.6f); // ThrowRay at 2 s: the beam on the healthiest in its range, which strikes when the beam reaches it
 		Assert.True(Find("MagicSource").GetComponent<LineRenderer>().enabled);
+		Assert.Equal(100f, Health(far));
+		Assert.False(Find("BeamParticles").GetComponent<ParticleSystem>().isPlaying);
+		Host.Run(0.4f);
 		Assert.Equal(80f, Health(far));
 		Assert.True(Find("BeamParticles").GetComponent<ParticleSystem>().isPlaying);
 		Host.Run(1.5f); // CastRandomComet at 3 s: a comet on each troop

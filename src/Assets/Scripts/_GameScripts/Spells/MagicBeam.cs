@@ -70,7 +70,7 @@ public class MagicBeam : MonoBehaviour
         {
             actualPosition = Vector3.Lerp(actualPosition, currentTarget.position, currentTime / timeToTarget);
             lineRenderer.SetPosition(1, actualPosition);
-            if (listeners != null)
+            if (listeners != null && Vector3.Distance(actualPosition, currentTarget.position) <= 0.1f)
             {
                 listeners();
             }
