@@ -610,7 +610,7 @@ public class CombatTests
 
 		NewWorld();
 		AddAudioManager();
-		foreach (bool oneShot in new bool[] { true, false })
+		foreach ((bool oneShot, float duration) in new[] { (true, 1.2f), (false, 1.2f), (false, -1f) }) // a negative duration: no end
 		{
 			Damageable target = Unit(100, ArmyType.BadBoys);
 			target.gameObject.AddComponent<SphereCollider>();
@@ -623,11 +623,11 @@ public class CombatTests
 			zone.AddComponent<SphereCollider>().isTrigger = true;
 			weapon.rangeDetector = zone.AddComponent<AreaRangeDetector>();
 			AreaDamageSpell spell = zone.AddComponent<AreaDamageSpell>();
-			spell.weapon = weapon; spell.duration = 1.2f; spell.oneShot = oneShot;
+			spell.weapon = weapon; spell.duration = duration; spell.oneShot = oneShot;
 			zone.SetActive(true);
 			Host.Run(1.5f);
 			Assert.Equal(oneShot ? 10f : 30f, 100 - target.health);
-			Assert.True(zone == null);
+			Assert.Equal(duration > 0, zone == null);
 		}
 		Assert.Empty(Host.errors);
 	}

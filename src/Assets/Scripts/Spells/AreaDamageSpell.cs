@@ -44,7 +44,7 @@ public class AreaDamageSpell : MonoBehaviour {
 				}
 			}
 		}
-		if (timeElapsed >= duration) {
+		if (duration >= 0 && timeElapsed >= duration) {
 			Destroy(gameObject);
 		}
 	}
