@@ -22,7 +22,7 @@ public class TrapFireExplosion : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         GameObject ownerObject = other.gameObject;
-        if (ownerObject.transform.parent.GetComponent<Troop>() != null)
+        if (ownerObject.transform.parent != null && ownerObject.transform.parent.GetComponent<Troop>() != null)
         {
             DamageForTime damageForTime = ownerObject.AddComponent<DamageForTime>();
             damageForTime.damages = damage;
