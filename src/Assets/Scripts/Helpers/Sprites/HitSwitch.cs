@@ -31,7 +31,7 @@ public class HitSwitch : MonoBehaviour {
 		for (int i = 0; i < behavioursToRemove.Length; i++) {
 			Destroy (behavioursToRemove[i]);
 		}
-		if (layerToChangeOnDeath != null) {
+		if (!string.IsNullOrEmpty(layerToChangeOnDeath)) {
 			collider.enabled = false;
 		}
 	}
