@@ -99,7 +99,7 @@ public class BoltThrowerWeapon : RangedParabolicWeapon
 			yield return null;
 		}
 		
-		yield return new WaitForSeconds(animation.clip.length);
+		yield return new WaitForSeconds(shootClip.length);
 		isIdle = true;
 		
 		if (enabled && soldierAnimation != null && standByClip != null) {
