@@ -61,4 +61,12 @@ public class DamageForTime : MonoBehaviour
     {
         StopDamaging();
     }
+
+    void OnDestroy()
+    {
+        if (damageable != null)
+        {
+            damageable.listeners -= OnEntityDeath;
+        }
+    }
 }
