@@ -18,7 +18,7 @@ public class DamageableSoundPlayer : MonoBehaviour
         damageable.listenersDamage += OnEntityHit;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         if (damageable != null)
         {
