@@ -47,11 +47,13 @@ public class TerrainSplatter : MonoBehaviour {
 		for (int x = localX-splatTex.width/2; x < localX+splatTex.width/2; x++) {
 			int splatIndexY = 0;
 			for (int y = localY-splatTex.height/2; y < localY+splatTex.height/2; y++) {
-				Color color = splatTex.GetPixel(splatIndexX,splatIndexY);
-				color.a = Mathf.Min(color.a,maxAplhaPerSplat);
-				color+=texture.GetPixel(x,y);
-				color.a = Mathf.Min(color.a,maxSplatAlpha);
-				texture.SetPixel (x,y, color);
+				if (x >= 0 && x < width && y >= 0 && y < height) {
+					Color color = splatTex.GetPixel(splatIndexX,splatIndexY);
+					color.a = Mathf.Min(color.a,maxAplhaPerSplat);
+					color+=texture.GetPixel(x,y);
+					color.a = Mathf.Min(color.a,maxSplatAlpha);
+					texture.SetPixel (x,y, color);
+				}
 				splatIndexY++;
 			}
 			splatIndexX++;
