@@ -51,7 +51,7 @@ public class DamageMonetizer : MonoBehaviour {
         float moneyToProvide = CalculateStretch(damageable);
         if (moneyToProvide != 0f)
         {
-            moneyBannerManager.Show(transform.position, moneyToProvide, Color.yellow, false);
+            moneyBannerManager.Show(transform.position, moneyToProvide, colorBanner, false);
         }
     }
 
