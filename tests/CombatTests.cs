@@ -123,8 +123,11 @@ public class CombatTests
 		Assert.False(a.GetComponent<GoblinTorchSound>().audioSource.isPlaying); // no target, no torch
 		Assert.True(mask.GetPixel(332, 204).a > 0);
 
+		GameObject rock = new GameObject("Rock"); // hit feedback on a decor object with no health of its own
+		rock.AddComponent<BuryOnHit>();
 		a.damageable.ForceDead();
 		Host.Run(0.1f);
+		Assert.NotNull(rock.GetComponent<SpringPosition>());
 		Assert.False(a.gameObject.activeSelf);
 		Assert.Contains(a, TroopManager.Instance.troopsPool);
 		Assert.Same(a, TroopManager.Instance.ConstructTroop(TypeTroop.Warrior, null));
@@ -274,8 +277,11 @@ public class CombatTests
 		Assert.Equal(85f, Health(close));
 		Assert.Equal(100f, Health(far));
 		Assert.True(Find("Spell").GetComponent<ParticleSystem>().isPlaying);
-		Host.Run(1f); // ThrowRay at 2 s: the beam on the healthiest in its range
+		Host.Run(0.6f); // ThrowRay at 2 s: the beam on the healthiest in its range, which strikes when the beam reaches it
 		Assert.True(Find("MagicSource").GetComponent<LineRenderer>().enabled);
+		Assert.Equal(100f, Health(far));
+		Assert.False(Find("BeamParticles").GetComponent<ParticleSystem>().isPlaying);
+		Host.Run(0.4f);
 		Assert.Equal(80f, Health(far));
 		Assert.True(Find("BeamParticles").GetComponent<ParticleSystem>().isPlaying);
 		Host.Run(1.5f); // CastRandomComet at 3 s: a comet on each troop
@@ -604,7 +610,7 @@ public class CombatTests
 
 		NewWorld();
 		AddAudioManager();
-		foreach (bool oneShot in new bool[] { true, false })
+		foreach ((bool oneShot, float duration) in new[] { (true, 1.2f), (false, 1.2f), (false, -1f) }) // a negative duration: no end
 		{
 			Damageable target = Unit(100, ArmyType.BadBoys);
 			target.gameObject.AddComponent<SphereCollider>();
@@ -617,11 +623,11 @@ public class CombatTests
 			zone.AddComponent<SphereCollider>().isTrigger = true;
 			weapon.rangeDetector = zone.AddComponent<AreaRangeDetector>();
 			AreaDamageSpell spell = zone.AddComponent<AreaDamageSpell>();
-			spell.weapon = weapon; spell.duration = 1.2f; spell.oneShot = oneShot;
+			spell.weapon = weapon; spell.duration = duration; spell.oneShot = oneShot;
 			zone.SetActive(true);
 			Host.Run(1.5f);
 			Assert.Equal(oneShot ? 10f : 30f, 100 - target.health);
-			Assert.True(zone == null);
+			Assert.Equal(duration > 0, zone == null);
 		}
 		Assert.Empty(Host.errors);
 	}
