@@ -158,7 +158,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J06_TheClockRunsAndTheLevelIsLostWhenTimeRunsOut()
+	public void J06_TheClockRunsAndTheLevelIsLostWhenTimeRunsOutOrWithTimeLeftWithoutStars()
 	{
 		NewGame();
 		Tap("Start");
@@ -171,6 +171,19 @@ public class CampaignTests
 		Assert.Equal(-1, PlayerPrefs.GetInt("0"));
 		Tap("Quit");
 		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+
+		// lost with time left (as a level's loss condition ends it): no stars, nothing completed or opened
+		Tap("Start");
+		Tap("SkipIntro");
+		Host.Run(10f);
+		LevelManager.Instance.Lose();
+		Host.Run(6f);
+		Assert.NotNull(Find("Defeat"));
+		Assert.Equal(0, Find("Stars").transform.childCount);
+		Assert.Equal(-1, PlayerPrefs.GetInt("0"));
+		Tap("Quit");
+		Assert.False(GameManager.instance.GetInfoForLevel(0).completed);
+		Assert.Null(Find("Flag1"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -277,8 +290,10 @@ public class CampaignTests
 	{
 		NewGame();
 		Load("Level01");
+		Tap("SkipIntro");
 		LevelManager.Instance.levelGameTime = timeLeft;
-		LevelManager.Instance.GameResult();
+		LevelManager.Instance.Victory();
+		Host.Run(6f);
 		Assert.Equal(stars, PlayerPrefs.GetInt("0"));
 		Assert.Equal(300f - timeLeft, PlayerPrefs.GetFloat("time"), 3);
 		Assert.Empty(Host.errors);

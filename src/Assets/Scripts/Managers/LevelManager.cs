@@ -173,7 +173,11 @@ public class LevelManager : MonoBehaviour
 	public void GameResult()
 	{
 		int star = 0;
-		if(levelGameTime > victoryTimes[0])
+		if(!isVictorious)
+		{
+			star = -1;
+		}
+		else if(levelGameTime > victoryTimes[0])
 		{
 			star = 3;
 		}
