@@ -78,6 +78,10 @@ public class CampaignTests
 		Tap("Flag1");
 		Assert.Equal("The Dark Forest", Text("Name"));
 		Assert.Equal("--:--", Text("BestTime"));
+		GameObject unknown = new GameObject("Flag3"); // a flag for a level that the levels file does not hold
+		unknown.AddComponent<LevelFlag>().levelIndex = 3;
+		Host.Run(0.04f);
+		Assert.False(unknown.activeSelf);
 
 		Host.Run(0.04f);
 		Host.Tap(Find("Play"));

@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour
 
 	public bool IsLevelAvailable(int levelIndex)
 	{
-		if(levelIndex >= 0 && levels[levelIndex].unlocked)
+		if(levelIndex >= 0 && levelIndex < levels.Count && levels[levelIndex].unlocked)
 		{
 			return true;
 		}
@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
 
 	public bool IsLevelTheNext(int levelIndex)
 	{
-		if(levelIndex >= 0 && levels[levelIndex].unlocked && !levels[levelIndex].completed)
+		if(levelIndex >= 0 && levelIndex < levels.Count && levels[levelIndex].unlocked && !levels[levelIndex].completed)
 		{
 			return true;
 		}
