@@ -45,6 +45,7 @@ public class ResourceManager : MonoBehaviour
 		}
 		set
 		{
+			value = Mathf.Min(Mathf.Max(value,0),maxEnergy);
 			if(mEnergy != value)
 			{
 				if (resourceListeners != null)

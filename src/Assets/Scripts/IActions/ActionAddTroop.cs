@@ -68,7 +68,7 @@ public class ActionAddTroop : IAction
 
         adminTroopsPanel.barrackSelected.gameObject.GetComponent<Selectable>().UnSelectMe();
 
-		if ( troopConstructionIndicatorPrefab != null )
+		if ( troopConstructionIndicatorPrefab != null && i < arrayTroop.Length )
 		{
 			GameObject troopConstructionIndicator = 
 				GameObjectUtils.Instantiate(

@@ -15,7 +15,7 @@ public class ActionTriggerer : MonoBehaviour {
     }
 
     void Update () {
-        if (condition.Test()) {
+        if (condition != null && condition.Test()) {
             action.Act(transform.root.gameObject);
         }
 		

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 public class LevelInfo
@@ -59,15 +60,15 @@ public class LevelInfo
 				}
 			}
 			
-			totalTime = float.Parse(node["TotalTime"].InnerXml);
+			totalTime = float.Parse(node["TotalTime"].InnerXml, CultureInfo.InvariantCulture);
 			
-			initialGold = float.Parse(node["InitialGold"].InnerXml);
+			initialGold = float.Parse(node["InitialGold"].InnerXml, CultureInfo.InvariantCulture);
 			
 			XmlNodeList timeNodes = node["Times"].ChildNodes;
 			times = new float[timeNodes.Count];
 			for (int j = 0; j < timeNodes.Count; j++)
 			{
-				times[j] = float.Parse(timeNodes[j].InnerXml);
+				times[j] = float.Parse(timeNodes[j].InnerXml, CultureInfo.InvariantCulture);
 			}
 		}
 	}

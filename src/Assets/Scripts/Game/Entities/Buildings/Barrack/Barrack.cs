@@ -45,7 +45,10 @@ public class Barrack : MonoBehaviour
                 else
                 {
                     System.Array.Copy(troopsAlive, aux, troopsAlive.Length);
-                    troopsInConstruct.Add(new TroopInConstruct());
+                    for (int i = m_maxPopulation; i < value; i++)
+                    {
+                        troopsInConstruct.Add(new TroopInConstruct());
+                    }
                 }
                 troopsAlive = aux;
                 if (troopsInConstruct.Count > value)

@@ -14,6 +14,7 @@ public class BarrackBusyWatch : MonoBehaviour
         }
         if (barrack == null || busyIconObject == null)
         {
+            enabled = false;
             Destroy(this);
         }
 	}
