@@ -29,6 +29,10 @@ public class ActionTriggererOnDeath : MonoBehaviour {
 	void Start(){
 		damageable = damageable;
 	}
+
+	void OnDestroy(){
+		damageable = null;
+	}
 	
 	void OnEntityDeath(Damageable damaged){
 		if(damaged == mDamageable && action != null){

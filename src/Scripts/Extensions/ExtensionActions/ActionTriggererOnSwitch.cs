@@ -12,6 +12,12 @@ public class ActionTriggererOnSwitch : IAction {
 		
 		hitSwitch.triggerListeners += OnSwitchTriggered;
 	}
+
+	void OnDestroy(){
+		if(hitSwitch != null){
+			hitSwitch.triggerListeners -= OnSwitchTriggered;
+		}
+	}
 	
 	public void OnSwitchTriggered(HitSwitch triggeredSwitch, bool isOn){
 		// only trigger the action once, then stop listening to the switch

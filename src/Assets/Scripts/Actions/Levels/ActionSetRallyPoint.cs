@@ -43,6 +43,16 @@ public class ActionSetRallyPoint : IAction
         adminTroopsPanel.settingRallyPoint = false;
     }
 
+    void OnDestroy()
+    {
+        if (isActive && stm != null)
+        {
+            stm.touchListeners -= OnMouseDownOverPoint;
+            if (setAttackPoint.eventIsRegister)
+                stm.touchListeners += setAttackPoint.MoveTroopsToPoint;
+        }
+    }
+
     public override void Act(GameObject agent)
     {
         RegisterEventSelectionRallyPoint(true);

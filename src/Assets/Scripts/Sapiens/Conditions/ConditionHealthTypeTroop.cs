@@ -5,10 +5,11 @@ public class ConditionHealthTypeTroop : ICondition
 	protected bool wound;
 	public TypeTroop typeTroop;
 	public float percentegeHealth;
+	protected GameObject[] troops = new GameObject[0];
 
 	void Start ()
 	{
-		GameObject[] troops = GameObject.FindGameObjectsWithTag("Troop");
+		troops = GameObject.FindGameObjectsWithTag("Troop");
 	
 		for (int i = 0; i < troops.Length; i++) 
 		{
@@ -16,6 +17,15 @@ public class ConditionHealthTypeTroop : ICondition
 			if(t.typeTroop == typeTroop)
 				t.damageable.listenersDamage += OnTroopDamage;
 			
+		}
+	}
+
+	void OnDestroy()
+	{
+		for (int i = 0; i < troops.Length; i++)
+		{
+			if(troops[i] != null)
+				troops[i].GetComponent<Troop>().damageable.listenersDamage -= OnTroopDamage;
 		}
 	}
 	

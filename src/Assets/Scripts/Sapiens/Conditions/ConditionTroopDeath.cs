@@ -15,6 +15,15 @@ public class ConditionTroopDeath : ICondition
 
 
 	}
+
+	void OnDisable()
+	{
+		if(troopManager == null) return;
+		for(int i = 0; i < troopManager.troopsAlive.Count; i++)
+		{
+			troopManager.troopsAlive[i].damageable.listeners -= OnTroopDeath;
+		}
+	}
 	
 	public override bool Test()
 	{
