@@ -29,6 +29,16 @@ public class CombatTests
 	{
 		Play("Level02");
 		Damageable barricade = Get<Damageable>("Barricade");
+		// put down by a barricade, then between it and another: it takes the one come into range and keeps to it while both stay
+		GameObject another = Object.Instantiate(barricade.gameObject, new Vector3(55, 0, -30), Quaternion.identity) as GameObject;
+		GameObject nearby = Object.Instantiate(barricade.gameObject, new Vector3(55, 0, -24), Quaternion.identity) as GameObject;
+		Troop d = Warrior(55, -21, 55, -21);
+		Host.Run(0.1f);
+		Assert.Equal(nearby.GetComponent<Damageable>(), d.attacker.target);
+		Stand(d, 55, -27);
+		Host.Run(0.5f);
+		Assert.Equal(another.GetComponent<Damageable>(), d.attacker.target);
+
 		Troop a = Warrior(23, -20, 27, -20), b = Warrior(23, -21.5f, 27, -21.5f);
 		Host.Run(1f);
 		Assert.Equal(barricade, a.attacker.target);

@@ -28,7 +28,7 @@ public class AttackRangeDetector : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        if (target != null && other.transform.root == target.transform.root)
+        if (target != null)
         {
             return;
         }
