@@ -63,6 +63,20 @@ public class CombatTests
 		Assert.True(faced);
 		Assert.Equal(8, (before - barricade.health) / 50f); // 4 s at one blow a second, two warriors
 
+		// the group's first troop falls: the group goes on round the one left
+		Assert.Equal(a, group.initialTroop);
+		a.damageable.ForceDead();
+		Host.Run(0.1f);
+		Assert.Equal(b, group.initialTroop);
+		// another group round the same enemy merges into it
+		Troop c = Warrior(30, -24, 30, -24);
+		AttackingGroup other = barricade.gameObject.AddComponent<AttackingGroup>();
+		other.groupTarget = group.groupTarget;
+		other.AddTroop(c);
+		group.JoinWithGroup(other);
+		Assert.Equal(group, c.attackingGroup);
+		Assert.Equal(2, group.troopsToValues.Count);
+
 		Troop archer = Warrior(-20, 13, -20, 13, TypeTroop.Archer); // 7 from the hut
 		Host.Run(0.3f);
 		Assert.Equal(Get<Damageable>("Hut"), archer.attacker.target);

@@ -70,6 +70,10 @@ public class AttackingGroup : MonoBehaviour
         troopsToValues.Remove(troopToRemove);
         troop.attackingGroup = null;
         troop.damageable.listeners -= OnEntityDead;
+        if (troop == initialTroop)
+        {
+            initialTroop = null;
+        }
 
         if (troopsToValues.Count == 0)
         {
@@ -86,7 +90,7 @@ public class AttackingGroup : MonoBehaviour
             return;
         }
         
-        foreach (Pair<Troop, int> pair in otherGroup.troopsToValues)
+        foreach (Pair<Troop, int> pair in otherGroup.troopsToValues.ToArray())
         {
             AddTroop(pair.First);
         }
