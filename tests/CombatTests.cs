@@ -76,6 +76,14 @@ public class CombatTests
 		group.JoinWithGroup(other);
 		Assert.Equal(group, c.attackingGroup);
 		Assert.Equal(2, group.troopsToValues.Count);
+		Host.Run(0.1f);
+		// the enemy falls: a troop still in its group and out of targets is sorted in it, not thrown; once out, orbiting makes its own
+		barricade.ForceDead();
+		c.GetComponentInChildren<ActionAttachToAttackGroup>().Act(c.gameObject);
+		Host.Run(0.1f);
+		Assert.True(c.attackingGroup == null);
+		c.GetComponentInChildren<ActionSelectOrbitDirection>().Act(c.gameObject);
+		Assert.Equal(c, c.attackingGroup.initialTroop);
 
 		Troop archer = Warrior(-20, 13, -20, 13, TypeTroop.Archer); // 7 from the hut
 		Host.Run(0.3f);

@@ -41,10 +41,10 @@ public class ActionAttachToAttackGroup : IAction {
             }
             // otherwise, is attacking ...
             else {
-                Enemy enemy = troop.attackRangeDetector.target.GetComponent<Enemy>();
+                Enemy enemy = troop.attackRangeDetector.target != null ? troop.attackRangeDetector.target.GetComponent<Enemy>() : null;
                 
                 // if it is a new target, reassign it a new position relative to others
-                if (troop.attackingGroup.groupTarget == enemy) {
+                if (enemy == null || troop.attackingGroup.groupTarget == enemy) {
                     // if there's no new target or is already the same, reset group
                     troop.attackingGroup.ResetGroup();
                 }

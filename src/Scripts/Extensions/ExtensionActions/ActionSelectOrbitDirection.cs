@@ -3,7 +3,7 @@ public class ActionSelectOrbitDirection : IAction {
 	public SteeringOrbit steeringOrbit;
 
     public override void Act(UnityEngine.GameObject agent){
-        if (troop != null && troop.attackingGroup != null && steeringOrbit != null) {
+        if (troop != null && steeringOrbit != null) {
             // assign attacker to a group, or create one
             if (troop.attackingGroup == null) {
                 AttackingGroup attackingGroup = troop.gameObject.AddComponent<AttackingGroup>();
