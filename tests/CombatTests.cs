@@ -578,6 +578,9 @@ public class CombatTests
 		Host.Run(0.05f);
 		Assert.Single(weapons[1].damages);
 		Assert.Equal(bonus - 4, weapons[0].damages[1].amount);
+		weapons[0].gameObject.SetActive(false); // pooled and back while another is pooled: it counts itself alone
+		weapons[0].gameObject.SetActive(true);
+		Assert.Equal(bonus - 4, weapons[0].damages[1].amount);
 	}
 
 	[Fact]

@@ -39,6 +39,7 @@ public class ForceByNumber : MonoBehaviour {
 	void OnDisable() {
 		amountOfTroopsByType[(int)troopType]--;
 		added = false;
+		forceByNumberScripts.Remove(this);
 		RequestDamageUpdate();
 	}
 	
