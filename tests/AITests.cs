@@ -76,6 +76,7 @@ public class AITests
 		List<Vector3> path = troop.CalculatePathTo(new Vector3(20f, 0f, -1f), out isValid);
 		Assert.True(isValid);
 		Assert.Equal(new List<Vector3> { n[0].position, n[2].position, new Vector3(20f, 0f, -1f) }, path);
+		Assert.Equal(Positions(n[0], n[1]), global::Graph.OptimizePath(Positions(n[0]), n[1].position)); // a single point, then the target
 
 		// unreachable goal: partial path to the reached node nearest to it, not valid
 		n[1].enabled = false;

@@ -73,6 +73,9 @@ public class Graph : MonoBehaviour {
 			}
 			optimized.Add(point);
 		}
+		if (path.Count == 1 && (target - path[0]).sqrMagnitude >= 0.0001f) {
+			optimized.Add(target);
+		}
 		return optimized;
 	}
 }
