@@ -30,7 +30,7 @@ public class Troop : MonoBehaviour, AttackerDelegate  {
     }
 	
 	void AttackerDelegate.OnEntityDead (Damageable targetDead) {
-		if (attackTarget == targetDead) {
+		if (attackTarget == targetDead.gameObject) {
 			attackTarget = null;
 		}
 		Damageable enemyDamageable = ((AttackerDelegate)this).SelectTarget();
