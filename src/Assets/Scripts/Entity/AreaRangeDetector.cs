@@ -44,6 +44,11 @@ public class AreaRangeDetector : MonoBehaviour
 	
 	private void OnDisable()
 	{
+		foreach (Damageable damageable in targets) {
+			if (damageable != null) {
+				damageable.listeners -= new Damageable.EntityDeath(EntityDeath);
+			}
+		}
 		targets.Clear();
 	}
 }

@@ -11,7 +11,10 @@ public class MovementTrigger : MonoBehaviour {
             return;
         }
 
-        targets.Add(other.transform.root);
+        if(!targets.Contains(other.transform.root))
+        {
+        	targets.Add(other.transform.root);
+        }
     }
 
     void OnTriggerStay(Collider other)

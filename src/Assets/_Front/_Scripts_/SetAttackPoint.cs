@@ -85,7 +85,7 @@ public class SetAttackPoint : MonoBehaviour {
 		}
 		
         Vector3 position = point;
-        if (!isValid) {
+        if (!isValid && closestNodeToPoint != null) {
             position = closestNodeToPoint.position;
         }
 		if (closestNodeToPoint != null) {
@@ -182,6 +182,9 @@ public class SetAttackPoint : MonoBehaviour {
 			if (target.GetComponent<Barrack>() != null || target.GetComponent<EmptyGroundSlot>() != null) {
 				return false;
 			}
+		}
+		if (endNode == null) {
+			return true;
 		}
 		int mask = layerMask.value;
         RaycastHit hit;
