@@ -29,6 +29,16 @@ public class CombatTests
 	{
 		Play("Level02");
 		Damageable barricade = Get<Damageable>("Barricade");
+		// put down by a barricade, then between it and another: it takes the one come into range and keeps to it while both stay
+		GameObject another = Object.Instantiate(barricade.gameObject, new Vector3(55, 0, -30), Quaternion.identity) as GameObject;
+		GameObject nearby = Object.Instantiate(barricade.gameObject, new Vector3(55, 0, -24), Quaternion.identity) as GameObject;
+		Troop d = Warrior(55, -21, 55, -21);
+		Host.Run(0.1f);
+		Assert.Equal(nearby.GetComponent<Damageable>(), d.attacker.target);
+		Stand(d, 55, -27);
+		Host.Run(0.5f);
+		Assert.Equal(another.GetComponent<Damageable>(), d.attacker.target);
+
 		Troop a = Warrior(23, -20, 27, -20), b = Warrior(23, -21.5f, 27, -21.5f);
 		Host.Run(1f);
 		Assert.Equal(barricade, a.attacker.target);
@@ -52,6 +62,28 @@ public class CombatTests
 		Assert.True(orbited);
 		Assert.True(faced);
 		Assert.Equal(8, (before - barricade.health) / 50f); // 4 s at one blow a second, two warriors
+
+		// the group's first troop falls: the group goes on round the one left
+		Assert.Equal(a, group.initialTroop);
+		a.damageable.ForceDead();
+		Host.Run(0.1f);
+		Assert.Equal(b, group.initialTroop);
+		// another group round the same enemy merges into it
+		Troop c = Warrior(30, -24, 30, -24);
+		AttackingGroup other = barricade.gameObject.AddComponent<AttackingGroup>();
+		other.groupTarget = group.groupTarget;
+		other.AddTroop(c);
+		group.JoinWithGroup(other);
+		Assert.Equal(group, c.attackingGroup);
+		Assert.Equal(2, group.troopsToValues.Count);
+		Host.Run(0.1f);
+		// the enemy falls: a troop still in its group and out of targets is sorted in it, not thrown; once out, orbiting makes its own
+		barricade.ForceDead();
+		c.GetComponentInChildren<ActionAttachToAttackGroup>().Act(c.gameObject);
+		Host.Run(0.1f);
+		Assert.True(c.attackingGroup == null);
+		c.GetComponentInChildren<ActionSelectOrbitDirection>().Act(c.gameObject);
+		Assert.Equal(c, c.attackingGroup.initialTroop);
 
 		Troop archer = Warrior(-20, 13, -20, 13, TypeTroop.Archer); // 7 from the hut
 		Host.Run(0.3f);
@@ -551,6 +583,9 @@ public class CombatTests
 		Object.Destroy(weapons[1].GetComponent<ForceByNumber>());
 		Host.Run(0.05f);
 		Assert.Single(weapons[1].damages);
+		Assert.Equal(bonus - 4, weapons[0].damages[1].amount);
+		weapons[0].gameObject.SetActive(false); // pooled and back while another is pooled: it counts itself alone
+		weapons[0].gameObject.SetActive(true);
 		Assert.Equal(bonus - 4, weapons[0].damages[1].amount);
 	}
 
