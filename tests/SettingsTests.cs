@@ -168,9 +168,11 @@ public class SettingsTests
 		Host.Run(2f);
 		Assert.Equal(rest, rig.position);
 
-		// a hit on the door's switch in the third level
+		// a hit on the door's switch in the third level while the view is on the wizard (in his beam's range)
 		Load("Level03");
 		Tap("SkipIntro");
+		Host.Drag(new Vector2(800, 700), new Vector2(200, 100));
+		Host.Run(0.04f);
 		Door door = One<Door>();
 		Damage blow = door.gameObject.AddComponent<Damage>();
 		blow.amount = 10;
@@ -179,6 +181,8 @@ public class SettingsTests
 		door.hitSwitch.damageable.ReceiveDamage(new Damage[] { blow });
 		rig = GameObject.FindGameObjectWithTag("UIRoot").transform;
 		Assert.Equal(doorX, Pan(rig));
+		Vector3 seen = Camera.main.WorldToViewportPoint(door.transform.position);
+		Assert.True(Vector2.Distance(new Vector2(0.5f, 0.5f), new Vector2(seen.x, seen.y)) < 0.05f, "the door at " + seen);
 		Assert.Empty(Host.errors);
 	}
 

@@ -9,7 +9,7 @@ public class UIMoveCameraToPoint : MonoBehaviour
 	{
 
 
-		if( Physics.Raycast( Camera.main.transform.position, Camera.main.transform.forward, out RaycastHit hit, Mathf.Infinity, LayerMask.NameToLayer("default") ) )
+		if( Physics.Raycast( Camera.main.transform.position, Camera.main.transform.forward, out RaycastHit hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Default") ) )
 		{
 			Vector3 targetPos = target.transform.position;
 			

@@ -34,7 +34,7 @@ public class ActionMovementCamera : IAction
 	{
 		if ( targetTransform == null )
 		{
-			movementCamera.MoveCameraToPoint(point, 30f, true);
+			movementCamera.MoveCameraToPoint(point, speedToMove, true);
 		}
 		else
 		{

@@ -115,7 +115,7 @@ public class MovementCamera : MonoBehaviour {
         RaycastHit hit;
         
         if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit,
-                              Mathf.Infinity, LayerMask.NameToLayer("default"))) {
+                              Mathf.Infinity, 1 << LayerMask.NameToLayer("Default"))) {
             
             path[1] = -Camera.main.transform.forward * hit.distance + targetPosition;
             path[1].y = path[0].y;
