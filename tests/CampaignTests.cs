@@ -88,6 +88,10 @@ public class CampaignTests
 		Assert.Equal("Level02", Application.loadedLevelName);
 		Assert.Equal(1, LevelManager.Instance.idlevel);
 		Assert.Equal(400f, ResourceManager.GetResourceManager().gold);
+
+		NewGame(Saved(0, 3, true, 60) + Saved(1, 1, true, 90)); // three stars fly gold, one brass
+		Assert.Equal(new Color(1, 0.78f, 0, 1), Find("Flag0").GetComponentInChildren<MeshRenderer>().material.color);
+		Assert.Equal(new Color(0.666f, 0.5f, 0.11f, 1), Find("Flag1").GetComponentInChildren<MeshRenderer>().material.color);
 		Assert.Empty(Host.errors);
 	}
 

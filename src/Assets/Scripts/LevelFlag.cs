@@ -7,9 +7,9 @@ public class LevelFlag : MonoBehaviour {
     public GameObject currentLevelFlagPrefab;
     public GameObject flagParentObject;
     public Color[] colorForScores = new Color[]{
-        new Color(0.666f, 0.5f, 0.11f, 1), // brass
-        new Color(0.78f, 0.90f, 1, 1),	   // silver
         new Color(1, 0.78f, 0, 1),		   // gold
+        new Color(0.78f, 0.90f, 1, 1),	   // silver
+        new Color(0.666f, 0.5f, 0.11f, 1), // brass
         Color.gray
     };
 
