@@ -38,7 +38,9 @@ public class AdminTroopsPanel : MonoBehaviour {
     }
 
     public void SetActiveMenu (GameObject go) { // Cuando se carga el menu.
+        sceneTouchManager.touchListeners -= OnGameObjectTouched;
         sceneTouchManager.touchListeners += OnGameObjectTouched;
+        guiBarrackSpringMenu.listeners -= OnGUIBarrackHidden;
         guiBarrackSpringMenu.listeners += OnGUIBarrackHidden;
         springMenu.Show();
         barrackObject = go;
@@ -51,7 +53,7 @@ public class AdminTroopsPanel : MonoBehaviour {
                 return;
             }
             HideMenu();
-            Barrack barrack = go.GetComponent<Barrack>();
+            Barrack barrack = go != null ? go.GetComponent<Barrack>() : null;
             if (barrack != null) {
                 barrackSelected = barrack;
                 InitializeMenu(barrack.troopsInConstruct, go);
@@ -79,6 +81,7 @@ public class AdminTroopsPanel : MonoBehaviour {
 				//Busco la tropa a construir
                 GameObject prefab = troopManager.PrefabTroop( troopInConstruct.typeTroop );
                 if( prefab == null ) {
+                    index++;
                     continue;
                 }
                 troop = prefab.GetComponent<Troop>();

@@ -27,11 +27,18 @@ public class UIBarrackMenu : MonoBehaviour {
         }
     }
 
+    private void OnDestroy() {
+        if( sceneTouchManager != null ) {
+            sceneTouchManager.touchListeners -= OnGameObjectTouched;
+        }
+    }
+
     private void OnEnable() {
         settingRallyPoint = false;
     }
 
     public void SetActiveMenu( Barrack barrack ) {
+        this.barrack = barrack;
         springMenu.Show();
         SetupBarrackMenu( barrack );
         slotObject = barrack.gameObject;

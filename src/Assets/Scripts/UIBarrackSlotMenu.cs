@@ -88,7 +88,7 @@ public class UIBarrackSlotMenu : MonoBehaviour {
         
     private void OnGameObjectTouched(GameObject go) {
         if (go != slotObject) {
-            if( go.transform.IsChildOf( transform ) ) {
+            if( go != null && go.transform.IsChildOf( transform ) ) {
                 return;
             }
             gameObject.SetActive(false);

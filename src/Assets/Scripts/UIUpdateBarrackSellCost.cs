@@ -15,6 +15,6 @@ public class UIUpdateBarrackSellCost : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         if (barrackMenu.barrack != null) summaryBarrack = new SummaryBarrack(barrackMenu.barrack);
-        label.text = summaryBarrack.sellCost.ToString();
+        if (summaryBarrack != null) label.text = summaryBarrack.sellCost.ToString();
     }
 }
