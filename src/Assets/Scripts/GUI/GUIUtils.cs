@@ -8,5 +8,6 @@ public class GUIUtils
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
 		GUI.DrawTexture(position, texture);
+		Object.Destroy(texture);
 	}
 }

@@ -38,6 +38,11 @@ public class UIHealthBar : MonoBehaviour
 
     void OnDestroy()
     {
+        if (damageable != null)
+        {
+            damageable.listenersDamage -= OnHealthChanged;
+            damageable.listeners -= OnEntityDeath;
+        }
         if(renderHelper != null)
         {
             Destroy(renderHelper);

@@ -28,6 +28,12 @@ public class UIRenderOnOrtographicCamera : MonoBehaviour
 
     }
 
+    // Back to the unprojected place, which OnEnable takes again as the base
+    void OnDisable()
+    {
+        transform.localPosition = initialPosition;
+    }
+
 
 
 	// Update is called once per frame
