@@ -52,7 +52,7 @@ public class GUIManagerHints : MonoBehaviour
     public void RemoveHint(GameObject hint)
     {
         var i = hintObjects.IndexOf(hint) + 1;
-        for (var j = i; j < hintObjects.Count; j++)
+        for (var j = i; i > 0 && j < hintObjects.Count; j++)
         {
             hintButtons[j].transform.localPosition += new Vector3(0, -offsetHint.y);
         }

@@ -70,7 +70,7 @@ public class UIDoubleButton : UIOneClickButton
 			return false;
 		}
 		
-		return true;
+		return reachCondition;
 	}
 
     public override void ActivateButton()

@@ -77,6 +77,7 @@ public class UIOneClickButton : MonoBehaviour
 		}
 		if (reachCondition)
 		{
+            buttonSelected = true;
             actionOk.Act(null);
             ActivateButton();
 		}

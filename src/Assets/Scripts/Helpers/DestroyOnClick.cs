@@ -20,8 +20,14 @@ public class DestroyOnClick : MonoBehaviour {
 		if (go != null) {
 			touchManager = go.GetComponent<SceneTouchManager>();
 			if (touchManager != null) {
+				touchManager.touchListeners -= OnGameObjectTouched;
 				touchManager.touchListeners += OnGameObjectTouched;
 			}
+		}
+	}
+	void OnDestroy() {
+		if (touchManager != null) {
+			touchManager.touchListeners -= OnGameObjectTouched;
 		}
 	}
 	public void OnGameObjectTouched(GameObject go) {

@@ -16,6 +16,11 @@ public class GUIAttachSignToEmptyBarrackSlot : IAction
 	
     // Update is called once per frame
     void Update () {
+        if (this.signObject == null) {
+            // the sign went with the tap on its slot (DestroyOnClick)
+            this.enabled = false;
+            return;
+        }
         this.signObject.transform.position = emptyBarrackSlot.transform.position + 
                         emptyBarrackSlot.transform.up * this.yOffset * 0.5f +
                         Camera.main.transform.up * this.yOffset;

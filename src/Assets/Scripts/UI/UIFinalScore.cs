@@ -26,7 +26,7 @@ public class UIFinalScore : MonoBehaviour {
         this.audioManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>();
     }
 
-    void OnDestroy() {
+    void OnDisable() {
         if (LevelManager.Instance != null) {
             LevelManager.Instance.endListeners -= new LevelManager.OnLevelEnd(OnLevelEnd);
         }
