@@ -50,9 +50,9 @@ public class ResourceManager : MonoBehaviour
 			{
 				if (resourceListeners != null)
 				{
-					resourceListeners(0,gold,value - mEnergy,Mathf.Min(Mathf.Max(value,0),maxEnergy));
+					resourceListeners(0,gold,value - mEnergy,value);
 				}
-				mEnergy = Mathf.Min(Mathf.Max(value,0),maxEnergy);
+				mEnergy = value;
 			}
 		}
 	}
