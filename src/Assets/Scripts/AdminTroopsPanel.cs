@@ -87,7 +87,7 @@ public class AdminTroopsPanel : MonoBehaviour {
                 troop = prefab.GetComponent<Troop>();
                 prefabSlotButton = troopButton;
             }
-            GameObject button = GameObjectUtils.Instantiate(prefabSlotButton, true, panel.transform) as GameObject;
+            GameObject button = GameObjectUtils.Instantiate(prefabSlotButton, true, panel.transform);
             
             button.transform.localPosition = prefabSlotButton.transform.localPosition + initialOffset + new Vector3( offsetButton * index, 0, 0 );
             button.transform.localScale = prefabSlotButton.transform.localScale;

@@ -39,12 +39,12 @@ public class LevelFlag : MonoBehaviour {
     }
 
     private void ShowPosition( LevelInfo levelInfo ) {
-        currentLevelFlag = GameObjectUtils.Instantiate(currentLevelFlagPrefab, true, flagParentObject.transform) as GameObject;
+        currentLevelFlag = GameObjectUtils.Instantiate(currentLevelFlagPrefab, true, flagParentObject.transform);
         currentLevelFlag.transform.localPosition = Vector3.zero;
     }
 
     private void ShowConqueredLevel( LevelInfo levelInfo ) {
-        currentLevelFlag = GameObjectUtils.Instantiate(badTeamFlagPrefab, true, flagParentObject.transform) as GameObject;
+        currentLevelFlag = GameObjectUtils.Instantiate(badTeamFlagPrefab, true, flagParentObject.transform);
         currentLevelFlag.transform.localPosition = Vector3.zero;
         Renderer[] renderers = currentLevelFlag.GetComponentsInChildren<Renderer>();
         int colorIndex = Mathf.Max( 0, colorForScores.Length - 1 - levelInfo.score );

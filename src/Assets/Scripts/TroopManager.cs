@@ -96,7 +96,7 @@ public class TroopManager : MonoBehaviour {
             if( troop.typeTroop != typeTroop ) {
                 continue;
             }
-            GameObject instantiatedTroop = GameObjectUtils.Instantiate(troop.gameObject, true, null) as GameObject;
+            GameObject instantiatedTroop = GameObjectUtils.Instantiate(troop.gameObject, true, null);
             Troop newTroop = instantiatedTroop.GetComponent<Troop>();
             foreach( TroopLevelUpdater updater in troopsUpdaters ) {
                 if( updater.typeTroop != troop.typeTroop ) {

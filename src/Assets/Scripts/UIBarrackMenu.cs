@@ -98,7 +98,7 @@ public class UIBarrackMenu : MonoBehaviour {
         if( troop == null ) {
             return;
         }
-        GameObject button = GameObjectUtils.Instantiate(troopButtonPrefab, true, barrackPanel.transform) as GameObject;
+        GameObject button = GameObjectUtils.Instantiate(troopButtonPrefab, true, barrackPanel.transform);
         button.transform.localPosition = initialOffset + new Vector3( 0, offsetButton * position, 0);
         button.transform.localScale = troopButtonPrefab.transform.localScale;
         button.transform.localRotation = troopButtonPrefab.transform.localRotation;

@@ -44,7 +44,7 @@ public class UIBarrackSlotMenu : MonoBehaviour {
             barrackButtonsParent.transform.DetachChildren();
         }
         for( int i=0; i<barrackTypesAvailable.Length; i++ ) {
-            GameObject button = GameObjectUtils.Instantiate(barrackButtonPrefab, true, parent) as GameObject;
+            GameObject button = GameObjectUtils.Instantiate(barrackButtonPrefab, true, parent);
             barrackButtons[i] = button;
             GameObject barrack = LoadBarrackPrefab(barrackTypesAvailable[i]);
             ActionGameConstructBarrack actionConstructBarrack = button.GetComponent<ActionGameConstructBarrack>();

@@ -40,7 +40,7 @@ public class BuildUpgradeMenu : MonoBehaviour
 			if (troopInfo.children.Count <= 0) continue;
 			
 			int maxInASingleRow = troopInfo.maxChildrenInSameRow;
-			GameObject troopSlot = GameObjectUtils.Instantiate(troopSlotPrefab, false, transform) as GameObject;
+			GameObject troopSlot = GameObjectUtils.Instantiate(troopSlotPrefab, false, transform);
 			troopSlot.transform.localPosition = offsetForColumn + Vector3.right * (float)maxInASingleRow * 0.5f * hOffset;
 			
 			troopSlot.transform.localScale = Vector3.one;
@@ -67,7 +67,7 @@ public class BuildUpgradeMenu : MonoBehaviour
 		
 		for (int i = 0; i < troopInfo.children.Count; i++)
 		{
-			GameObject troopSlot = GameObjectUtils.Instantiate(upgradeButtonPrefab, false, null) as GameObject;
+			GameObject troopSlot = GameObjectUtils.Instantiate(upgradeButtonPrefab, false, null);
 			UIUpgradeButton th = troopSlot.GetComponent<UIUpgradeButton>();
 			
 			th.troopInfo = troopInfo.children[i];
