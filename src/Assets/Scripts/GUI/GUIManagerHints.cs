@@ -41,10 +41,10 @@ public class GUIManagerHints : MonoBehaviour
 
         var posterButtons = hintPoster.GetComponentsInChildren<GUIHintButton>(true);
         foreach(var otherButton in posterButtons)
-            ((GUIHintButton)otherButton).LoadHintType(hintType);
+            otherButton.LoadHintType(hintType);
         var closeButtons = hintPoster.GetComponentsInChildren<ActionCloseTutorialHint>(true);
         foreach (var closeButton in closeButtons)
-            ((ActionCloseTutorialHint)closeButton).hint = hintPoster;
+            closeButton.hint = hintPoster;
 
         audioManager.PlayFXAtPoint(warnSound, transform.position);
     }
