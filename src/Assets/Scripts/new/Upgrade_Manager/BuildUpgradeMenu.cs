@@ -68,19 +68,19 @@ public class BuildUpgradeMenu : MonoBehaviour
 		for (int i = 0; i < troopInfo.children.Count; i++)
 		{
 			GameObject troopSlot = GameObjectUtils.Instantiate(upgradeButtonPrefab, false, null);
-			UIUpgradeButton th = troopSlot.GetComponent<UIUpgradeButton>();
+			UIUpgradeButton childButton = troopSlot.GetComponent<UIUpgradeButton>();
 			
-			th.troopInfo = troopInfo.children[i];
-			ConstructBranch(th);
+			childButton.troopInfo = troopInfo.children[i];
+			ConstructBranch(childButton);
 			
-			int maxInASingleRow = th.troopInfo.maxChildrenInSameRow;
+			int maxInASingleRow = childButton.troopInfo.maxChildrenInSameRow;
 			
 			troopSlot.transform.parent = upgradeButton.transform;
 			troopSlot.transform.localScale = Vector3.one;
 			troopSlot.transform.localRotation = Quaternion.identity;
 			
 			troopSlot.transform.localPosition = offsetForChildren + Vector3.right * (float) maxInASingleRow * 0.5f * hOffset;
-			th.parentChildrenUpdate = upgradeButton.gameObject;
+			childButton.parentChildrenUpdate = upgradeButton.gameObject;
 			
 			offsetForChildren += Vector3.right * ((float)(maxInASingleRow - 1) * hOffset + hOffset); 
 		}
