@@ -22,12 +22,12 @@ public class UIShowOnTop : MonoBehaviour
         Vector3 p = transform.position;
         Transform t = transform.root;
         
-        var particleRenderers = t.GetComponentsInChildren<Renderer>();
-        for(int i = 0; i < particleRenderers.Length; ++i)
+        var renderers = t.GetComponentsInChildren<Renderer>();
+        for(int i = 0; i < renderers.Length; ++i)
         {
-            if (particleRenderers[i] is ParticleSystemRenderer)
+            if (renderers[i] is ParticleSystemRenderer)
                 continue;
-            p.y = Mathf.Max(particleRenderers[i].bounds.max.y, p.y);
+            p.y = Mathf.Max(renderers[i].bounds.max.y, p.y);
         }
         p.y += additionalOffset;
         transform.position = p;
