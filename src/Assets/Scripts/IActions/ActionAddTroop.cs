@@ -55,9 +55,7 @@ public class ActionAddTroop : IAction
 				
 				adminTroopsPanel.barrackSelected.troopsInConstruct[i].typeTroop = typeTroop;
 
-				Vector3 firePoint = adminTroopsPanel.barrackSelected.rallyPointPosition;
-
-				adminTroopsPanel.barrackSelected.ConstructTroop(typeTroop, firePoint, i);
+				adminTroopsPanel.barrackSelected.ConstructTroop(typeTroop, adminTroopsPanel.barrackSelected.rallyPointPosition, i);
 
 				adminTroopsPanel.InitializeMenu(
                     adminTroopsPanel.barrackSelected.troopsInConstruct,
