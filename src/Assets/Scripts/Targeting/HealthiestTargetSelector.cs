@@ -8,21 +8,21 @@ public class HealthiestTargetSelector : TargetSelector
 	
     protected override Damageable InternalSelectBestTarget(List<Damageable> damageables)
     {
-        float maxHeath = float.MaxValue;
+        float lowestHealth = float.MaxValue;
 		
-		float minHeath = float.MinValue;
+		float highestHealth = float.MinValue;
 
         Damageable target = null;
 
         foreach (Damageable damageable in damageables)
         {
-            if (!damageable.isDead && !helthiest && damageable.health < maxHeath)
+            if (!damageable.isDead && !helthiest && damageable.health < lowestHealth)
             {
                 target = damageable;
-                maxHeath = damageable.health;
-            } else if (!damageable.isDead && helthiest && damageable.health > minHeath) {
+                lowestHealth = damageable.health;
+            } else if (!damageable.isDead && helthiest && damageable.health > highestHealth) {
                 target = damageable;
-                minHeath = damageable.health;
+                highestHealth = damageable.health;
 			}
         }
 
