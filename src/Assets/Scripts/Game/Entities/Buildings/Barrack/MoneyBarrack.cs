@@ -28,8 +28,8 @@ public class MoneyBarrack : MonoBehaviour
             }
             if (amountEnergy != 0)
             {
-                Vector3 movedOutPositionMoney = transform.position - new Vector3(1f, 0f, 0f);
-                uiMoneyBannerManager.Show(movedOutPositionMoney, amountEnergy, Color.cyan, true);
+                Vector3 movedOutPositionEnergy = transform.position - new Vector3(1f, 0f, 0f);
+                uiMoneyBannerManager.Show(movedOutPositionEnergy, amountEnergy, Color.cyan, true);
             }
         }
         else
