@@ -23,8 +23,7 @@ public class Troop : MonoBehaviour, AttackerDelegate  {
 	
 	Damageable AttackerDelegate.SelectTarget () {
 		if (attackTarget != null) {
-			Damageable enemyDamageable = attackTarget.GetComponent<Damageable>();
-	        return enemyDamageable;
+			return attackTarget.GetComponent<Damageable>();
         }
         return null;
     }
