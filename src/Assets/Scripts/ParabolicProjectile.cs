@@ -79,10 +79,10 @@ public class ParabolicProjectile : SteeringAgent
 
 			if (seekFactor <= 0f) return;
 
-			KinematicAgent kinematicAgent = (KinematicAgent)target.GetComponent<KinematicAgent>();
+			KinematicAgent kinematicAgent = target.GetComponent<KinematicAgent>();
 			if (kinematicAgent == null && target.parent != null)
 			{
-				kinematicAgent = (KinematicAgent)target.parent.GetComponentInChildren<KinematicAgent>();
+				kinematicAgent = target.parent.GetComponentInChildren<KinematicAgent>();
 			}
 			if (kinematicAgent == null) return;
 
@@ -96,10 +96,10 @@ public class ParabolicProjectile : SteeringAgent
 				steeringPursue.agent = this;
 				steeringPursue.maxPredictionTime = maxPredictionTime;
 
-				steeringPursue.pursueTarget = (KinematicAgent)target.GetComponent<KinematicAgent>();
+				steeringPursue.pursueTarget = target.GetComponent<KinematicAgent>();
 				if (steeringPursue.pursueTarget == null && target.parent != null)
 				{
-					steeringPursue.pursueTarget = (KinematicAgent)target.parent.GetComponentInChildren<KinematicAgent>();
+					steeringPursue.pursueTarget = target.parent.GetComponentInChildren<KinematicAgent>();
 				}
 			}
 			else
