@@ -16,9 +16,9 @@ public class AreaDamageSpell : MonoBehaviour {
 		}
 		set {
 			mRange = value;
-			SphereCollider spollider = weapon.rangeDetector.collider as SphereCollider;
-			if (spollider != null) {
-				spollider.radius = mRange;
+			SphereCollider sphereCollider = weapon.rangeDetector.collider as SphereCollider;
+			if (sphereCollider != null) {
+				sphereCollider.radius = mRange;
 			}
 		}
 	}
