@@ -10,7 +10,7 @@ public class ParabolicProjectile : SteeringAgent
 
 	#region - Definitions -
 
-	public delegate void OnObjectiveHit(GameObject gameObject, RaycastHit hitPoint, bool isValid);
+	public delegate void OnObjectiveHit(GameObject hitObject, RaycastHit hit, bool isValid);
 
 	public delegate void OnProjectileDestroyed(ParabolicProjectile projectile);
 

@@ -90,9 +90,9 @@ public class RangedParabolicWeapon : RangedWeapon
 			useHighAngle);
 	}
 
-	protected virtual void OnProjectileHit(GameObject gameObject, RaycastHit hit, bool isValid)
+	protected virtual void OnProjectileHit(GameObject hitObject, RaycastHit hit, bool isValid)
 	{
-		Damageable damageable = gameObject.GetComponent<Damageable>();
+		Damageable damageable = hitObject.GetComponent<Damageable>();
 
 		if (damageable == null) return;
 

@@ -15,8 +15,8 @@ public class IceShard : MonoBehaviour {
 		projectile.hitListeners += OnProjectileHit;
 	}
 	
-	protected void OnProjectileHit(GameObject gameObject, RaycastHit hitPoint, bool isValid) {
-		if (explosionParticleSystem == null || gameObject == null) {
+	protected void OnProjectileHit(GameObject hitObject, RaycastHit hit, bool isValid) {
+		if (explosionParticleSystem == null || hitObject == null) {
 			return;
 		}
 		
@@ -25,8 +25,8 @@ public class IceShard : MonoBehaviour {
 		}
 		
 		explosionParticleSystem.transform.parent = null;
-		explosionParticleSystem.transform.position =  hitPoint.point;
-		explosionParticleSystem.transform.LookAt(hitPoint.point + hitPoint.normal);
+		explosionParticleSystem.transform.position =  hit.point;
+		explosionParticleSystem.transform.LookAt(hit.point + hit.normal);
 		explosionParticleSystem.transform.position -= explosionParticleSystem.transform.forward * inset;
 		
 		explosionParticleSystem.Stop();
