@@ -11,7 +11,7 @@ public class Weapon : MonoBehaviour
 
 	#region - Definitions -
 
-	public delegate void EntityDamage(Damageable damage, float amount);
+	public delegate void EntityDamage(Damageable damageable, float amount);
 
 	#endregion
 

@@ -11,7 +11,7 @@ public class Traps : MonoBehaviour
     }
 
     //Activar la trampa de hielo en la posición del castillo al ser atacado
-    public void Activate (Damageable damage)
+    public void Activate (Damageable damageable)
     {
         foreach (GameObject trap in traps)
         {
