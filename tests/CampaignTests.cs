@@ -30,7 +30,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J01_AWonLevelIsCompletedWithItsStarsAndTimeAndUnlocksTheNextAcrossRuns()
+	public void AWonLevelIsCompletedWithItsStarsAndTimeAndUnlocksTheNextAcrossRuns()
 	{
 		string prefs = NewGame();
 		Assert.Null(Find("Flag1"));
@@ -62,7 +62,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J02_FlagsOfOpenLevelsShowTheLevelAndPlayLoadsItThroughTheLoadingScreen()
+	public void FlagsOfOpenLevelsShowTheLevelAndPlayLoadsItThroughTheLoadingScreen()
 	{
 		NewGame(Saved(0, 2, true, 75) + Saved(1, 0, false));
 		Assert.Null(Find("Flag2"));
@@ -100,7 +100,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J03_StartLoadsTheTutorialExitAndTheBackKeyQuit()
+	public void StartLoadsTheTutorialExitAndTheBackKeyQuit()
 	{
 		NewGame();
 		Tap("Exit");
@@ -116,7 +116,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J04_EraseAllDataForgetsTheCampaign()
+	public void EraseAllDataForgetsTheCampaign()
 	{
 		NewGame(Saved(0, 3, true, 50) + Saved(1, 0, false));
 		PlayerPrefs.SetInt("music", 0);
@@ -131,7 +131,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J05_TheLevelLoadsItsDataFliesTheIntroAndBeginsWhenItEndsOrIsSkipped()
+	public void TheLevelLoadsItsDataFliesTheIntroAndBeginsWhenItEndsOrIsSkipped()
 	{
 		NewGame();
 		Tap("Start");
@@ -166,7 +166,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J06_TheClockRunsAndTheLevelIsLostWhenTimeRunsOutOrWithTimeLeftWithoutStars()
+	public void TheClockRunsAndTheLevelIsLostWhenTimeRunsOutOrWithTimeLeftWithoutStars()
 	{
 		NewGame();
 		Tap("Start");
@@ -196,7 +196,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J08_PauseResumeRestartWithoutTheIntroAndQuit()
+	public void PauseResumeRestartWithoutTheIntroAndQuit()
 	{
 		NewGame();
 		Tap("Start");
@@ -230,7 +230,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J09_TheSpeedButtonCyclesOneTwoThree()
+	public void TheSpeedButtonCyclesOneTwoThree()
 	{
 		NewGame();
 		Tap("Start");
@@ -244,7 +244,7 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void J42_TheEndingCountsTheStarsAndShowsTheFullOrPartialTextOnce()
+	public void TheEndingCountsTheStarsAndShowsTheFullOrPartialTextOnce()
 	{
 		// the last level won by play with three stars: three warriors sent at once, ordered on after each fight
 		NewGame(Saved(0, 3, true) + Saved(1, 3, true));

@@ -25,7 +25,7 @@ public class CombatTests
 	static float Health(Troop troop) { return troop.damageable.health; }
 
 	[Fact]
-	public void J19_TroopsTakeAnEnemyInRangeGatherRoundItStepBackOrbitFaceItAndStrikeAtTheirRate()
+	public void TroopsTakeAnEnemyInRangeGatherRoundItStepBackOrbitFaceItAndStrikeAtTheirRate()
 	{
 		Play("Level02");
 		Damageable barricade = Get<Damageable>("Barricade");
@@ -109,7 +109,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J20_ArrowsBoltsVolleysAndFlamesHitTheTroopsInRangeAndABurntBarrelExplodes()
+	public void ArrowsBoltsVolleysAndFlamesHitTheTroopsInRangeAndABurntBarrelExplodes()
 	{
 		Play("Level02");
 		Troop archer = Warrior(-30, 6, -30, 6), bolt = Warrior(-60, 6, -60, 6), volley = Warrior(-60, -24, -60, -24), flame = Warrior(-30, -27, -30, -27);
@@ -135,7 +135,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J22_TheBarricadeShakesSinksDustsAndFallsWithItsSoundAndSplatAndADeadWarriorGoesBackToThePool()
+	public void TheBarricadeShakesSinksDustsAndFallsWithItsSoundAndSplatAndADeadWarriorGoesBackToThePool()
 	{
 		Play("Level02");
 		GameObject barricade = Find("Barricade");
@@ -170,7 +170,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J23_TurretsChooseTheirTargetFireFallIntoWrecksAndTheMainTowerFallWinsTheLevel()
+	public void TurretsChooseTheirTargetFireFallIntoWrecksAndTheMainTowerFallWinsTheLevel()
 	{
 		Play("Level02");
 		Troop weak = Warrior(-24, 0, -24, 0), strong = Warrior(-36, 0, -36, 0);
@@ -219,7 +219,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J25_WithEnoughEnergyTheFireballButtonAndATapDropAMeteorThatBurnsShakesAndScorches()
+	public void WithEnoughEnergyTheFireballButtonAndATapDropAMeteorThatBurnsShakesAndScorches()
 	{
 		Play("Level02");
 		UISprite sprite = Get<UISprite>("FireBallButton");
@@ -264,7 +264,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J26_TheHealSpellDropsASphereThatHealsTheDamagedTroopsAroundIt()
+	public void TheHealSpellDropsASphereThatHealsTheDamagedTroopsAroundIt()
 	{
 		Play("Level02");
 		Troop a = Warrior(5, 8, 5, 8), b = Warrior(6, 9, 6, 9), far = Warrior(15, 8, 15, 8);
@@ -282,7 +282,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J27_TheSlowTowerSpellSlowsTheTappedTowerForItsTimeAndIsPaidOnce()
+	public void TheSlowTowerSpellSlowsTheTappedTowerForItsTimeAndIsPaidOnce()
 	{
 		Play("Level02");
 		ResourceManager resources = Energy(100);
@@ -301,7 +301,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J24_TheWizardsClipCastsItsAreaSpellBeamsTheHealthiestAndDropsCometsOnRandomTroops()
+	public void TheWizardsClipCastsItsAreaSpellBeamsTheHealthiestAndDropsCometsOnRandomTroops()
 	{
 		Play("Level03");
 		Troop close = Warrior(30, 34, 30, 34), far = Warrior(30, 38.5f, 30, 38.5f);
@@ -323,7 +323,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J29_StakesSpringAndRecoverFireTrapsBurnUntilTheirSwitchAndADestroyedHutLeavesBurningFire()
+	public void StakesSpringAndRecoverFireTrapsBurnUntilTheirSwitchAndADestroyedHutLeavesBurningFire()
 	{
 		Play("Level02");
 		Transform stake = Find("Stake0").transform;
@@ -357,7 +357,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J30_SwitchesOpenTheDoorAndLowerTheBridgeTheOpenDoorRevealsASlotAndAFallenTotemATreasure()
+	public void SwitchesOpenTheDoorAndLowerTheBridgeTheOpenDoorRevealsASlotAndAFallenTotemATreasure()
 	{
 		Play("Level03");
 		Door door = Get<Door>("Door");
@@ -386,7 +386,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J30_AThiefTrainedInTheCryptAndOrderedToTheDoorPicksItsLockOpen()
+	public void AThiefTrainedInTheCryptAndOrderedToTheDoorPicksItsLockOpen()
 	{
 		Play("Level03");
 		Door door = Get<Door>("Door");
@@ -407,7 +407,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J43_GoblinSlavesArePoisonedOneAfterAnotherOnTheStarTimesTheirSlidersDraining()
+	public void GoblinSlavesArePoisonedOneAfterAnotherOnTheStarTimesTheirSlidersDraining()
 	{
 		Play("Level03");
 		Damageable[] goblins = { Get<Damageable>("Goblin0"), Get<Damageable>("Goblin1"), Get<Damageable>("Goblin2") };
@@ -426,7 +426,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J44_HealthBarsShowOnceHurtColouredByHealthFacingTheCamera()
+	public void HealthBarsShowOnceHurtColouredByHealthFacingTheCamera()
 	{
 		Play("Level02");
 		Troop troop = Warrior(5, 8, 5, 8);
@@ -590,7 +590,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J21_AcidBurnsForItsTimeTheIceTurretSlowsForIceDamagesTimeACometBurnsForItsTimeThenTheyAreUndone()
+	public void AcidBurnsForItsTimeTheIceTurretSlowsForIceDamagesTimeACometBurnsForItsTimeThenTheyAreUndone()
 	{
 		NewWorld();
 		AddAudioManager();
@@ -628,7 +628,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J28_TheBoostSpellMakesTheTroopsInItsSphereStrikeHarderAndTakeLessForItsTimeAndAreaDamageStrikesOnceOrForItsDuration()
+	public void TheBoostSpellMakesTheTroopsInItsSphereStrikeHarderAndTakeLessForItsTimeAndAreaDamageStrikesOnceOrForItsDuration()
 	{
 		Play("Level02");
 		Troop boosted = Warrior(15, -10, 15, -10);
@@ -668,7 +668,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void J30_ADoorOpensForGoodWhenLockPickedOrBroken()
+	public void ADoorOpensForGoodWhenLockPickedOrBroken()
 	{
 		Play("Level03");
 		Door door = Get<Door>("Door");

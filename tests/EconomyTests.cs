@@ -31,7 +31,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J11_ATapOnTheSlotListsItsBarracksTheFirstTapShowsTheTooltipTheSecondBuilds()
+	public void ATapOnTheSlotListsItsBarracksTheFirstTapShowsTheTooltipTheSecondBuilds()
 	{
 		Play();
 		Tap("EmptySlot");
@@ -78,7 +78,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J12_TheBarrackMenuOpensOnTheBarrackClosesElsewhereAndSellingRefundsAndLeavesTheSlot()
+	public void TheBarrackMenuOpensOnTheBarrackClosesElsewhereAndSellingRefundsAndLeavesTheSlot()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -113,7 +113,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J13_TheFirstTapShowsTheTroopTheSecondBuysItAndItWalksToTheRallyPoint()
+	public void TheFirstTapShowsTheTroopTheSecondBuysItAndItWalksToTheRallyPoint()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -149,7 +149,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J14_ADeadTroopCostsItsDeathCostAndIsRebuiltFromThePoolAfterItsConstructionTime()
+	public void ADeadTroopCostsItsDeathCostAndIsRebuiltFromThePoolAfterItsConstructionTime()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -181,7 +181,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J15_SellingAFilledSlotGivesItsSellPriceBackAndEmptiesIt()
+	public void SellingAFilledSlotGivesItsSellPriceBackAndEmptiesIt()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -198,7 +198,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J16_TheRallyPointButtonShowsThePosterAndTheNextGroundTapSetsWhereNewTroopsGo()
+	public void TheRallyPointButtonShowsThePosterAndTheNextGroundTapSetsWhereNewTroopsGo()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -223,7 +223,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J17_APressOrADragSelectsTroopsTheTroopsPanelCountsThemAndKeepsOneTypeSelectAllAndDeselect()
+	public void APressOrADragSelectsTroopsTheTroopsPanelCountsThemAndKeepsOneTypeSelectAllAndDeselect()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackPit);
@@ -279,7 +279,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J18_AGroundTapSendsTheSelectionAlongItsPathATapOnAnEnemyGivesArchersTheirTargetAndStopHaltsThem()
+	public void AGroundTapSendsTheSelectionAlongItsPathATapOnAnEnemyGivesArchersTheirTargetAndStopHaltsThem()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackPit);
@@ -314,7 +314,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J40_ABarrackOffScreenShowsItsShortcutWhichOpensItsMenu()
+	public void ABarrackOffScreenShowsItsShortcutWhichOpensItsMenu()
 	{
 		Play();
 		Barrack barrack = Build(Scenes.barrackGround);
@@ -339,7 +339,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J10_GoldStartsAsTheLevelSaysComesInOnceItBeginsAMoneyBarrackPaysAndTheHudFollows()
+	public void GoldStartsAsTheLevelSaysComesInOnceItBeginsAMoneyBarrackPaysAndTheHudFollows()
 	{
 		NewWorld();
 		Scenes.RegisterAll();

@@ -9,7 +9,7 @@ public class SettingsTests
 	const string Activity = "com.unity3d.player.UnityPlayer.currentActivity.";
 
 	[Fact]
-	public void J36_BuyingTheLevelsAsksTheStoreWhichLeavesThemUnbought()
+	public void BuyingTheLevelsAsksTheStoreWhichLeavesThemUnbought()
 	{
 		NewGame();
 		Assert.Contains(Activity + "ItemOwned(levels, com.example.bewareofthehorde)", AndroidJavaObject.calls);
@@ -40,7 +40,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void J37_TheLanguageButtonSwitchesEveryLocalizedTextAndTheFlag()
+	public void TheLanguageButtonSwitchesEveryLocalizedTextAndTheFlag()
 	{
 		NewGame();
 		Tap("Flag0");
@@ -78,7 +78,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void J38_MusicAndEffectsTogglesInThePauseMenuAreKeptAcrossRuns()
+	public void MusicAndEffectsTogglesInThePauseMenuAreKeptAcrossRuns()
 	{
 		string prefs = NewGame("Level01");
 		AudioManager audio = One<AudioManager>();
@@ -146,7 +146,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void J39_ADragPansTheMapWithinItsBoundsAHitSwitchMovesTheCameraWhilePausedAndExplosionsShakeIt()
+	public void ADragPansTheMapWithinItsBoundsAHitSwitchMovesTheCameraWhilePausedAndExplosionsShakeIt()
 	{
 		NewGame("Level02");
 		Tap("SkipIntro");
@@ -228,7 +228,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void J41_TroopsClearTheFogRoundThemForGood()
+	public void TroopsClearTheFogRoundThemForGood()
 	{
 		NewGame("Level02");
 		Tap("SkipIntro");
@@ -266,7 +266,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void J45_TheResolutionTestButtonCyclesTheUIRootScalingAndLabelsIt()
+	public void TheResolutionTestButtonCyclesTheUIRootScalingAndLabelsIt()
 	{
 		NewGame("Level01");
 		UIRoot root = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRoot>();

@@ -51,7 +51,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J31_TheStepsRunInOrderFromTheIntroToTheEndOfTheTutorial()
+	public void TheStepsRunInOrderFromTheIntroToTheEndOfTheTutorial()
 	{
 		StartTutorial();
 		Assert.NotNull(Find("StepWelcome"));
@@ -115,7 +115,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J32_AHintOpensItsPosterWhichPausesAndLocksTheMenusUntilClosed()
+	public void AHintOpensItsPosterWhichPausesAndLocksTheMenusUntilClosed()
 	{
 		StartTutorial();
 		GameObject hint = HintButtons()[0];

@@ -50,7 +50,7 @@ public class UpgradesTests
 	}
 
 	[Fact]
-	public void J33_BuyAnUpgradeWithTheStarsWonAndSaveIt()
+	public void BuyAnUpgradeWithTheStarsWonAndSaveIt()
 	{
 		string prefs = NewWorld();
 		WinLevels(3);
@@ -110,7 +110,7 @@ public class UpgradesTests
 	}
 
 	[Fact]
-	public void J34_BoughtTroopAndSkillAreInPlayInALevel()
+	public void BoughtTroopAndSkillAreInPlayInALevel()
 	{
 		NewWorld();
 		WinLevels(3, 1);
@@ -144,7 +144,7 @@ public class UpgradesTests
 
 	// Skills bought in MainMenu's tree with taps (two each), kept by Back; then, in Level02, each as its updater says.
 	[Fact]
-	public void J34_SkillsBoughtInTheMainMenuTreeChangeTheNextLevel()
+	public void SkillsBoughtInTheMainMenuTreeChangeTheNextLevel()
 	{
 		NewGame("MainMenu");
 		WinLevels(3, 3, 3);
