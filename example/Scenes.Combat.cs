@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Combat content (issue 9): the troops' AI on the warrior prefabs, health bars, and after the tutorial: in Level02
+// Combat content: the troops' AI on the warrior prefabs, health bars, and after the tutorial: in Level02
 // the turrets, the spells' buttons and the traps; in Level03 the wizard, the doors, the bridge and the goblin slaves.
 // Objects, inspector values and wiring only; the game's classes do the rest.
 public static partial class Scenes

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// Economy (issue 8): what a level adds for gold and energy, barracks, troops, selection and orders
-// (J10-J18, J40), built out of the game's own classes with their inspector values.
+// Economy: what a level adds for gold and energy, barracks, troops, selection and orders,
+// built out of the game's own classes with their inspector values.
 public static partial class Scenes
 {
 	// Layers: enemies, walls, barrack shortcuts (the selection collider, like the range triggers, is on DetectorLayer).

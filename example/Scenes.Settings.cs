@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Settings (issue 11): the store, the language, the audio toggles, the camera, the fog of war and the
+// Settings: the store, the language, the audio toggles, the camera, the fog of war and the
 // resolution test, built out of the game's own classes with their inspector values.
 public static partial class Scenes
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Troops and skills (issue 15): the crypt barrack with the spectre and the thief, and the updaters of the skills that
+// Troops and skills: the crypt barrack with the spectre and the thief, and the updaters of the skills that
 // MainMenu's upgrade tree sells, on the prefabs they change. Objects, inspector values and wiring only.
 public static partial class Scenes
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The start, the campaign and the level flow (issue 7): J01-J09 and J42 played through the
-// scenes of example/, started as the player starts them, and the rules they rest on.
+// The start, the campaign and the level flow played through the scenes of example/, started as the
+// player starts them, and the rules they rest on.
 public class CampaignTests
 {
 	// A new world on the scenes of example/, with its own saved data (these levels, if given), then the main menu.

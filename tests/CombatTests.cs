@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Combat (issue 9): J19-J30, J43, J44 played in the levels of example/ and the rules they rest on.
+// Combat played in the levels of example/, and the rules it rests on.
 public class CombatTests
 {
 	// A level loaded as the game loads it, its intro skipped: the level has begun.

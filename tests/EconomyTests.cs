@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Gold and energy, barracks, troops, selection and orders (issue 8): J10-J18 and J40 played through the
+// Gold and energy, barracks, troops, selection and orders played through the
 // scenes of example/, started as the player starts them, and the rules they rest on.
 public class EconomyTests
 {

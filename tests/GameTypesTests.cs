@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The helpers of issue 4 as the jobs use them: arrows and bolts (BallisticVelocity), troops gathering round a
+// The game's helpers, as its units use them: arrows and bolts (BallisticVelocity), troops gathering round a
 // target (AngleDir).
 public class GameTypesTests
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The settings (issue 11): store, language, audio, camera, fog of war and resolution test (J36-J39, J41,
-// J45) played through the scenes of example/, started as the player starts them, and their rules.
+// The settings: store, language, audio, camera, fog of war and resolution test, played through the
+// scenes of example/, started as the player starts them, and their rules.
 public class SettingsTests
 {
 	const string Activity = "com.unity3d.player.UnityPlayer.currentActivity.";

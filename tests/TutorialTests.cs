@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The tutorial (issue 10): J31 its steps and J32 its hints and posters, played in the Tutorial scene of example/
+// The tutorial: its steps and its hints and posters, played in the Tutorial scene of example/
 // from the main menu's Start, and the rules they rest on.
 public class TutorialTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Out-of-game upgrades (issue 6): J33 buying with the stars won, J34 what was bought in play in a level.
+// Out-of-game upgrades: buying with the stars won, and what was bought in play in a level.
 public class UpgradesTests
 {
 	// Levels 0, 1... won with these stars, recorded as the end of a level and the main menu do.
