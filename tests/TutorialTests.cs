@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The tutorial (issue 10): J31 its steps and J32 its hints and posters, played in the Tutorial scene of example/
+// The tutorial: its steps and its hints and posters, played in the Tutorial scene of example/
 // from the main menu's Start, and the rules they rest on.
 public class TutorialTests
 {
@@ -51,7 +51,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J31_TheStepsRunInOrderFromTheIntroToTheEndOfTheTutorial()
+	public void TheStepsRunInOrderFromTheIntroToTheEndOfTheTutorial()
 	{
 		StartTutorial();
 		Assert.NotNull(Find("StepWelcome"));
@@ -115,7 +115,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J32_AHintOpensItsPosterWhichPausesAndLocksTheMenusUntilClosed()
+	public void AHintOpensItsPosterWhichPausesAndLocksTheMenusUntilClosed()
 	{
 		StartTutorial();
 		GameObject hint = HintButtons()[0];

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Out-of-game upgrades (issue 6): J33 buying with the stars won, J34 what was bought in play in a level.
+// Out-of-game upgrades: buying with the stars won, and what was bought in play in a level.
 public class UpgradesTests
 {
 	// Levels 0, 1... won with these stars, recorded as the end of a level and the main menu do.
@@ -50,7 +50,7 @@ public class UpgradesTests
 	}
 
 	[Fact]
-	public void J33_BuyAnUpgradeWithTheStarsWonAndSaveIt()
+	public void BuyAnUpgradeWithTheStarsWonAndSaveIt()
 	{
 		string prefs = NewWorld();
 		WinLevels(3);
@@ -110,7 +110,7 @@ public class UpgradesTests
 	}
 
 	[Fact]
-	public void J34_BoughtTroopAndSkillAreInPlayInALevel()
+	public void BoughtTroopAndSkillAreInPlayInALevel()
 	{
 		NewWorld();
 		WinLevels(3, 1);
@@ -144,7 +144,7 @@ public class UpgradesTests
 
 	// Skills bought in MainMenu's tree with taps (two each), kept by Back; then, in Level02, each as its updater says.
 	[Fact]
-	public void J34_SkillsBoughtInTheMainMenuTreeChangeTheNextLevel()
+	public void SkillsBoughtInTheMainMenuTreeChangeTheNextLevel()
 	{
 		NewGame("MainMenu");
 		WinLevels(3, 3, 3);
