@@ -226,13 +226,13 @@ public class Barrack : MonoBehaviour
         }
     }
 
-    public void OnTroopDeath(Damageable damage)
+    public void OnTroopDeath(Damageable damageable)
     {
-        damage.listeners -= OnTroopDeath;
+        damageable.listeners -= OnTroopDeath;
         for (int i = 0; i < maxPopulation; i++)
         {
             Troop aux = troopsAlive[i];
-            if (aux != null && aux.damageable.gameObject == damage.gameObject)
+            if (aux != null && aux.damageable.gameObject == damageable.gameObject)
             {
                 if (!CanConstruct(aux.typeTroop))
                 {
